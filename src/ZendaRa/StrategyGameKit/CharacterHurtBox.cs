@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace ZendaRa.StrategyGameKit
+{
+	public class CharacterHurtBox : MonoBehaviour, IHurtable
+	{
+		protected Character character;
+
+		public CharacterPart hurtPosition;
+
+		private float factor1;
+
+		private float factor2;
+
+		private Dictionary<string, AttackData> attackDataDictionary;
+
+		public virtual Character Character => character;
+
+        public void Init(Character character)
+        {
+            this.character = character;
+            // Init must run before Damage. These global entries are read once here, so later
+            // config changes are not picked up.
+            this.factor1 = StrategyGameData.Instance.globalDataConfig.globalDataList[8].value;
+            this.factor2 = StrategyGameData.Instance.globalDataConfig.globalDataList[9].value;
+            this.attackDataDictionary = StrategyGameData.Instance.attackDataConfig.attackDataDictionary;
+        }
+
+		public virtual void Damage(DamageInfo info)
+		{
+			Character character = info.DamageBox.Character;
+			DamageBoxData damageBoxData = info.DamageBox.DamageBoxData;
+			Vector3 position = info.DamageBox.transform.position;
+			Vector3 position2 = this.character.transform.position;
+
+			// Super armor blocks both the push and its hit effect.
+			if (damageBoxData.targetShift > 0f && !this.character.ContainsBuff(BuffType.Buff_SuperArmor))
+			{
+				this.character.PushCharacter(damageBoxData.targetShift, damageBoxData.targetShiftTime);
+				// "-1" marks a hit with no particle effect.
+				if (!damageBoxData.targetEffectResourcePath.Equals("-1"))
+				{
+					ParticleManager.Instance.PlayEffect(ParticleManager.RootPath + damageBoxData.targetEffectResourcePath, Quaternion.identity, position, this.character.transform, this.character.FacingDirection, false, -1f);
+				}
+			}
+			// Stays "-1" unless the attacker is the leader and the attack level is above 0. The
+			// lookup at the end only runs under the same condition.
+			string level = "-1";
+			float num;
+			if (info.DamageBox.Character.IsLeaderPlayer)
+			{
+				if (this.attackDataDictionary[info.DamageBox.AttackDataId].Level > 0)
+				{
+					if (this.attackDataDictionary[info.DamageBox.AttackDataId].Level < 9)
+					{
+						// Builds the skill-level key from the id and the next level, zero-padded
+						// to two digits. For id "A": Level 3 gives "A04" and Level 9 gives "A10".
+						level = info.DamageBox.AttackDataId + "0" + (this.attackDataDictionary[info.DamageBox.AttackDataId].Level + 1);
+					}
+					else
+					{
+						level = info.DamageBox.AttackDataId + (this.attackDataDictionary[info.DamageBox.AttackDataId].Level + 1).ToString();
+					}
+					// Defence cuts damage by D*f1/(D*f1+1), which nears but never reaches 1. With
+					// Defence 100, factor1 0.01, factor2 0.1 and Attack 200, the result is
+					// 200*(1-0.5+0.1)=120, then scaled by addValue1 plus the flat
+					// damageAddedValue.
+					num = character.AttackValue *( 1.0f - (this.character.DefenceValue * this.factor1 / (this.character.DefenceValue * this.factor1 + 1.0f)) + this.factor2) * StrategyGameData.Instance.skillLevelConfig.SkillLevelDataDictionary[level].addValue1 + StrategyGameData.Instance.attackDataConfig.attackDataDictionary[info.DamageBox.AttackDataId].damageAddedValue;
+				}
+				else
+				{
+					num = character.AttackValue * (1.0f - (this.character.DefenceValue * this.factor1 / (this.character.DefenceValue * this.factor1 + 1.0f))+ this.factor2) * info.DamageBox.DamageBoxData.damageRate + StrategyGameData.Instance.attackDataConfig.attackDataDictionary[info.DamageBox.AttackDataId].damageAddedValue;
+				}
+			}
+			else
+			{
+				// factor2 is added here as flat damage after the multiplication, not inside the
+				// multiplier as in the leader branches.
+				num = character.AttackValue * (1.0f - (this.character.DefenceValue * this.factor1 / (this.character.DefenceValue * this.factor1 + 1.0f))) + this.factor2;
+			}
+			if (character.ContainsBuff(BuffType.Buff_FinalDamageChange))
+			{
+				num = character.GetComponent<Buff_FinalDamageChange>().CalculateDamage(num);
+			}
+			num = Mathf.Round(num);
+			// Hits flagged ToSelf still push and apply buffs but never lower health.
+			if ((info.DamageBox.DamageBoxData.attackTeamType & AttackTeamType.ToSelf) == AttackTeamType.None)
+			{
+				this.character.Blood = Mathf.Clamp(this.character.Blood - num, 0f, this.character.MaxBlood);
+			}
+			if (this.character.Blood <= 0f)
+			{
+				// A frozen or airborne (BEAT_UP) target at zero health keeps its state. The return
+				// still skips the reactions and buffs below.
+				if (!this.character.ContainsBuff(BuffType.Buff_Freeze) && this.character.State != CharacterState.BEAT_UP)
+				{
+					this.character.State = CharacterState.DEAD;
+				}
+				return;
+			}
+			if (this.character.State == CharacterState.BEAT_UP)
+			{
+				if (!this.character.Grounded && info.DamageBox.DamageBoxData.blastUpHeigh > 0f)
+				{
+					this.character.BlastUpMovement.BlastVelocityRemain += info.DamageBox.DamageBoxData.blastUpHeigh * 0.2f;
+				}
+			}
+			else if (damageBoxData.canBlastUp)
+			{
+				if (this.character.BlastUpMovement != null && !this.character.ContainsBuff(BuffType.Buff_Freeze) && !this.character.ContainsBuff(BuffType.Buff_SuperArmor))
+				{
+					this.character.State = CharacterState.BEAT_UP;
+					// The launch speed is scaled by timeScale, but extra height added in midair at
+					// 94 is not.
+					this.character.BlastUpMovement.BlastVelocityRemain = info.DamageBox.DamageBoxData.blastUpHeigh * Time.timeScale * 0.2f;
+				}
+			}
+			else
+			{
+				if (this.character.State != CharacterState.BUFF_DIZZY)
+				{
+					if (this.character.State != CharacterState.BUFF_FROZEN)
+					{
+						this.character.State = CharacterState.DAMAGE;
+						this.character.DamageMovement.DamageInfo = info;
+					}
+				}
+			}
+			if (info.DamageBox.Character.IsLeaderPlayer)
+			{
+				if (this.attackDataDictionary[info.DamageBox.AttackDataId].Level > 0)
+				{
+					// An addValue2 of -1 means the buff keeps its own value. The tolerance check
+					// avoids exact float equality.
+					if (Mathf.Abs(StrategyGameData.Instance.skillLevelConfig.SkillLevelDataDictionary[level].addValue2 + 1f) < 0.0001f)
+					{
+						this.DealWithBuffIfExist(info);
+					}
+					else
+					{
+						this.DealWithBuffIfExist(info, true, StrategyGameData.Instance.skillLevelConfig.SkillLevelDataDictionary[level].addValue2);
+					}
+				}
+				else
+				{
+					this.DealWithBuffIfExist(info);
+				}
+			}
+			else
+			{
+				this.DealWithBuffIfExist(info);
+			}
+		}
+
+		/// <summary>
+		/// Hit reaction with no DamageInfo. Unlike the overload above, a dead BEAT_UP target is set
+		/// to DEAD here.
+		/// </summary>
+		public void Damage()
+		{
+			if (this.character.Blood <= 0f)
+			{
+				if (!character.ContainsBuff(BuffType.Buff_Freeze))
+				{
+					this.character.State = CharacterState.DEAD;
+				}
+				return;
+			}
+			if (this.character.State != CharacterState.BUFF_DIZZY)
+			{
+				if (this.character.State != CharacterState.BUFF_FROZEN)
+				{
+					this.character.State = CharacterState.DAMAGE;
+					this.character.DamageMovement.DamageInfo = null;
+				}
+			}
+		}
+
+		protected void DealWithBuffIfExist(DamageInfo info, bool overrideValue = false, float value = 0f)
+		{
+			// buffId holds ids separated by '|'. Ids not found in the buff table are skipped.
+			string[] array = info.DamageBox.DamageBoxData.buffId.Split('|');
+			for (int i = 0; i < array.Length; i++)
+			{
+				Dictionary<string, BuffData> buffDataDictionary = StrategyGameData.Instance.attackDataConfig.buffDataDictionary;
+				if (buffDataDictionary.ContainsKey(array[i]))
+				{
+					BuffData buffData = buffDataDictionary[array[i]];
+					switch (buffData.buffType)
+					{
+						case BuffType.Buff_Freeze:
+							// Either anti-freeze buff makes the target immune, and that buff id is
+							// skipped.
+							if (character.ContainsBuff(BuffType.Buff_AntiFreeze) || this.character.ContainsBuff(BuffType.Buff_AntiFreeze_Temp))
+							{
+								continue;
+							}
+							if (!overrideValue)
+							{
+								BuffSystem.GetInstance().AddSingleBuff(new BuffInfo(buffData), info.DamageBox.Character, this.character);
+								continue;
+							}
+							BuffSystem.GetInstance().AddSingleBuff(new BuffInfo(buffData, value), info.DamageBox.Character, this.character);
+							continue;
+						case BuffType.Buff_Dizzy:
+							if (character.ContainsBuff(BuffType.Buff_AntiDizzy))
+							{
+								continue;
+							}
+							if (!overrideValue)
+							{
+								BuffSystem.GetInstance().AddSingleBuff(new BuffInfo(buffData), info.DamageBox.Character, this.character);
+								continue;
+							}
+							BuffSystem.GetInstance().AddSingleBuff(new BuffInfo(buffData, value), info.DamageBox.Character, this.character);
+							continue;
+					}
+					// Buff types other than freeze and dizzy have no immunity check.
+					if (!overrideValue)
+					{
+						BuffSystem.GetInstance().AddSingleBuff(new BuffInfo(buffData), info.DamageBox.Character, this.character);
+					}
+					else
+					{
+						BuffSystem.GetInstance().AddSingleBuff(new BuffInfo(buffData, value), info.DamageBox.Character, this.character);
+					}
+				}
+			}
+		}
+	}
+}
