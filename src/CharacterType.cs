@@ -1,0 +1,8 @@
+public enum CharacterType
+{
+    Ground,
+    Sky,
+    Building,
+    Base,
+    Magic
+}

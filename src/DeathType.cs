@@ -1,0 +1,6 @@
+public enum DeathType
+{
+    ParticleAndAnimation,
+    PureAnimation,
+    RagDoll
+}

@@ -1,0 +1,9 @@
+namespace ZendaRa
+{
+    public enum ClaimTimerType
+    {
+        None,
+        DailyGift,
+        FreeDiamond
+    }
+}

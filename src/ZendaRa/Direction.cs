@@ -1,0 +1,10 @@
+namespace ZendaRa
+{
+    public enum Direction
+    {
+        Up,
+        Down,
+        Left,
+        Right
+    }
+}

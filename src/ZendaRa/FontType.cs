@@ -1,0 +1,9 @@
+namespace ZendaRa
+{
+    public enum FontType
+    {
+        None,
+        Title,
+        Number
+    }
+}

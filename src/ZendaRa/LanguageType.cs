@@ -1,0 +1,8 @@
+namespace ZendaRa
+{
+    public enum LanguageType
+    {
+        CN,
+        EN
+    }
+}

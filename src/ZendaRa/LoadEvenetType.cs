@@ -1,0 +1,9 @@
+namespace ZendaRa
+{
+    public enum LoadEvenetType
+    {
+        SUCCESS,
+        HotUpdate,
+        RELOAD_SUCCESS
+    }
+}
