@@ -35,6 +35,7 @@ public static class Program
                 case "wait": for (int i = (int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) / Engine.FrameStep); i > 0; i--) Step(); break;
                 case "click": Click(arg); break;
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Step(); break;
+                case "mouse": Mouse(arg.Split(' ')); break;
                 case "screen": foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects()) Print(root.transform, 0); break;
                 case "quit": return;
                 case "": break;
@@ -51,6 +52,13 @@ public static class Program
         if (button != null) button.onClick.Invoke();
         foreach (IPointerClickHandler h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData(null));
         foreach (IPointerDownHandler h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData(null));
+        Step();
+    }
+
+    // "mouse X Y 1|0": the pointer at screen point (X, Y), pressed or released, for one frame.
+    static void Mouse(string[] m)
+    {
+        Input.SetMouse(new Vector3(float.Parse(m[0], CultureInfo.InvariantCulture), float.Parse(m[1], CultureInfo.InvariantCulture), 0), m[2] == "1");
         Step();
     }
 

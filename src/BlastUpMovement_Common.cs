@@ -1,5 +1,6 @@
 using UnityEngine;
 using ZendaRa.StrategyGameKit;
+using ZendaRa;
 /// <summary>
 /// 击飞移动逻辑-默认着陆时倒地播放StandUpMovement
 /// </summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using ZendaRa.StrategyGameKit;
+using ZendaRa;
 
 public class BloodPanel : MonoBehaviour
 {

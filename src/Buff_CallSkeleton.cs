@@ -1,5 +1,6 @@
 using UnityEngine;
 using ZendaRa.StrategyGameKit;
+using ZendaRa;
 
 
 /// <summary>

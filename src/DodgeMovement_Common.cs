@@ -1,5 +1,6 @@
 using UnityEngine;
 using ZendaRa.StrategyGameKit;
+using ZendaRa;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using ZendaRa.StrategyGameKit;
+using ZendaRa;
 
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using ZendaRa.StrategyGameKit;
 
 /// <summary>
 /// Transform, GameObject, vector and dictionary helpers used across the game.
@@ -91,5 +92,18 @@ public static class ExtensionMethods
     {
         v.z = 0f;
         return v;
+    }
+
+    /// <summary>
+    /// The Character a collider belongs to (on its object or a parent); null if none.
+    /// </summary>
+    public static Character GetCharacter(this Collider2D collider)
+    {
+        return collider.GetComponentInParent<Character>();
+    }
+
+    public static Character GetCharacter(this RaycastHit2D hit)
+    {
+        return hit.collider.GetCharacter();
     }
 }

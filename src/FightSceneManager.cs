@@ -93,7 +93,7 @@ public class FightSceneManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The test scene must first create the framework, then waits for its hot update load event
+	/// The test scene must first create the framework, then waits for its load event
 	/// before running Init.
 	/// </summary>
 	private void Start()
@@ -111,7 +111,7 @@ public class FightSceneManager : MonoBehaviour
 
 	private void LoadEventSuccess(LoadEvenetType obj)
 	{
-		if(obj == LoadEvenetType.HotUpdate)
+		if(obj == LoadEvenetType.SUCCESS)
 		{
 		Init();
 	}
@@ -163,7 +163,7 @@ public class FightSceneManager : MonoBehaviour
 
        
 			CharacterLoader characterLoader;
-			if (StrategyGameData.Instance.currentGameMode == GameMode.MainMission)
+			if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
 			{
                 float tt = UnityEngine.Random.Range(0,1f);
                 if (tt < 0.5f)
@@ -201,19 +201,19 @@ public class FightSceneManager : MonoBehaviour
 			characterLoader = this.GetComponent<CharacterLoader>();
 			characterLoader.Init(StrategyGameData.Instance.currentStageId);
 		
-		if (StrategyGameData.Instance.currentGameMode == GameMode.MainMission)
+		if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
 		{
-			CharacterLoader.Instance.GenerateBase(TeamType.Player, PointConfig[0].PlayerBasePosition);
-			CharacterLoader.Instance.GenerateBase(TeamType.Opponent, PointConfig[0].EnemyBasePosition);
+			PlayerBase = CharacterLoader.Instance.GenerateBase(TeamType.Player, PointConfig[0].PlayerBasePosition);
+			EnemyBase = CharacterLoader.Instance.GenerateBase(TeamType.Opponent, PointConfig[0].EnemyBasePosition);
 
-			Player = characterLoader.GeneratePlayer(PointConfig[0].MainPlayerPosition);
+			MainPlayer = characterLoader.GeneratePlayer(PointConfig[0].MainPlayerPosition);
 		}
 		if (StrategyGameData.Instance.currentGameMode == GameMode.Endless)
 		{
-			CharacterLoader.Instance.GenerateBase(TeamType.Player, PointConfig[1].PlayerBasePosition);
-			CharacterLoader.Instance.GenerateBase(TeamType.Opponent, PointConfig[1].EnemyBasePosition);
+			PlayerBase = CharacterLoader.Instance.GenerateBase(TeamType.Player, PointConfig[1].PlayerBasePosition);
+			EnemyBase = CharacterLoader.Instance.GenerateBase(TeamType.Opponent, PointConfig[1].EnemyBasePosition);
 
-			Player = characterLoader.GeneratePlayer(PointConfig[1].MainPlayerPosition);
+			MainPlayer = characterLoader.GeneratePlayer(PointConfig[1].MainPlayerPosition);
 		}
 
 		ZendaRa.Singleton<ZendaRa.UIManager>.Instance.Init();

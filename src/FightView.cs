@@ -111,12 +111,12 @@ public class FightView : BaseView
         combatPlayerList = new List<string>();
         combatSkillList = new List<string>();
 
-        if (StrategyGameData.Instance.currentGameMode == GameMode.Tutorial)
+        if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
         {
             normalObj.SetActive(true);
             endlessObj.SetActive(false);
 
-            // In the tutorial the pause button shows only after the PlayerPrefs key "17001" has
+            // In a stage the pause button shows only after the PlayerPrefs key "17001" has
             // been saved; other modes leave its active state unchanged.
             if (PlayerPrefs.HasKey("17001") == true)
             {
@@ -168,7 +168,7 @@ public class FightView : BaseView
             obj.transform.GetComponent<CombatSkillItem>().Init(i);
         }
 
-        if (StrategyGameData.Instance.currentGameMode == GameMode.Tutorial)
+        if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
         {
             // 魔法能量值
             energyText.text = ((int)FightSceneManager.Instance.CurrentEnergy) + "/" + StrategyGameData.Instance.globalDataConfig.globalDataList[10].value;
@@ -242,11 +242,11 @@ public class FightView : BaseView
     }
 
     /// <summary>
-    /// A win opens WinContext only in the tutorial; other modes push no screen here.
+    /// A win opens WinContext only in a stage; other modes push no screen here.
     /// </summary>
     private void OnGameWin(object sender, EventArgs e)
     {
-        if (StrategyGameData.Instance.currentGameMode == GameMode.Tutorial)
+        if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
         {
             Singleton<ContextManager>.Instance.Push(new WinContext());
         }
@@ -257,11 +257,11 @@ public class FightView : BaseView
     }
 
     /// <summary>
-    /// A loss shows FailContext in the tutorial and the stats screen in every other mode.
+    /// A loss shows FailContext in a stage and the stats screen in every other mode.
     /// </summary>
     private void OnGameFail(object sender, EventArgs e)
     {
-        if (StrategyGameData.Instance.currentGameMode == GameMode.Tutorial)
+        if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
         {
             Singleton<ContextManager>.Instance.Push(new FailContext());
         }
@@ -279,7 +279,7 @@ public class FightView : BaseView
     StringBuilder endlessKillEnemyCountText = new StringBuilder(12);
     /// <summary>
     /// Read when the view is constructed, so globalDataList must already hold at least 11 entries
-    /// by then; the tutorial header in OnEnter reads the same entry.
+    /// by then; the stage header in OnEnter reads the same entry.
     /// </summary>
     int energyMax = (int)StrategyGameData.Instance.globalDataConfig.globalDataList[10].value;
     string killText = LTLocalization.GetText("16") + ":   ";

@@ -96,7 +96,7 @@ public class PauseView : BaseView
     }
 
     /// <summary>
-    /// In Endless mode, Exit only opens tip "1037" and the menu stays open. In the tutorial it
+    /// In Endless mode, Exit only opens tip "1037" and the menu stays open. In a stage it
     /// loads the home scene on the map view and unpauses time. In any other mode it only plays the
     /// click sound.
     /// </summary>
@@ -110,7 +110,7 @@ public class PauseView : BaseView
             return;
         }
 
-        if (StrategyGameData.Instance.currentGameMode == GameMode.Tutorial)
+        if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
         {
             SMSceneManager.Instance.LoadScreen(SceneType.HOMESCENE);
             HomeSceneManager.enterHomeSceneMode = EnterHomeSceneMode.HomeView_Map;

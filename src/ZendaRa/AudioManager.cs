@@ -5,7 +5,8 @@ namespace ZendaRa
 {
     /// <summary>
     /// Music and sound effects by clip name, from ZendaRaData's clip lists. Unknown names are
-    /// ignored. Nothing is audible here: the current music name is remembered.
+    /// ignored. Nothing is audible here: the names of the music and the last sound are remembered.
+    /// MusicStatus and SoundStatus switch them on and off and are kept in PlayerPrefs.
     /// </summary>
     [DisallowMultipleComponent]
     public class AudioManager : MonoBehaviour
@@ -16,11 +17,18 @@ namespace ZendaRa
         private const string KEY_SOUND_STATUS = "SoundStatus";
 
         private Dictionary<string, AudioClip> musicDictionary = new Dictionary<string, AudioClip>();
+        private Dictionary<string, AudioClip> toneDictionary = new Dictionary<string, AudioClip>();
+        private string music;
 
         /// <summary>
-        /// Name of the music that is playing, or null.
+        /// Name of the music that is playing, or null; null too while MusicStatus is off.
         /// </summary>
-        public string CurrentMusic { get; private set; }
+        public string CurrentMusic { get { return MusicStatus ? music : null; } }
+
+        /// <summary>
+        /// Name of the last sound played, or null.
+        /// </summary>
+        public string LastTone { get; private set; }
 
         public bool MusicStatus
         {
@@ -38,6 +46,7 @@ namespace ZendaRa
         {
             Instance = this;
             AddClips(ZendaRaData.Instance.musicAudioClipList, musicDictionary);
+            AddClips(ZendaRaData.Instance.toneAudioClipList, toneDictionary);
         }
 
         void OnDestroy()
@@ -72,20 +81,24 @@ namespace ZendaRa
         {
             if (musicDictionary.ContainsKey(name))
             {
-                CurrentMusic = name;
+                music = name;
             }
         }
 
         public void StopMusic()
         {
-            CurrentMusic = null;
+            music = null;
         }
 
         /// <summary>
-        /// A sound effect from toneAudioClipList; nothing is audible headless, so it is a no-op.
+        /// A sound effect from toneAudioClipList, unless SoundStatus is off.
         /// </summary>
         public void PlayTone(string name)
         {
+            if (SoundStatus && name != null && toneDictionary.ContainsKey(name))
+            {
+                LastTone = name;
+            }
         }
     }
 }

@@ -11,6 +11,7 @@ namespace ZendaRa
     /// </summary>
     public class UIManager
     {
+        public static UIManager Instance { get { return Singleton<UIManager>.Instance; } }
         /// <summary>
         /// 当前UICanvas
         /// </summary>

@@ -2,6 +2,7 @@ namespace ZendaRa.StrategyGameKit
 {
     using System;
     using System.Collections.Generic;
+    using UnityEngine;
 
     /// <summary>
     /// 战斗候选单位表：角色ID与魔法(攻击)ID
@@ -14,7 +15,8 @@ namespace ZendaRa.StrategyGameKit
         public List<string> FightMagiCandidateList;
 
         /// <summary>
-        /// FightView walks both lists, so they are never left null.
+        /// FightView walks both lists, so they are never left null. Until a team has been chosen,
+        /// the saved selection that CharacterLoader deploys is FightCandidateList.
         /// </summary>
         public void Init()
         {
@@ -26,6 +28,11 @@ namespace ZendaRa.StrategyGameKit
             if (this.FightMagiCandidateList == null)
             {
                 this.FightMagiCandidateList = new List<string>();
+            }
+
+            if (!PlayerPrefs.HasKey(KeyCenter.FightCandidateConfigKey))
+            {
+                PlayerPrefsX.SetStringArray(KeyCenter.FightCandidateConfigKey, this.FightCandidateList.ToArray());
             }
         }
     }

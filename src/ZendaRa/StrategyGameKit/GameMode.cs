@@ -1,14 +1,14 @@
 namespace ZendaRa.StrategyGameKit
 {
     /// <summary>
-    /// The main-mission mode is named Stage, MainMission and Tutorial in different files; the three
-    /// names are one value, so every check of the non-endless mode agrees.
+    /// The battle modes. Stage is the one non-endless mode the battle code reads; MainMission and
+    /// Tutorial are kept as names only.
     /// </summary>
     public enum GameMode
     {
         Stage,
-        MainMission = Stage,
-        Tutorial = Stage,
+        MainMission,
+        Tutorial,
         Endless
     }
 }

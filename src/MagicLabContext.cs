@@ -1,0 +1,8 @@
+using ZendaRa;
+
+public class MagicLabContext : BaseContext
+{
+    public MagicLabContext() : base(Singleton<UIManager>.Instance.GetUIType("MagicLabView"))
+    {
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+namespace ZendaRa
+{
+    /// <summary>
+    /// A screen's component. ContextManager calls InitOnce once per view object, before its first
+    /// OnEnter; the other calls follow the stack. The base calls do nothing.
+    /// </summary>
+    public class BaseView : MonoBehaviour
+    {
+        /// <summary>
+        /// Set by ContextManager once it has called InitOnce on this object.
+        /// </summary>
+        internal bool initOnceDone;
+
+        public virtual void InitOnce()
+        {
+        }
+
+        public virtual void OnEnter(BaseContext context)
+        {
+        }
+
+        public virtual void OnExit(BaseContext context)
+        {
+        }
+
+        public virtual void OnPause(BaseContext context)
+        {
+        }
+
+        public virtual void OnResume(BaseContext context)
+        {
+        }
+    }
+}

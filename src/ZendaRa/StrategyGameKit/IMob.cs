@@ -1,0 +1,9 @@
+namespace ZendaRa.StrategyGameKit
+{
+    /// <summary>
+    /// Something a raycast collider can belong to; Character is one.
+    /// </summary>
+    public interface IMob
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZendaRa.StrategyGameKit
+{
+    public interface IRaycastColliderWithIMob
+    {
+        IMob Mob { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZendaRa.StrategyGameKit
+{
+    public enum TeamType
+    {
+        Player,
+        Opponent
+    }
+}

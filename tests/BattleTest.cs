@@ -1,0 +1,221 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using ZendaRa;
+using ZendaRa.StrategyGameKit;
+
+public class BattleTest : GameTest
+{
+    private int wins;
+    private int fails;
+
+    /// <summary>Boots, loads the fight scene as the home screen does, and counts the outcome events.</summary>
+    private CharacterLoader StartBattle(params string[] team)
+    {
+        Boot();
+        if (team.Length > 0)
+        {
+            PlayerPrefsX.SetStringArray(KeyCenter.FightCandidateConfigKey, team);
+        }
+        SceneManager.LoadScene("FightScene");
+        Singleton<XJEventManager>.Instance.AddListener(XJEventType.GAME_WIN, (s, e) => wins++);
+        Singleton<XJEventManager>.Instance.AddListener(XJEventType.GAME_FAIL, (s, e) => fails++);
+        Engine.Run(0.04f);
+        return CharacterLoader.Instance;
+    }
+
+    private static Transform UI(string path)
+    {
+        GameObject root = GameObject.FindWithTag("UIRoot");
+        return root != null ? root.transform.Find(path) : null;
+    }
+
+    private static void Click(string path)
+    {
+        UI(path).GetComponent<Button>().onClick.Invoke();
+        Engine.Step();
+    }
+
+    /// <summary>Kills a unit the way Buff_ImmediatelyDie does: no blood left, then a hit.</summary>
+    private static void Kill(Character character)
+    {
+        character.Blood = 0;
+        character.CharacterHurtBox.Damage();
+    }
+
+    private static List<Character> Units(List<Character> team)
+    {
+        return team.Where(c => !c.IsBase && !c.IsLeaderPlayer).ToList();
+    }
+
+    [Fact]
+    public void ABattleStartsWithTheBasesTheHeroAndTheFirstWave()
+    {
+        CharacterLoader loader = StartBattle();
+
+        Character playerBase = loader.PlayerTeamList[0];
+        Character hero = loader.PlayerTeamList[1];
+        Character enemyBase = loader.OpponentTeamList.Single();
+        Assert.True(playerBase.IsBase);
+        Assert.True(enemyBase.IsBase);
+        Assert.True(hero.IsLeaderPlayer);
+        Assert.Equal(StrategyGameData.Instance.stageDataConfig.stageDataDictionary["1001"].statueHp, enemyBase.MaxBlood);
+        Assert.Equal(StrategyGameData.Instance.characterDataConfig.characterDataDictionary["998"].hp, playerBase.Blood);
+        Assert.True(UI("FightView").gameObject.activeInHierarchy);
+
+        // The first entry of stage 1001 is NPC 20101, count 2, one second apart, at the enemy lanes.
+        Engine.Run(1.5f);
+        List<Character> wave = Units(loader.OpponentTeamList);
+        Assert.Equal(2, wave.Count);
+        Assert.All(wave, c => Assert.Equal("20101", c.NPCData.Id));
+        Assert.All(wave, c => Assert.InRange(c.transform.position.x, 5f, 8f));
+        Assert.All(wave, c => Assert.Equal(c.NPCData.hp, c.Blood));
+    }
+
+    [Fact]
+    public void AUnitsAttackTakesBloodByTheFormulaOfItsData()
+    {
+        CharacterLoader loader = StartBattle("110");
+        Engine.Run(5.5f);
+        Character swordsman = Units(loader.PlayerTeamList).Single();
+        Assert.Equal("110", swordsman.CharacterData.Id);
+        float full = swordsman.Blood;
+
+        for (int i = 0; i < 1000 && swordsman.Blood == full; i++)
+        {
+            Engine.Step();
+        }
+        Character attacker = swordsman.DamageMovement.DamageInfo.DamageBox.Character;
+        Assert.Equal(TeamType.Opponent, attacker.TeamType);
+        List<GlobalData> global = StrategyGameData.Instance.globalDataConfig.globalDataList;
+        float d = StrategyGameData.Instance.characterDataConfig.characterDataDictionary["110"].defence * global[8].value;
+        float expected = Mathf.Round(attacker.NPCData.attack * (1f - d / (d + 1f)) + global[9].value);
+        Assert.Equal(full - expected, swordsman.Blood);
+    }
+
+    [Fact]
+    public void AUnitAtZeroBloodDiesLeavesItsTeamAndGoesBackToThePool()
+    {
+        CharacterLoader loader = StartBattle();
+        Engine.Run(0.5f);
+        Character grunt = Units(loader.OpponentTeamList).Single();
+
+        Kill(grunt);
+
+        Assert.Equal(CharacterState.DEAD, grunt.State);
+        Assert.DoesNotContain(grunt, loader.OpponentTeamList);
+        Engine.Run(6f);
+        Assert.False(grunt.gameObject.activeSelf);
+        Assert.True(grunt.isPooled);
+        Assert.Equal(0, wins + fails);
+    }
+
+    [Fact]
+    public void TheEnemyBasesDeathGivesOneWin()
+    {
+        CharacterLoader loader = StartBattle();
+        Character enemyBase = loader.OpponentTeamList[0];
+        Engine.Run(0.5f);
+
+        Kill(enemyBase);
+        Kill(FightSceneManager.Instance.MainPlayer);
+        Engine.Run(2f);
+
+        Assert.Equal(1, wins);
+        Assert.Equal(0, fails);
+        Assert.True(FightSceneManager.Instance.GameEnd);
+        Assert.True(UI("WinView").gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void TheHerosDeathGivesOneFail()
+    {
+        CharacterLoader loader = StartBattle();
+        Character hero = FightSceneManager.Instance.MainPlayer;
+        Assert.Same(loader.PlayerTeamList[1], hero);
+        Engine.Run(0.5f);
+
+        Kill(hero);
+        Kill(loader.OpponentTeamList[0]);
+        Engine.Run(2f);
+
+        Assert.Equal(CharacterState.DEAD, hero.State);
+        Assert.DoesNotContain(hero, loader.PlayerTeamList);
+        Assert.Equal(0, wins);
+        Assert.Equal(1, fails);
+        Assert.True(UI("FailView").gameObject.activeInHierarchy);
+    }
+
+    /// <summary>Starts the test scene as the editor's Play does: the scene creates the framework itself.</summary>
+    private FightViewTest StartTestScene()
+    {
+        SceneManager.LoadScene("FightScene_Test");
+        for (int i = 0; i < 500 && UI("FightViewTest") == null; i++)
+        {
+            Engine.Step();
+        }
+        Engine.Step();
+        return UI("FightViewTest").GetComponent<FightViewTest>();
+    }
+
+    [Fact]
+    public void TheTestScreenChangesTheStageAndTheTimeScale()
+    {
+        FightViewTest view = StartTestScene();
+        List<Character> firstTeam = CharacterLoader.Instance.PlayerTeamList;
+
+        view.stageIdInputField.text = "9999";
+        Click("FightViewTest/Button_stage");
+        Assert.Equal("不存在", view.stageIdInputField.text);
+        Assert.Same(firstTeam, CharacterLoader.Instance.PlayerTeamList);
+
+        view.stageIdInputField.text = "1001";
+        Click("FightViewTest/Button_stage");
+        Assert.Equal("跳关(当前: 1001)", view.stageIdText.text);
+        Engine.Run(1f);
+        Assert.NotSame(firstTeam, CharacterLoader.Instance.PlayerTeamList);
+        Assert.True(CharacterLoader.Instance.PlayerTeamList[0].IsBase);
+        Assert.True(CharacterLoader.Instance.PlayerTeamList[1].IsLeaderPlayer);
+
+        view = UI("FightViewTest").GetComponent<FightViewTest>();
+        view.timeScaleSlider.value = 2f;
+        Assert.Equal(2f, Time.timeScale);
+        Assert.Equal("TimeMachine: x2.0", view.timeScaleText.text);
+        Input.PressKey(KeyCode.DownArrow);
+        Engine.Step();
+        Assert.Equal(1.8f, Time.timeScale, 3);
+    }
+
+    [Fact]
+    public void TheTestScreensButtonsKillToggleAndShowTheOutcome()
+    {
+        FightViewTest view = StartTestScene();
+        CharacterLoader loader = CharacterLoader.Instance;
+        Engine.Run(1.5f);
+        Assert.Equal(2, Units(loader.OpponentTeamList).Count);
+
+        Click("FightViewTest/Button_killOpponent");
+        Assert.True(loader.OpponentTeamList.Single().IsBase);
+
+        // The player button spares the leader, which stands at index 1 of the team.
+        Click("FightViewTest/Button_killPlayer");
+        Assert.False(loader.PlayerTeamList[0].IsDead);
+        Assert.False(loader.PlayerTeamList[1].IsDead);
+
+        Click("FightViewTest/Button_showLine");
+        Assert.All(view.groundSliders, s => Assert.False(s.gameObject.activeSelf));
+        Click("FightViewTest/Button_showLine");
+        Assert.All(view.groundSliders, s => Assert.True(s.gameObject.activeSelf));
+
+        Click("FightViewTest/Button_showLog");
+        Assert.True(FightSceneManager.Instance.ShowDebugLog);
+        Assert.True(FightSceneManager.Instance.MainPlayer.transform.Find("Canvas/DebugLog").gameObject.activeSelf);
+
+        Kill(loader.OpponentTeamList[0]);
+        Engine.Run(2f);
+        Assert.Equal("你赢了", view.notificaitonContent.text);
+    }
+}

@@ -1,0 +1,218 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Xunit;
+using ZendaRa;
+using ZendaRa.StrategyGameKit;
+
+public class HomeTest : GameTest
+{
+    /// <summary>Boots and loads the home scene as the start does, then runs a few frames.</summary>
+    private void EnterHome()
+    {
+        Boot();
+        SMSceneManager.Instance.LoadScreen(SceneType.HOMESCENE);
+        Engine.Run(0.2f);
+    }
+
+    private static CharacterSelectItem[] Items()
+    {
+        return GameObject.Find("PlayerScroll(Clone)").GetComponentsInChildren<CharacterSelectItem>();
+    }
+
+    /// <summary>A press and release on the item's tap box, one frame apart.</summary>
+    private static void Tap(CharacterSelectItem item)
+    {
+        Vector3 screen = Camera.main.WorldToScreenPoint(item.transform.TransformPoint(new Vector3(0, 1, 0)));
+        Input.SetMouse(screen, true);
+        Engine.Step();
+        Input.SetMouse(screen, false);
+        Engine.Step();
+    }
+
+    private static GameObject View(string name)
+    {
+        Transform view = GameObject.FindWithTag("UIRoot").transform.Find(name);
+        return view != null && view.gameObject.activeInHierarchy ? view.gameObject : null;
+    }
+
+    [Fact]
+    public void BootReachesTheHomeSceneWithTheCarouselBuiltFromTheData()
+    {
+        EnterHome();
+
+        Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(SceneType.HOMESCENE, SMSceneManager.Instance.CurrentScene);
+        Assert.NotNull(GameObject.Find("bg(Clone)"));
+        Assert.NotNull(View("HomeSceneMainMenuView"));
+        List<CharacterData> shown = StrategyGameData.Instance.characterDataConfig.characterDataList.Where(c => c.isMianViewDisplay).ToList();
+        CharacterSelectItem[] items = Items();
+        Assert.Equal(shown.Select(c => c.Id).OrderBy(id => id), items.Select(i => i.CharacterId).OrderBy(id => id));
+        foreach (CharacterSelectItem item in items)
+        {
+            Assert.Equal(StrategyGameData.Instance.characterDataConfig.characterDataDictionary[item.CharacterId].Unlock, item.isUnlock);
+        }
+        Assert.Contains(items, i => i.isUnlock);
+        Assert.Contains(items, i => !i.isUnlock);
+    }
+
+    [Fact]
+    public void ATapOnALockedCharacterOpensTheUnlockScreen()
+    {
+        EnterHome();
+        CharacterSelectItem locked = Items().First(i => !i.isUnlock);
+
+        Tap(locked);
+        Engine.Run(0.6f);
+        Assert.Null(View("UnlockPlayerView"));
+        Tap(locked);
+
+        Assert.NotNull(View("UnlockPlayerView"));
+        Assert.Equal(locked.CharacterId, UnlockPlayerContext.ID);
+        Assert.True(HomeSceneMainMenuView.Instance.isStopRaycast);
+    }
+
+    [Fact]
+    public void TheSceneTransitionSetsCurrentSceneAndLastScene()
+    {
+        EnterHome();
+
+        SMSceneManager.Instance.LoadScreen(SceneType.FIGHTSCENE);
+        Assert.Equal(SceneType.FIGHTSCENE, SMSceneManager.Instance.CurrentScene);
+        Assert.Equal(SceneType.HOMESCENE, SMSceneManager.Instance.LastScene);
+        Engine.Run(0.2f);
+        Assert.Equal("FightScene", SceneManager.GetActiveScene().name);
+
+        SMSceneManager.Instance.LoadScreen(SceneType.HOMESCENE);
+        Assert.Equal(SceneType.HOMESCENE, SMSceneManager.Instance.CurrentScene);
+        Assert.Equal(SceneType.FIGHTSCENE, SMSceneManager.Instance.LastScene);
+        Engine.Run(0.2f);
+        Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void TheGuideStartsFromItsDataAndRunsTheCarouselStep()
+    {
+        // The guide data the framework is about to load (Resources keeps one object per path).
+        StrategyGameData data = Resources.Load<StrategyGameData>("Data/StrategyGameData");
+        data.guideDataConfig.guideDataList = new List<GuideData>
+        {
+            new GuideData { ID = "11001", NextID = "12001", haveAMask = true },
+            new GuideData { ID = "12001", NextID = "12002", AreaName = "Mx107(Clone)" },
+            new GuideData { ID = "12002", haveAConverstation = true, converstationContext = "12002" }
+        };
+        EnterHome();
+
+        Assert.NotNull(GuideView_.Instance);
+        Assert.False(GuideManager.GuideStarts);
+        GuideView_.Instance.OnPointerClick(new PointerEventData(null));
+        Engine.Run(0.6f);
+
+        Assert.True(PlayerPrefs.HasKey("11001"));
+        Assert.True(PlayerPrefs.HasKey("12001"));
+        CharacterSelectItem centred = Items().First(i => Mathf.Abs(i.transform.position.x) < 0.01f);
+        Assert.Equal("Mx107(Clone)", centred.name);
+        Assert.Equal("12002", GameObject.Find("UIRoot/GuideView_/Conversation/Text").GetComponent<UnityEngine.UI.Text>().text);
+
+        GuideView_.Instance.OnPointerClick(new PointerEventData(null));
+        Engine.Step();
+        Assert.Null(GuideView_.Instance);
+        Assert.True(PlayerPrefs.HasKey("12002"));
+    }
+
+    [Fact]
+    public void EachMainMenuButtonOpensItsScreenAndATapOnItsMaskClosesIt()
+    {
+        EnterHome();
+        string[,] buttons = { { "Fight", "FightCharacterSelectView" }, { "Sign", "SignView" }, { "UpgradeCore", "UpgradeCoreView" }, { "AdsReward", "AdsRewardView" } };
+        for (int i = 0; i < buttons.GetLength(0); i++)
+        {
+            GameObject.Find("UIRoot/HomeSceneMainMenuView/" + buttons[i, 0]).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Engine.Step();
+            Assert.NotNull(View(buttons[i, 1]));
+            Assert.Equal(buttons[i, 1], ContextManager.Instance.PeekStackTopView());
+            Assert.True(HomeSceneMainMenuView.Instance.isStopRaycast);
+
+            View(buttons[i, 1]).GetComponent<UIMask>().OnPointerClick(new PointerEventData(null));
+            Engine.Step();
+            Assert.Equal("HomeSceneMainMenuView", ContextManager.Instance.PeekStackTopView());
+            Assert.False(HomeSceneMainMenuView.Instance.isStopRaycast);
+        }
+    }
+
+    [Fact]
+    public void TheRateUsPromptOpensOnTheHomeScreenOnceTheLaunchCountReachesIt()
+    {
+        PlayerPrefs.SetInt(ZendaRaFramework.KEY_ALLOW_RATE_US, 14);
+        EnterHome();
+
+        Assert.True(ZendaRaFramework.Instance.AllowRateUsPopup);
+        Assert.NotNull(View("RateUsView"));
+        Assert.Equal("RateUsView", ContextManager.Instance.PeekStackTopView());
+    }
+
+    private static CharacterSelectItem Centred()
+    {
+        return Items().First(i => Mathf.Abs(i.transform.position.x) < 0.01f);
+    }
+
+    private static void Swipe()
+    {
+        Input.SetMouse(new Vector3(900, 400, 0), true);
+        Engine.Step();
+        Input.SetMouse(new Vector3(1040, 400, 0), true);
+        Engine.Step();
+        Input.SetMouse(new Vector3(1040, 400, 0), false);
+        Engine.Run(0.6f);
+    }
+
+    [Fact]
+    public void ASwipeScrollsTheCarouselUnlessAScreenIsOpen()
+    {
+        EnterHome();
+        CharacterSelectItem first = Centred();
+
+        GameObject.Find("UIRoot/HomeSceneMainMenuView/Sign").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Swipe();
+        Assert.Same(first, Centred());
+
+        ContextManager.Instance.Pop();
+        Swipe();
+        Assert.NotSame(first, Centred());
+    }
+
+    [Fact]
+    public void EscapeOpensTheQuitDialog()
+    {
+        EnterHome();
+
+        Input.PressKey(KeyCode.Escape);
+        Engine.Step();
+
+        Assert.NotNull(View("QuitGameView"));
+        Assert.Equal("QuitGameView", ContextManager.Instance.PeekStackTopView());
+    }
+
+    [Fact]
+    public void FailViewsRefightGoesToTheFightSceneAndItsOtherButtonsComeHomeWithTheirMode()
+    {
+        EnterHome();
+        string[,] buttons = { { "ButtonRefight", "FightScene" }, { "FailViewBG/ButtonUpgrade", "HomeScene" }, { "ButtonQuit", "HomeScene" }, { "FailViewBG/ButtonSwitchPlayer", "HomeScene" } };
+        EnterHomeSceneMode[] modes = { HomeSceneManager.enterHomeSceneMode, EnterHomeSceneMode.HomeView_Character, EnterHomeSceneMode.HomeView_Map, EnterHomeSceneMode.HomeView };
+        for (int i = 0; i < buttons.GetLength(0); i++)
+        {
+            SMSceneManager.Instance.LoadScreen(SceneType.FIGHTSCENE);
+            Engine.Run(0.2f);
+            Assert.Equal("FightScene", SceneManager.GetActiveScene().name);
+            ContextManager.Instance.Push(new FailContext());
+            View("FailView").transform.Find(buttons[i, 0]).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Engine.Run(0.2f);
+
+            Assert.Equal(buttons[i, 1], SceneManager.GetActiveScene().name);
+            Assert.Equal(modes[i], HomeSceneManager.enterHomeSceneMode);
+            Assert.Equal(1f, Time.timeScale);
+        }
+    }
+}
