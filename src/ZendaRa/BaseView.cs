@@ -4,7 +4,7 @@ namespace ZendaRa
 {
     /// <summary>
     /// A screen's component. ContextManager calls InitOnce once per view object, before its first
-    /// OnEnter; the other calls follow the stack. The base calls do nothing.
+    /// OnEnter; the other calls follow the stack. The base OnEnter shows the view and OnExit hides it.
     /// </summary>
     public class BaseView : MonoBehaviour
     {
@@ -19,10 +19,12 @@ namespace ZendaRa
 
         public virtual void OnEnter(BaseContext context)
         {
+            gameObject.SetActive(true);
         }
 
         public virtual void OnExit(BaseContext context)
         {
+            gameObject.SetActive(false);
         }
 
         public virtual void OnPause(BaseContext context)
