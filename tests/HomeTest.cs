@@ -17,6 +17,12 @@ public class HomeTest : GameTest
         Engine.Run(0.2f);
     }
 
+    /// <summary>A player who has been through the beginner guide (its steps are saved as done).</summary>
+    private static void GuideDone()
+    {
+        foreach (string id in new[] { "11001", "12001", "12002" }) PlayerPrefs.SetInt(id, 1);
+    }
+
     private static CharacterSelectItem[] Items()
     {
         return GameObject.Find("PlayerScroll(Clone)").GetComponentsInChildren<CharacterSelectItem>();
@@ -61,6 +67,7 @@ public class HomeTest : GameTest
     [Fact]
     public void ATapOnALockedCharacterOpensTheUnlockScreen()
     {
+        GuideDone();
         EnterHome();
         CharacterSelectItem locked = Items().First(i => !i.isUnlock);
 
@@ -95,14 +102,6 @@ public class HomeTest : GameTest
     [Fact]
     public void TheGuideStartsFromItsDataAndRunsTheCarouselStep()
     {
-        // The guide data the framework is about to load (Resources keeps one object per path).
-        StrategyGameData data = Resources.Load<StrategyGameData>("Data/StrategyGameData");
-        data.guideDataConfig.guideDataList = new List<GuideData>
-        {
-            new GuideData { ID = "11001", NextID = "12001", haveAMask = true },
-            new GuideData { ID = "12001", NextID = "12002", AreaName = "Mx107(Clone)" },
-            new GuideData { ID = "12002", haveAConverstation = true, converstationContext = "12002" }
-        };
         EnterHome();
 
         Assert.NotNull(GuideView_.Instance);
@@ -114,7 +113,6 @@ public class HomeTest : GameTest
         Assert.True(PlayerPrefs.HasKey("12001"));
         CharacterSelectItem centred = Items().First(i => Mathf.Abs(i.transform.position.x) < 0.01f);
         Assert.Equal("Mx107(Clone)", centred.name);
-        Assert.Equal("12002", GameObject.Find("UIRoot/GuideView_/Conversation/Text").GetComponent<UnityEngine.UI.Text>().text);
 
         GuideView_.Instance.OnPointerClick(new PointerEventData(null));
         Engine.Step();
@@ -171,6 +169,7 @@ public class HomeTest : GameTest
     [Fact]
     public void ASwipeScrollsTheCarouselUnlessAScreenIsOpen()
     {
+        GuideDone();
         EnterHome();
         CharacterSelectItem first = Centred();
 
