@@ -153,7 +153,7 @@ public class DropPackManager : MonoBehaviour {
 			// The landing offset is a random angle and distance within radius. The y term is
 			// halved, so the spread is an ellipse up to 0.6 wide and 0.3 high.
 			ran2 = Random.Range(0f, radius);
-			if(dropItem.cashType == GameCashType.Gem){
+			if(dropItem.cashType == GameCashType.DIAMOND){
 				dropItemObject = ResourceManager.Instance.GetObjectFromPool("Particle/Prefab/zuanshi");
 				AudioManager.Instance.PlayTone("diaoluozuanshi");
 			}
@@ -210,7 +210,7 @@ public class DropPackManager : MonoBehaviour {
 					//坐标计算
 					ran1 = Random.Range(0f, 2 * Mathf.PI);
 					ran2 = Random.Range(0f, radius);
-					if(packageData.dropItemList[i].cashType == GameCashType.Gem){
+					if(packageData.dropItemList[i].cashType == GameCashType.DIAMOND){
 						dropItemObject = ResourceManager.Instance.GetObjectFromPool("Prefab/Particle/prefab/ui/zuanshi");
 						AudioManager.Instance.PlayTone("diaoluozuanshi");
 					}

@@ -65,6 +65,7 @@ public class BattleTest : GameTest
         Assert.Equal(StrategyGameData.Instance.stageDataConfig.stageDataDictionary["1001"].statueHp, enemyBase.MaxBlood);
         Assert.Equal(StrategyGameData.Instance.characterDataConfig.characterDataDictionary["998"].hp, playerBase.Blood);
         Assert.True(UI("FightView").gameObject.activeInHierarchy);
+        Assert.False(UI("FightView/Button_stop").gameObject.activeSelf, "the pause button waits for guide step 17001");
 
         // The first entry of stage 1001 is NPC 20101, count 2, one second apart, at the enemy lanes.
         Engine.Run(1.5f);
@@ -73,6 +74,16 @@ public class BattleTest : GameTest
         Assert.All(wave, c => Assert.Equal("20101", c.NPCData.Id));
         Assert.All(wave, c => Assert.InRange(c.transform.position.x, 5f, 8f));
         Assert.All(wave, c => Assert.Equal(c.NPCData.hp, c.Blood));
+    }
+
+    [Fact]
+    public void ThePauseButtonShowsOnceTheGuideHasPassedStep17001AndOpensThePause()
+    {
+        PlayerPrefs.SetInt("17001", 1);
+        StartBattle();
+        Click("FightView/Button_stop");
+        Assert.True(UI("PauseView").gameObject.activeInHierarchy);
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]
