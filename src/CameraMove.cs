@@ -1,13 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// The battle camera's movement; PauseMove stops it (when the leader dies).
+/// The battle camera; the leader's death calls PauseMove.
 /// </summary>
 public class CameraMove : MonoBehaviour
 {
     public static CameraMove Instance;
-
-    private bool isPaused;
 
     private void Awake()
     {
@@ -19,8 +17,10 @@ public class CameraMove : MonoBehaviour
         Instance = null;
     }
 
+    /// <summary>
+    /// The camera does not move here, so there is nothing to stop.
+    /// </summary>
     public void PauseMove()
     {
-        isPaused = true;
     }
 }

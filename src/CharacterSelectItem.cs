@@ -11,22 +11,19 @@ public class CharacterSelectItem : MonoBehaviour
     public SelectItemType itemType;
     public int sortId;
     public bool isUnlock;
-    private int itemIndex;
-    private string characterId;
-
     /// <summary>
     /// Position in the carousel's item list.
     /// </summary>
-    public int ItemIndex { get { return itemIndex; } set { itemIndex = value; } }
+    public int ItemIndex { get; set; }
 
-    public string CharacterId { get { return characterId; } }
+    public string CharacterId { get; private set; }
 
     public void Init(SelectItemType itemType, int itemIndex, int sortId, string characterId, bool isUnlock)
     {
         this.itemType = itemType;
-        this.itemIndex = itemIndex;
+        ItemIndex = itemIndex;
         this.sortId = sortId;
-        this.characterId = characterId;
+        CharacterId = characterId;
         this.isUnlock = isUnlock;
         BoxCollider2D box = gameObject.AddComponent<BoxCollider2D>();
         box.offset = new Vector2(0, 1);

@@ -9,22 +9,8 @@ namespace ZendaRa
     /// Object pools keyed by resource path. Exists before the framework (lazy Instance), and
     /// ClearPool is called at each scene start.
     /// </summary>
-    public class ResourceManager
+    public class ResourceManager : Singleton<ResourceManager>
     {
-        private static ResourceManager instance;
-
-        public static ResourceManager Instance
-        {
-            get
-            {
-                if (instance == null)
-                {
-                    instance = new ResourceManager();
-                }
-                return instance;
-            }
-        }
-
         private Dictionary<string, List<GameObject>> pools = new Dictionary<string, List<GameObject>>();
 
         private Dictionary<GameObject, string> objectPaths = new Dictionary<GameObject, string>(ReferenceEqualityComparer.Instance);

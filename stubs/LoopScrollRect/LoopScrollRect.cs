@@ -9,7 +9,6 @@ namespace UnityEngine.UI
     public class LoopScrollPrefabSource
     {
         public string prefabName;
-        public int poolSize = 5;
     }
 
     public class LoopScrollRect : ScrollRect

@@ -17,11 +17,7 @@ namespace Spine
         public bool loop;
         public float timeScale = 1f;
         public float trackTime;
-        public float startTime;  // Time.time when the entry was set
 
-        public Animation Animation { get { return animation; } }
-        public bool Loop { get { return loop; } set { loop = value; } }
-        public float TrackTime { get { return trackTime; } set { trackTime = value; } }
         // True once the animation has played for its duration (at the end of each loop for looping ones).
         public bool IsComplete { get { return trackTime >= animation.duration; } }
     }
@@ -36,7 +32,7 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, Animation animation, bool loop)
         {
             while (tracks.Count <= trackIndex) tracks.Add(null);
-            var entry = new TrackEntry { animation = animation, loop = loop, startTime = UnityEngine.Time.time };
+            var entry = new TrackEntry { animation = animation, loop = loop };
             tracks[trackIndex] = entry;
             return entry;
         }
@@ -64,6 +60,5 @@ namespace Spine
         public Skeleton(string skinName) { if (!string.IsNullOrEmpty(skinName)) Skin = new Skin(skinName); }
         public void SetSkin(string skinName) { Skin = new Skin(skinName); }
         public void SetSlotsToSetupPose() { }
-        public void SetToSetupPose() { }
     }
 }

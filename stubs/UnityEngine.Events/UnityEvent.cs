@@ -18,10 +18,6 @@ namespace UnityEngine.Events
             persistentCalls.Add(new KeyValuePair<Object, string>(target, methodName));
         }
 
-        public int GetPersistentEventCount() { return persistentCalls.Count; }
-        public Object GetPersistentTarget(int index) { return persistentCalls[index].Key; }
-        public string GetPersistentMethodName(int index) { return persistentCalls[index].Value; }
-
         // For Instantiate: the clone gets the source's persistent calls with each target passed through remap
         // (so references into the cloned hierarchy point at the clone) and no runtime listeners, as in Unity.
         internal void CopyPersistentCallsFrom(UnityEventBase source, Func<Object, Object> remap)

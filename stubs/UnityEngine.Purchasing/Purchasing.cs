@@ -75,8 +75,6 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; private set; }
         public bool availableToPurchase { get; private set; }
-        public string transactionID { get; internal set; }
-        public bool hasReceipt { get { return transactionID != null; } }
         internal Product(ProductDefinition definition, ProductMetadata metadata) { this.definition = definition; this.metadata = metadata; availableToPurchase = true; }
     }
 
@@ -137,7 +135,6 @@ namespace UnityEngine.Purchasing
                 if (approveNext)
                 {
                     approveNext = false;
-                    product.transactionID = Guid.NewGuid().ToString();
                     Debug.Log("[IAP] purchase approved: " + product.definition.id);
                     listener.ProcessPurchase(new PurchaseEventArgs(product));
                 }

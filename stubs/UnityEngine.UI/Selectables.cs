@@ -8,7 +8,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public Graphic targetGraphic;
-        public bool interactable = true;
         // As in Unity, the target graphic seen as an Image; the editor sets it to the Image beside the Selectable.
         public Image image
         {

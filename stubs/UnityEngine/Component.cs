@@ -28,7 +28,6 @@ namespace UnityEngine
     {
         internal bool enabledValue = true;
         public bool enabled { get { return enabledValue; } set { Engine.SetEnabled(this, value); } }
-        public bool isActiveAndEnabled { get { return enabledValue && go != null && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

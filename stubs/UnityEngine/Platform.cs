@@ -9,7 +9,7 @@ namespace UnityEngine
     // Fixed frame step (Engine.FrameStep), never the wall clock.
     public static class Time
     {
-        internal static double timeD, fixedTimeD, unscaledD;
+        internal static double timeD, fixedTimeD;
         internal static bool inFixed;
         private static float dt = Engine.FrameStep, scale = 1f;
 
@@ -26,8 +26,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get { return Engine.FrameStep; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float time { get { return (float)Now; } }
-        public static float unscaledTime { get { return (float)unscaledD; } }
-        public static float realtimeSinceStartup { get { return (float)unscaledD; } }
         public static int frameCount { get; private set; }
         internal static double Now { get { return inFixed ? fixedTimeD : timeD; } }
 
@@ -36,12 +34,11 @@ namespace UnityEngine
             frameCount++;
             dt = Engine.FrameStep * scale;
             timeD += dt;
-            unscaledD += Engine.FrameStep;
         }
 
         internal static void ResetClock()
         {
-            timeD = fixedTimeD = unscaledD = 0;
+            timeD = fixedTimeD = 0;
             inFixed = false;
             scale = 1f;
             dt = Engine.FrameStep;
@@ -77,14 +74,12 @@ namespace UnityEngine
     // Fed by the host and tests: PressKey (down during the next frame) and SetMouse. There are no touches.
     public static class Input
     {
-        private static HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        private static HashSet<KeyCode> pending = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         private static Vector3 mouse;
         private static bool held, pressedSince, releasedSince, downFrame, upFrame;
 
         public static Vector3 mousePosition { get { return mouse; } }
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static bool GetMouseButton(int button) { return button == 0 && (held || downFrame); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && downFrame; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && upFrame; }
@@ -102,7 +97,6 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            up = down;
             down = pending;
             pending = new HashSet<KeyCode>();
             downFrame = pressedSince; upFrame = releasedSince;
@@ -111,7 +105,7 @@ namespace UnityEngine
 
         internal static void ResetState()
         {
-            pending.Clear(); down.Clear(); up.Clear();
+            pending.Clear(); down.Clear();
             mouse = Vector3.zero;
             held = pressedSince = releasedSince = downFrame = upFrame = false;
         }
@@ -148,20 +142,18 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         private static Dictionary<string, int> ints;
-        private static Dictionary<string, float> floats;
         private static Dictionary<string, string> strings;
 
         private static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
         internal static void Load()
         {
-            ints = new Dictionary<string, int>(); floats = new Dictionary<string, float>(); strings = new Dictionary<string, string>();
+            ints = new Dictionary<string, int>(); strings = new Dictionary<string, string>();
             if (!File.Exists(FilePath)) return;
             using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(FilePath)))
             {
                 JsonElement e;
                 if (doc.RootElement.TryGetProperty("ints", out e)) foreach (JsonProperty p in e.EnumerateObject()) ints[p.Name] = p.Value.GetInt32();
-                if (doc.RootElement.TryGetProperty("floats", out e)) foreach (JsonProperty p in e.EnumerateObject()) floats[p.Name] = p.Value.GetSingle();
                 if (doc.RootElement.TryGetProperty("strings", out e)) foreach (JsonProperty p in e.EnumerateObject()) strings[p.Name] = p.Value.GetString();
             }
         }
@@ -171,20 +163,17 @@ namespace UnityEngine
         public static void Save()
         {
             Loaded();
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(new { ints, floats, strings }, new JsonSerializerOptions { WriteIndented = true }));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(new { ints, strings }, new JsonSerializerOptions { WriteIndented = true }));
         }
 
-        private static void Remove(string key) { ints.Remove(key); floats.Remove(key); strings.Remove(key); }
+        private static void Remove(string key) { ints.Remove(key); strings.Remove(key); }
 
         public static int GetInt(string key, int defaultValue = 0) { Loaded(); return ints.TryGetValue(key, out int v) ? v : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { Loaded(); return floats.TryGetValue(key, out float v) ? v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { Loaded(); return strings.TryGetValue(key, out string v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { Loaded(); Remove(key); ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { Loaded(); Remove(key); floats[key] = value; Save(); }
         public static void SetString(string key, string value) { Loaded(); Remove(key); strings[key] = value; Save(); }
-        public static bool HasKey(string key) { Loaded(); return ints.ContainsKey(key) || floats.ContainsKey(key) || strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Loaded(); Remove(key); Save(); }
-        public static void DeleteAll() { Loaded(); ints.Clear(); floats.Clear(); strings.Clear(); Save(); }
+        public static bool HasKey(string key) { Loaded(); return ints.ContainsKey(key) || strings.ContainsKey(key); }
+        public static void DeleteAll() { Loaded(); ints.Clear(); strings.Clear(); Save(); }
     }
 
     public struct LayerMask
@@ -195,7 +184,6 @@ namespace UnityEngine
         public static implicit operator LayerMask(int i) { return new LayerMask { mask = i }; }
 
         public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(ProjectSettings.Current.layers, layerName); }
-        public static string LayerToName(int layer) { string[] l = ProjectSettings.Current.layers; return layer >= 0 && layer < l.Length ? l[layer] : ""; }
         public static int GetMask(params string[] layerNames)
         {
             int m = 0;

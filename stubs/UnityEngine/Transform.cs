@@ -19,7 +19,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
         public Quaternion localRotation { get { return lr; } set { lr = value; } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
-        public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -112,7 +111,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() { return parentT != null ? parentT.children.IndexOf(this) : go.rootScene != null ? go.rootScene.roots.IndexOf(go) : 0; }
         public void SetSiblingIndex(int index)
         {
             if (parentT == null) return;
@@ -130,8 +128,6 @@ namespace UnityEngine
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 offsetMin;
         public Vector2 offsetMax;
-        public Vector2 sizeDelta = new Vector2(100f, 100f);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
         internal RectTransform() { }
     }
 }

@@ -9,15 +9,9 @@ namespace ZendaRa.StrategyGameKit
     /// </summary>
     public class BuffSystem
     {
-        private static BuffSystem instance;
-
         public static BuffSystem GetInstance()
         {
-            if (instance == null)
-            {
-                instance = new BuffSystem();
-            }
-            return instance;
+            return Singleton<BuffSystem>.Instance;
         }
 
         public void AddSingleBuff(BuffInfo buffInfo, Character causer, Character goal)
