@@ -258,8 +258,8 @@ public class FightSceneManager : MonoBehaviour
 	{
 		for (int i = 1, length = CharacterLoader.Instance.PlayerTeamList.Count ; i < length ; i ++) 
 		{
-			if( CharacterLoader.Instance.PlayerTeamList[1].IsLeaderPlayer == false)
-			CharacterLoader.Instance.PlayerTeamList[1].State = CharacterState.DEAD;
+			if( CharacterLoader.Instance.PlayerTeamList[length - i].IsLeaderPlayer == false)
+			CharacterLoader.Instance.PlayerTeamList[length - i].State = CharacterState.DEAD;
 		}
 	}
 

@@ -205,14 +205,20 @@ public class BattleTest : GameTest
     {
         FightViewTest view = StartTestScene();
         CharacterLoader loader = CharacterLoader.Instance;
+        Assert.Equal(0f, GameObject.FindWithTag("UIRoot").GetComponent<CanvasScaler>().matchWidthOrHeight);
         Engine.Run(1.5f);
         Assert.Equal(2, Units(loader.OpponentTeamList).Count);
 
         Click("FightViewTest/Button_killOpponent");
         Assert.True(loader.OpponentTeamList.Single().IsBase);
 
-        // The player button spares the leader, which stands at index 1 of the team.
+        // The player button kills every teammate and spares the leader and the base.
+        Engine.Run(10f);
+        List<Character> teammates = Units(loader.PlayerTeamList);
+        Assert.True(teammates.Count > 1);
         Click("FightViewTest/Button_killPlayer");
+        Assert.All(teammates, c => Assert.True(c.IsDead));
+        Assert.Equal(2, loader.PlayerTeamList.Count);
         Assert.False(loader.PlayerTeamList[0].IsDead);
         Assert.False(loader.PlayerTeamList[1].IsDead);
 
