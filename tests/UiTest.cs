@@ -253,4 +253,96 @@ public class UiTest : GameTest
         Assert.Null(Stack.PeekStackTopView());
         Assert.False(Shown("UIRoot/QuitGameView"));
     }
+
+    [Fact]
+    public void AShopPurchaseDeclinedGivesNothingAndApprovedGivesItsDiamondsAndTheFirstPurchaseBonusOnce()
+    {
+        OpenUi();
+        StrategyGameProfile profile = StrategyGameData.Instance.profile;
+        int gold = profile.Gold, diamond = profile.Diamond;
+        int rowDiamonds = StrategyGameData.Instance.rechargeDataConfig.rechargeDataList.Find(r => r.rechargeId == "diamond_1").diamondCount;
+        FirstPurchaseData first = StrategyGameData.Instance.firstPurchaseDataConfig.firstPurchaseDataDictionary["first_purchase"];
+        Stack.Push(new BuyCoinContext());
+        Click("UIRoot/Shop/bg/items/diamond_1");
+        Assert.Equal(diamond, profile.Diamond);
+
+        UnityEngine.Purchasing.UnityPurchasing.ApproveNextPurchaseForTest();
+        Click("UIRoot/Shop/bg/items/diamond_1");
+        Assert.Equal(diamond + rowDiamonds, profile.Diamond);
+
+        UnityEngine.Purchasing.UnityPurchasing.ApproveNextPurchaseForTest();
+        Click("UIRoot/Shop/bg/items/first_purchase");
+        Assert.Equal(gold + first.gold, profile.Gold);
+        Assert.Equal(diamond + rowDiamonds + first.diamond, profile.Diamond);
+        Assert.False(Shown("UIRoot/Shop/bg/items/first_purchase"));
+        UnityEngine.Purchasing.UnityPurchasing.ApproveNextPurchaseForTest();
+        PluginManager.Instance.BuyProduct("first_purchase");
+        Assert.Equal(gold + first.gold, profile.Gold);
+    }
+
+    [Fact]
+    public void ALotterySpinCostsItsPriceAndGivesGoldInTheDrawnRowsRangeAndTooFewDiamondsAreRefused()
+    {
+        OpenUi();
+        StrategyGameProfile profile = StrategyGameData.Instance.profile;
+        profile.Diamond = (int)StrategyGameData.Instance.globalDataConfig.globalDataDictionary["114"].value;
+        int gold = profile.Gold;
+        Stack.Push(new AcitivityContext());
+        Click("UIRoot/AcitivityView/bg/Button_spin");
+        Assert.Equal(0, profile.Diamond);
+        Engine.Run(3.5f);
+        Assert.Equal("AcitivityConfirmView", Stack.PeekStackTopView());
+        int row = View("AcitivityView").GetComponentInChildren<ScrollPanel>().selectItemIndex;
+        Diamond2GoldData drawn = StrategyGameData.Instance.diamond2GoldDataConfig.diamond2GoldDataList[row];
+        int won = profile.Gold - gold;
+        Assert.InRange(won, drawn.goldRandomMin, drawn.goldRandomMax);
+        Assert.Equal("+" + won, TextAt("UIRoot/AcitivityConfirmView/bg/gold"));
+        Click("UIRoot/AcitivityConfirmView/bg/Button_confirm");
+
+        Click("UIRoot/AcitivityView/bg/Button_spin");
+        Assert.Equal(gold + won, profile.Gold);
+        Assert.Equal("CommonTipView", Stack.PeekStackTopView());
+    }
+
+    [Fact]
+    public void TheSignInGivesTodaysRewardOnceADayAndItsClaimSurvivesARestart()
+    {
+        OpenUi();
+        List<SignInData> days = StrategyGameData.Instance.signInDataList;
+        int gold = StrategyGameData.Instance.profile.Gold, diamond = StrategyGameData.Instance.profile.Diamond;
+        Stack.Push(new SignContext());
+        Assert.Equal("Claim", TextAt("UIRoot/SignView/bg/Button_claim/Text"));
+        Click("UIRoot/SignView/bg/Button_claim");
+        Click("UIRoot/SignView/bg/Button_claim");
+        Assert.Equal(gold + days[0].goldCount, StrategyGameData.Instance.profile.Gold);
+        Assert.True(Shown("UIRoot/SignView/bg/days/day1/claimed"));
+        Assert.Equal("Claimed today", TextAt("UIRoot/SignView/bg/Button_claim/Text"));
+
+        Engine.Reset();
+        OpenUi();
+        Stack.Push(new SignContext());
+        Click("UIRoot/SignView/bg/Button_claim");
+        Assert.Equal(gold + days[0].goldCount, StrategyGameData.Instance.profile.Gold);
+        Assert.Equal("Claimed today", TextAt("UIRoot/SignView/bg/Button_claim/Text"));
+
+        TimeManager.Instance.TimeStamp += 24 * 3600;
+        Click("UIRoot/SignView/bg/Button_claim");
+        Assert.Equal(diamond + days[1].diamondCount, StrategyGameData.Instance.profile.Diamond);
+        Assert.True(Shown("UIRoot/SignView/bg/days/day2/claimed"));
+    }
+
+    [Fact]
+    public void TheAdRewardPageShowsTheCreditsAndAWatchedAdAddsOne()
+    {
+        OpenUi();
+        int ends = 0;
+        Singleton<XJEventManager>.Instance.AddListener(XJEventType.WATCHADS_END, (s, e) => ends++);
+        Stack.Push(new AdsRewardContext());
+        Engine.Step();
+        Assert.Equal("0", TextAt("UIRoot/AdsRewardView/bg/count"));
+        Click("UIRoot/AdsRewardView/bg/Button_watch");
+        Assert.Equal("1", TextAt("UIRoot/AdsRewardView/bg/count"));
+        Assert.Equal(1, StrategyGameData.Instance.profile.AdsCount);
+        Assert.Equal(1, ends);
+    }
 }

@@ -1,10 +1,12 @@
 using System;
 using UnityEngine;
+using ZendaRa.StrategyGameKit;
 
 namespace ZendaRa
 {
     /// <summary>
-    /// Listens for purchase results (IAP_EVENT) and logs them.
+    /// Listens for purchase results (IAP_EVENT) and gives the goods the data ties to a bought
+    /// product: the diamonds of its recharge row, and the first-purchase bonus once.
     /// </summary>
     [DisallowMultipleComponent]
     public class IapResultManager : MonoBehaviour
@@ -28,6 +30,26 @@ namespace ZendaRa
                 return;
             }
             Debug.Log("IAP: " + args.ProductId + (args.Success ? " purchased" : " failed"));
+            if (!args.Success)
+            {
+                return;
+            }
+            StrategyGameProfile profile = StrategyGameData.Instance.profile;
+            foreach (RechargeData data in StrategyGameData.Instance.rechargeDataConfig.rechargeDataList)
+            {
+                if (data.rechargeId == args.ProductId)
+                {
+                    profile.Diamond += data.diamondCount;
+                }
+            }
+            FirstPurchaseData first;
+            if (StrategyGameData.Instance.firstPurchaseDataConfig.firstPurchaseDataDictionary.TryGetValue(args.ProductId, out first)
+                && !PlayerPrefs.HasKey(KeyCenter.FIRST_PURCHASE_IS_OVER))
+            {
+                PlayerPrefs.SetInt(KeyCenter.FIRST_PURCHASE_IS_OVER, 1);
+                profile.Gold += first.gold;
+                profile.Diamond += first.diamond;
+            }
         }
     }
 }

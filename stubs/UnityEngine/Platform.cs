@@ -27,6 +27,7 @@ namespace UnityEngine
         public static float fixedDeltaTime { get { return 0.02f; } }
         public static float time { get { return (float)Now; } }
         public static int frameCount { get; private set; }
+        public static float realtimeSinceStartup { get { return frameCount * Engine.FrameStep; } }
         internal static double Now { get { return inFixed ? fixedTimeD : timeD; } }
 
         internal static void BeginFrame()
