@@ -74,7 +74,7 @@ public static class Program
 
     static void Print(Transform t, int depth)
     {
-        if (!t.gameObject.activeSelf) return;
+        if (!t.gameObject.activeSelf || t.localScale == Vector3.zero) return;
         Text text = t.GetComponent<Text>();
         Console.WriteLine(new string(' ', depth * 2) + t.name + (text != null ? ": \"" + text.text + "\"" : ""));
         foreach (Transform child in t) Print(child, depth + 1);

@@ -216,4 +216,75 @@ public class HomeTest : GameTest
             Assert.Equal(1f, Time.timeScale);
         }
     }
+
+    private static void Click(string path)
+    {
+        GameObject.Find("UIRoot/" + path).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Engine.Step();
+    }
+
+    [Fact]
+    public void FightOpensTheTeamSelectionWhoseStartPlaysTheNextStageWithTheChosenTeam()
+    {
+        GuideDone();
+        PlayerPrefs.SetInt("CurrentCombatCharacterSlotId", 2);
+        EnterHome();
+        StrategyGameData.Instance.characterDataConfig.characterDataDictionary["111"].Unlock = true;
+        StrategyGameData.Instance.currentStageId = null;
+
+        Click("HomeSceneMainMenuView/Fight");
+        string v = "FightCharacterSelectView/";
+        Click(v + "box_player/201/button_player");
+        Assert.Equal(FightCharacterSelectItem.FightCharacterSelectItemStatus.Locked, GameObject.Find("UIRoot/" + v + "box_player/201").GetComponent<FightCharacterSelectItem>().Status);
+        Click(v + "box_player/111/button_player");
+        Click(v + "box_skill/10001/button_player");
+        Assert.Equal(FightCharacterSelectItem.FightCharacterSelectItemStatus.Selected, GameObject.Find("UIRoot/" + v + "box_player/111").GetComponent<FightCharacterSelectItem>().Status);
+        Click(v + "Start");
+        Engine.Run(0.2f);
+
+        Assert.Equal("FightScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(GameMode.Stage, StrategyGameData.Instance.currentGameMode);
+        Assert.Equal("1001", StrategyGameData.Instance.currentStageId);
+        Assert.Equal(new[] { "110", "111" }, PlayerPrefsX.GetStringArray(KeyCenter.FightCandidateConfigKey));
+        Assert.True(StrategyGameData.Instance.characterDataConfig.characterDataDictionary["111"].InTeam);
+        Assert.Equal(new[] { "10000", "10002" }, GameObject.Find("UIRoot/FightView/box_skill/box").GetComponentsInChildren<CombatSkillItem>().Select(i => i.GetSkillId()).OrderBy(id => id));
+        Engine.Run(7.5f);
+        Assert.Equal(new[] { "110", "111" }, CharacterLoader.Instance.PlayerTeamList.Where(c => !c.IsBase && !c.IsLeaderPlayer).Select(c => c.CharacterData.Id).Distinct().OrderBy(id => id));
+    }
+
+    [Fact]
+    public void EndlessStartsAnEndlessBattle()
+    {
+        GuideDone();
+        EnterHome();
+
+        Click("HomeSceneMainMenuView/Endless");
+        Click("FightCharacterSelectView/Start");
+        Engine.Run(0.2f);
+
+        Assert.Equal(GameMode.Endless, StrategyGameData.Instance.currentGameMode);
+        Assert.NotNull(GameObject.Find("BGRoot/EndlessBG(Clone)"));
+    }
+
+    [Fact]
+    public void TheNextLockedSlotIsBoughtWithGoldOrRefusedWithTooLittle()
+    {
+        GuideDone();
+        EnterHome();
+        Click("HomeSceneMainMenuView/Fight");
+
+        Click("FightCharacterSelectView/box_slot/2");
+        Assert.NotNull(View("BuySlotView"));
+        Click("BuySlotView/ButtonCoin");
+        Assert.Equal(0, StrategyGameData.Instance.profile.Gold);
+        Assert.Equal(2, PlayerPrefs.GetInt("CurrentCombatCharacterSlotId"));
+        Assert.Equal("FightCharacterSelectView", ContextManager.Instance.PeekStackTopView());
+        Assert.False(GameObject.Find("UIRoot/FightCharacterSelectView/box_slot/2").transform.Find("lock").gameObject.activeSelf);
+
+        Click("FightCharacterSelectView/box_slot/3");
+        Click("BuySlotView/ButtonCoin");
+        Assert.Equal("CommonTipView", ContextManager.Instance.PeekStackTopView());
+        Assert.Equal("14", CommonTipContext.Instance.textKey);
+        Assert.Equal(2, PlayerPrefs.GetInt("CurrentCombatCharacterSlotId"));
+    }
 }

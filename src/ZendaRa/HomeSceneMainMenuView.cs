@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using ZendaRa.StrategyGameKit;
 
 namespace ZendaRa
 {
@@ -31,7 +32,8 @@ namespace ZendaRa
 
         public override void InitOnce()
         {
-            transform.Find("Fight").GetComponent<Button>().onClick.AddListener(() => Open(new FightCharacterSelectContext()));
+            transform.Find("Fight").GetComponent<Button>().onClick.AddListener(() => OpenFight(GameMode.Stage, new FightCharacterSelectContext((byte)StrategyGameData.Instance.profile.MainMissionProgress)));
+            transform.Find("Endless").GetComponent<Button>().onClick.AddListener(() => OpenFight(GameMode.Endless, new FightCharacterSelectContext()));
             transform.Find("Sign").GetComponent<Button>().onClick.AddListener(() => Open(new SignContext()));
             transform.Find("UpgradeCore").GetComponent<Button>().onClick.AddListener(() => Open(new UpgradeCoreContext()));
             transform.Find("AdsReward").GetComponent<Button>().onClick.AddListener(() => Open(new AdsRewardContext()));
@@ -41,6 +43,15 @@ namespace ZendaRa
         {
             AudioManager.Instance.PlayTone("UI_Click");
             Singleton<ContextManager>.Instance.Push(context);
+        }
+
+        /// <summary>
+        /// The team selection for a battle of this mode; the stage is picked from the level index when it starts.
+        /// </summary>
+        private void OpenFight(GameMode mode, BaseContext context)
+        {
+            StrategyGameData.Instance.currentGameMode = mode;
+            Open(context);
         }
 
         public override void OnEnter(BaseContext context)
