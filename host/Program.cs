@@ -44,14 +44,27 @@ public static class Program
         }
     }
 
+    // "click PATH [N]": N (from 1) picks the N-th active object of that name under PATH's parent.
     static void Click(string path)
     {
+        int space = path.LastIndexOf(' '), n;
+        if (space < 0 || !int.TryParse(path.Substring(space + 1), out n)) n = 1;
+        else path = path.Substring(0, space);
         GameObject target = GameObject.Find(path);
+        if (n > 1 && target != null && target.transform.parent != null)
+        {
+            Transform first = target.transform;
+            target = null;
+            foreach (Transform child in first.parent)
+                if (child.name == first.name && child.gameObject.activeInHierarchy && --n == 0) target = child.gameObject;
+        }
         if (target == null) { Console.WriteLine("no active object at " + path); return; }
         Button button = target.GetComponent<Button>();
         if (button != null) button.onClick.Invoke();
         foreach (IPointerClickHandler h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData(null));
         foreach (IPointerDownHandler h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData(null));
+        // A press (a skill button) stays held where the pointer is, until "mouse X Y 0".
+        if (target.GetComponent<IPointerDownHandler>() != null) Input.SetMouse(Input.mousePosition, true);
         Step();
     }
 

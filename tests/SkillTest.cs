@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using ZendaRa;
+using ZendaRa.StrategyGameKit;
+
+public class SkillTest : GameTest
+{
+    private int releases;
+
+    /// <summary>Enters a stage battle through SMSceneManager and waits for the first wave (NPC 20101 ×2).</summary>
+    private List<Character> StartBattle()
+    {
+        Boot();
+        StrategyGameData.Instance.currentGameMode = GameMode.Stage;
+        SMSceneManager.Instance.LoadScreen(SceneType.FIGHTSCENE);
+        for (int i = 0; i < 500 && FightView.Instance == null; i++) Engine.Step();
+        Singleton<XJEventManager>.Instance.AddListener(XJEventType.SKILL_RELEASE, (s, e) => releases++);
+        Engine.Run(1.5f);
+        return CharacterLoader.Instance.OpponentTeamList.Where(c => !c.IsBase).ToList();
+    }
+
+    /// <summary>Presses the index-th skill button, drags the pointer onto the world point and releases it there.</summary>
+    private static CombatSkillItem PressDragRelease(int index, Vector3 world)
+    {
+        CombatSkillItem item = FightView.Instance.transform.Find("box_skill/box").GetChild(index).GetComponent<CombatSkillItem>();
+        Input.SetMouse(new Vector3(900, 60, 0), true);
+        item.OnPointerDown(new PointerEventData(null));
+        Engine.Step();
+        Vector3 screen = Camera.main.WorldToScreenPoint(world);
+        Input.SetMouse(screen, true);
+        Engine.Step();
+        Input.SetMouse(screen, false);
+        Engine.Step();
+        return item;
+    }
+
+    [Fact]
+    public void ASkillDraggedOntoEnemiesSpendsItsEnergyHitsThemAndCarriesItsBuff()
+    {
+        List<Character> wave = StartBattle();
+        Character target = wave[0];
+        FightSceneManager.Instance.CurrentEnergy = 100;
+
+        CombatSkillItem frost = PressDragRelease(1, target.transform.position);
+
+        Assert.Equal(1, releases);
+        Assert.Equal("10001", frost.GetSkillId());
+        Assert.InRange(FightSceneManager.Instance.CurrentEnergy, 60f, 60.5f);
+        Assert.False(SceneController.Instance.isSkillRelease);
+        Engine.Step();
+        Assert.NotEqual(Color.white, frost.transform.Find("button_player").GetComponent<Image>().color);
+
+        Engine.Run(0.3f);
+        Assert.True(target.Blood < target.NPCData.hp);
+        Assert.Equal(CharacterState.BUFF_FROZEN, target.State);
+
+        Engine.Run(3f);
+        Assert.True(SceneController.Instance.isSkillRelease);
+        Assert.Equal(Color.white, frost.transform.Find("button_player").GetComponent<Image>().color);
+        Assert.NotEqual(CharacterState.BUFF_FROZEN, target.State);
+    }
+
+    [Fact]
+    public void APressWithoutEnoughEnergyOrReleasedOnTheButtonReleasesNothing()
+    {
+        List<Character> wave = StartBattle();
+        FightSceneManager.Instance.CurrentEnergy = 10;
+        PressDragRelease(0, wave[0].transform.position);
+
+        FightSceneManager.Instance.CurrentEnergy = 100;
+        CombatSkillItem fireball = FightView.Instance.transform.Find("box_skill/box").GetChild(0).GetComponent<CombatSkillItem>();
+        fireball.OnPointerDown(new PointerEventData(null));
+        Input.SetMouse(Input.mousePosition, true);
+        Engine.Step();
+        Input.SetMouse(Input.mousePosition, false);
+        Engine.Run(0.5f);
+
+        Assert.Equal(0, releases);
+        Assert.All(wave, c => Assert.Equal(c.NPCData.hp, c.Blood));
+        Assert.True(FightSceneManager.Instance.CurrentEnergy >= 100 - 1);
+    }
+}
