@@ -60,7 +60,7 @@ public static class Program
         }
         if (target == null) { Console.WriteLine("no active object at " + path); return; }
         Button button = target.GetComponent<Button>();
-        if (button != null) button.onClick.Invoke();
+        if (button != null && button.enabled) button.onClick.Invoke();
         foreach (IPointerClickHandler h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData(null));
         foreach (IPointerDownHandler h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData(null));
         // A press (a skill button) stays held where the pointer is, until "mouse X Y 0".
