@@ -11,11 +11,13 @@ public class BattleTest : GameTest
 {
     private int wins;
     private int fails;
+    private GameMode mode = GameMode.Stage;
 
     /// <summary>Boots, loads the fight scene as the home screen does, and counts the outcome events.</summary>
     private CharacterLoader StartBattle(params string[] team)
     {
         Boot();
+        StrategyGameData.Instance.currentGameMode = mode;
         if (team.Length > 0)
         {
             PlayerPrefsX.SetStringArray(KeyCenter.FightCandidateConfigKey, team);
@@ -228,5 +230,89 @@ public class BattleTest : GameTest
         Kill(loader.OpponentTeamList[0]);
         Engine.Run(2f);
         Assert.Equal("你赢了", view.notificaitonContent.text);
+    }
+
+    [Fact]
+    public void AStageWinGivesItsAwardAndMovesTheProgressOnlyForTheNextStage()
+    {
+        CharacterLoader loader = StartBattle();
+        int gold = StrategyGameData.Instance.profile.Gold;
+        Kill(loader.OpponentTeamList[0]);
+        Engine.Run(2f);
+        Assert.True(UI("WinView").gameObject.activeInHierarchy);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(gold + 200, StrategyGameData.Instance.profile.Gold);
+        Assert.Equal(1, StrategyGameData.Instance.profile.MainMissionProgress);
+
+        Click("WinView/ButtonConfirm");
+        Engine.Run(0.5f);
+        Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+
+        // Stage 1001 again: the award again, but it is no longer the next stage.
+        SMSceneManager.Instance.LoadScreen(SceneType.FIGHTSCENE);
+        Engine.Run(0.5f);
+        Kill(CharacterLoader.Instance.OpponentTeamList[0]);
+        Engine.Run(2f);
+        Assert.True(UI("WinView").gameObject.activeInHierarchy);
+
+        Engine.Reset();
+        Boot();
+        Assert.Equal(gold + 400, StrategyGameData.Instance.profile.Gold);
+        Assert.Equal(1, StrategyGameData.Instance.profile.MainMissionProgress);
+    }
+
+    [Fact]
+    public void AnEndlessKillsDropReachesTheProfileAndAFailShowsTheRunsTotals()
+    {
+        mode = GameMode.Endless;
+        CharacterLoader loader = StartBattle();
+        StrategyGameProfile profile = StrategyGameData.Instance.profile;
+        int gold = profile.Gold, diamond = profile.Diamond;
+        Engine.Run(0.5f);
+        Character grunt = Units(loader.OpponentTeamList)[0];
+        grunt.NPCData.dropChance = 1f;
+
+        Kill(grunt);
+        Engine.Run(1f);
+        Engine.Run(6f);
+
+        DropPackManager drops = DropPackManager.Instance;
+        Assert.True(drops.TotalGold + drops.TotalDiamond > 0);
+        Assert.Equal(gold + drops.TotalGold, profile.Gold);
+        Assert.Equal(diamond + drops.TotalDiamond, profile.Diamond);
+        Assert.Equal(drops.TotalGold.ToString(), UI("FightView/endless/box_gold/Text").GetComponent<Text>().text);
+        // Back in the pool, or already out of it again as a new enemy.
+        Assert.True(grunt.isPooled || !grunt.IsDead);
+
+        Kill(FightSceneManager.Instance.MainPlayer);
+        Engine.Run(2f);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(drops.TotalDiamond.ToString(), UI("StatsView/diamond").GetComponent<Text>().text);
+        Assert.Equal("Kills:   " + FightSceneManager.Instance.EndlessTotalFuck, UI("StatsView/killEnemyCount").GetComponent<Text>().text);
+        Assert.True(FightSceneManager.Instance.EndlessTotalFuck >= 1);
+        Click("StatsView/ButtonConfirm");
+        Engine.Run(0.5f);
+        Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void AnEndlessEnemyPastTheRightEndComesBackAndOneAtTheLeftWallIsPooled()
+    {
+        mode = GameMode.Endless;
+        CharacterLoader loader = StartBattle();
+        Engine.Run(1.5f);
+        Character thrown = Units(loader.OpponentTeamList)[0];
+
+        thrown.transform.position = new Vector3(10.2f, thrown.transform.position.y, 0);
+        Engine.Step();
+        Assert.True(thrown.isPooled);
+        Engine.Run(1.1f);
+        Character back = Units(loader.OpponentTeamList).Last();
+        Assert.Equal(thrown.CharacterData.Id, back.CharacterData.Id);
+        Assert.InRange(back.transform.position.x, 10f, 10.5f);
+
+        back.transform.position = new Vector3(-10.2f, back.transform.position.y, 0);
+        Engine.Step();
+        Assert.True(back.isPooled);
     }
 }

@@ -249,6 +249,8 @@ namespace ZendaRa.StrategyGameKit
             DeadLine deadLine = GetComponent<DeadLine>();
             if (deadLine != null)
             {
+                // Only an endless battle has the EnemyFactory that brings an enemy back past the line.
+                deadLine.enabled = StrategyGameData.Instance.currentGameMode == GameMode.Endless && teamType == TeamType.Opponent;
                 deadLine.Init(this);
             }
             DeadWallTrigger deadWallTrigger = GetComponent<DeadWallTrigger>();

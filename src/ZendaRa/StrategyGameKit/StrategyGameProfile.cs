@@ -24,6 +24,8 @@ namespace ZendaRa.StrategyGameKit
         private string weaponId;
         [SerializeField]
         private string equipId;
+        [SerializeField]
+        private int mainMissionProgress;
 
         /// <summary>
         /// 金币变化，参数为变化量
@@ -88,6 +90,19 @@ namespace ZendaRa.StrategyGameKit
             get { return equipId; }
         }
 
+        /// <summary>
+        /// Stages of the main mission won so far: the index of the next stage in the chapter table.
+        /// </summary>
+        public int MainMissionProgress
+        {
+            get { return mainMissionProgress; }
+            set
+            {
+                mainMissionProgress = value;
+                WriteToProtobuf();
+            }
+        }
+
         public override void Init()
         {
             Initialize(GetType().Name + "_" + id);
@@ -106,6 +121,7 @@ namespace ZendaRa.StrategyGameKit
             adsCount = obj.AdsCount;
             weaponId = obj.WeaponId;
             equipId = obj.EquipId;
+            int.TryParse(obj.MainMissionProgress, out mainMissionProgress);
         }
 
         /// <summary>
@@ -120,6 +136,7 @@ namespace ZendaRa.StrategyGameKit
             obj.AdsCount = adsCount;
             obj.WeaponId = weaponId;
             obj.EquipId = equipId;
+            obj.MainMissionProgress = mainMissionProgress.ToString();
             byte[] bytes;
             using (MemoryStream output = new MemoryStream())
             {
