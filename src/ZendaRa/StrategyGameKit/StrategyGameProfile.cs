@@ -96,6 +96,11 @@ namespace ZendaRa.StrategyGameKit
         public int MainMissionProgress
         {
             get { return mainMissionProgress; }
+            set
+            {
+                mainMissionProgress = value;
+                WriteToProtobuf();
+            }
         }
 
         public override void Init()
