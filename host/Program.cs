@@ -49,7 +49,8 @@ public static class Program
         GameObject target = GameObject.Find(path);
         if (target == null) { Console.WriteLine("no active object at " + path); return; }
         Button button = target.GetComponent<Button>();
-        if (button != null) button.onClick.Invoke();
+        // As in Unity, a disabled Button takes no clicks.
+        if (button != null && button.enabled) button.onClick.Invoke();
         foreach (IPointerClickHandler h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData(null));
         foreach (IPointerDownHandler h in target.GetComponents<IPointerDownHandler>()) h.OnPointerDown(new PointerEventData(null));
         Step();

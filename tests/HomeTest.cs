@@ -20,7 +20,7 @@ public class HomeTest : GameTest
     /// <summary>A player who has been through the beginner guide (its steps are saved as done).</summary>
     private static void GuideDone()
     {
-        foreach (string id in new[] { "11001", "12001", "12002", "17001" }) PlayerPrefs.SetInt(id, 1);
+        foreach (string id in new[] { "11001", "12001", "12002", "17001", "15001", "15002", "19001", "20001", "20002", "21001", "21002" }) PlayerPrefs.SetInt(id, 1);
     }
 
     private static CharacterSelectItem[] Items()
@@ -117,7 +117,7 @@ public class HomeTest : GameTest
         GuideView_.Instance.OnPointerClick(new PointerEventData(null));
         GuideView_.Instance.OnPointerClick(new PointerEventData(null));
         Engine.Step();
-        Assert.Null(GuideView_.Instance);
+        Assert.Equal("MagicLabView", ContextManager.Instance.PeekStackTopView());
         Assert.True(PlayerPrefs.HasKey("12002"));
         Assert.True(PlayerPrefs.HasKey("17001"));
     }

@@ -81,11 +81,21 @@ namespace ZendaRa.StrategyGameKit
         public string WeaponId
         {
             get { return weaponId; }
+            set
+            {
+                weaponId = value;
+                WriteToProtobuf();
+            }
         }
 
         public string EquipId
         {
             get { return equipId; }
+            set
+            {
+                equipId = value;
+                WriteToProtobuf();
+            }
         }
 
         public override void Init()
