@@ -83,11 +83,21 @@ namespace ZendaRa.StrategyGameKit
         public string WeaponId
         {
             get { return weaponId; }
+            set
+            {
+                weaponId = value;
+                WriteToProtobuf();
+            }
         }
 
         public string EquipId
         {
             get { return equipId; }
+            set
+            {
+                equipId = value;
+                WriteToProtobuf();
+            }
         }
 
         /// <summary>
