@@ -170,14 +170,15 @@ public class FightCharacterSelectView : BaseView
         StrategyGameData.Instance.fightCandidateConfig.FightMagiCandidateList = new List<string>(magicTeam);
         foreach (KeyValuePair<string, CharacterData> pair in StrategyGameData.Instance.characterDataConfig.characterDataDictionary)
         {
-            if (pair.Value.InTeam != team.Contains(pair.Key))
+            bool inTeam = team.Contains(pair.Key);
+            if (pair.Value.InTeam != inTeam)
             {
-                pair.Value.InTeam = team.Contains(pair.Key);
+                pair.Value.InTeam = inTeam;
             }
         }
         if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
         {
-            List<string> stageIds = StrategyGameData.Instance.chapterConfig.chapterDataList.SelectMany(c => c.chapterList).ToList();
+            List<string> stageIds = StrategyGameData.Instance.chapterConfig.stageIdList;
             StrategyGameData.Instance.currentStageId = stageIds[Mathf.Min(FightCharacterSelectContext.curLevelIndex, stageIds.Count - 1)];
         }
         SMSceneManager.Instance.LoadScreen(SceneType.FIGHTSCENE);

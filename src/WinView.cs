@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.UI;
 using ZendaRa;
 using ZendaRa.StrategyGameKit;
@@ -43,8 +41,7 @@ public class WinView : BaseView
         profile.Gold += stageData.goldAward;
         goldText.text = "+" + stageData.goldAward;
 
-        List<string> stageIds = StrategyGameData.Instance.chapterConfig.chapterDataList.SelectMany(c => c.chapterList).ToList();
-        if (stageIds.IndexOf(stageData.id) == profile.MainMissionProgress)
+        if (StrategyGameData.Instance.chapterConfig.stageIdList.IndexOf(stageData.id) == profile.MainMissionProgress)
         {
             profile.MainMissionProgress++;
         }

@@ -17,11 +17,18 @@ namespace ZendaRa.StrategyGameKit
         public List<ChapterData> chapterDataList;
 
         /// <summary>
+        /// Every chapter's stage ids in order: the main mission's stages, indexed by its progress.
+        /// </summary>
+        [HideInInspector]
+        public List<string> stageIdList;
+
+        /// <summary>
         /// 初始化
         /// </summary>
         public void Init()
         {
             this.chapterDataDictionary = this.chapterDataList.ToDictionary(d => d.id, d => d);
+            this.stageIdList = this.chapterDataList.SelectMany(d => d.chapterList).ToList();
         }
     }
 }
