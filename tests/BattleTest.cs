@@ -29,18 +29,6 @@ public class BattleTest : GameTest
         return CharacterLoader.Instance;
     }
 
-    private static Transform UI(string path)
-    {
-        GameObject root = GameObject.FindWithTag("UIRoot");
-        return root != null ? root.transform.Find(path) : null;
-    }
-
-    private static void Click(string path)
-    {
-        UI(path).GetComponent<Button>().onClick.Invoke();
-        Engine.Step();
-    }
-
     /// <summary>Kills a unit the way Buff_ImmediatelyDie does: no blood left, then a hit.</summary>
     private static void Kill(Character character)
     {

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using ZendaRa;
 
@@ -28,6 +29,20 @@ public abstract class GameTest : IDisposable
         Assert.True(success, "the framework did not report SUCCESS");
         Engine.Step();
         return framework;
+    }
+
+    /// <summary>The object at PATH under the scene's UIRoot, inactive ones too.</summary>
+    protected static Transform UI(string path)
+    {
+        GameObject root = GameObject.FindWithTag("UIRoot");
+        return root != null ? root.transform.Find(path) : null;
+    }
+
+    /// <summary>A click on the Button at PATH under the UIRoot, then one frame.</summary>
+    protected static void Click(string path)
+    {
+        UI(path).GetComponent<Button>().onClick.Invoke();
+        Engine.Step();
     }
 
     public void Dispose()

@@ -217,12 +217,6 @@ public class HomeTest : GameTest
         }
     }
 
-    private static void Click(string path)
-    {
-        GameObject.Find("UIRoot/" + path).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-        Engine.Step();
-    }
-
     [Fact]
     public void FightOpensTheTeamSelectionWhoseStartPlaysTheNextStageWithTheChosenTeam()
     {

@@ -44,7 +44,6 @@ public class UiTest : GameTest
     static Transform View(string name) { return GameObject.FindWithTag("UIRoot").transform.Find(name); }
     static bool Shown(string path) { GameObject go = GameObject.Find(path); return go != null && go.activeInHierarchy; }
     static string TextAt(string path) { return GameObject.Find(path).GetComponent<Text>().text; }
-    static void Click(string path) { GameObject.Find(path).GetComponent<Button>().onClick.Invoke(); Engine.Step(); }
 
     [Fact]
     public void PushAndPopCallTheViewsInStackOrder()
@@ -90,9 +89,9 @@ public class UiTest : GameTest
         Assert.Equal("Pause", TextAt("UIRoot/PauseView/box_2/titlebg/title"));
         Assert.Equal("Music on", TextAt("UIRoot/PauseView/box_2/Button_music/Text"));
 
-        Click("UIRoot/PauseView/box_2/Button_music");
+        Click("PauseView/box_2/Button_music");
         Assert.Equal("UI_Click", AudioManager.Instance.LastTone);
-        Click("UIRoot/PauseView/box_2/Button_sound");
+        Click("PauseView/box_2/Button_sound");
         AudioManager.Instance.PlayTone("shibai");
         Assert.Equal("UI_Click", AudioManager.Instance.LastTone);
         Assert.Equal("Music off", TextAt("UIRoot/PauseView/box_2/Button_music/Text"));
@@ -101,7 +100,7 @@ public class UiTest : GameTest
         Assert.False(Shown("UIRoot/PauseView/box_2/Button_sound/soundOn"));
         Assert.Null(AudioManager.Instance.CurrentMusic);
 
-        Click("UIRoot/PauseView/box_2/Button_close");
+        Click("PauseView/box_2/Button_close");
         Engine.Run(1f);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(clock.elapsed > before + 0.9f);
@@ -114,7 +113,7 @@ public class UiTest : GameTest
         Assert.True(Shown("UIRoot/PauseView/box_2/Button_sound/soundOff"));
         AudioManager.Instance.PlayMusic("fightbg");
         Assert.Null(AudioManager.Instance.CurrentMusic);
-        Click("UIRoot/PauseView/box_2/Button_continue");
+        Click("PauseView/box_2/Button_continue");
         Assert.Equal(1f, Time.timeScale);
         Assert.Null(Stack.PeekStackTopView());
     }
@@ -125,15 +124,15 @@ public class UiTest : GameTest
         OpenUi();
         StrategyGameData.Instance.currentGameMode = GameMode.Endless;
         Stack.Push(new PauseContext());
-        Click("UIRoot/PauseView/box_2/Button_suggestion");
+        Click("PauseView/box_2/Button_suggestion");
         Assert.Equal("CommonTipView", Stack.PeekStackTopView());
         Assert.Equal("End the endless battle and collect the rewards?", TextAt("UIRoot/CommonTipView/bg/bg/decribe"));
-        Click("UIRoot/CommonTipView/bg/Button_cancel");
+        Click("CommonTipView/bg/Button_cancel");
         Assert.Equal("PauseView", Stack.PeekStackTopView());
         Assert.Equal(0f, Time.timeScale);
 
         StrategyGameData.Instance.currentGameMode = GameMode.Stage;
-        Click("UIRoot/PauseView/box_2/Button_suggestion");
+        Click("PauseView/box_2/Button_suggestion");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(EnterHomeSceneMode.HomeView_Map, HomeSceneManager.enterHomeSceneMode);
         Assert.Equal(SceneType.HOMESCENE, SMSceneManager.Instance.CurrentScene);
@@ -147,21 +146,21 @@ public class UiTest : GameTest
         Assert.True(ZendaRaFramework.Instance.AllowRateUsPopup);
 
         Stack.Push(new RateUsContext());
-        Click("UIRoot/RateUsView/bg/checkTick");
+        Click("RateUsView/bg/checkTick");
         Assert.False(ZendaRaFramework.Instance.AllowRateUsPopup);
         Assert.True(Shown("UIRoot/RateUsView/bg/checkTick/duihao"));
-        Click("UIRoot/RateUsView/bg/checkTick");
+        Click("RateUsView/bg/checkTick");
         Assert.True(ZendaRaFramework.Instance.AllowRateUsPopup);
         Assert.False(Shown("UIRoot/RateUsView/bg/checkTick/duihao"));
         Assert.Equal("No", TextAt("UIRoot/RateUsView/bg/cancel/Text"));
-        Click("UIRoot/RateUsView/bg/cancel");
+        Click("RateUsView/bg/cancel");
         Assert.Null(View("RateUsView"));
 
         Stack.Push(new RateUsContext());
         TextWriter stdout = Console.Out;
         var log = new StringWriter();
         Console.SetOut(log);
-        try { Click("UIRoot/RateUsView/bg/confirm"); }
+        try { Click("RateUsView/bg/confirm"); }
         finally { Console.SetOut(stdout); }
         Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=" + Application.identifier, log.ToString());
 
@@ -178,14 +177,14 @@ public class UiTest : GameTest
         Assert.Equal("Not enough gold. Get more?", TextAt("UIRoot/CommonTipView/bg/bg/decribe"));
         Assert.True(Shown("UIRoot/CommonTipView/bg/Button_confirm"));
         Assert.False(Shown("UIRoot/CommonTipView/bg/Button_ads"));
-        Click("UIRoot/CommonTipView/bg/Button_cancel");
+        Click("CommonTipView/bg/Button_cancel");
         Assert.False(Shown("UIRoot/CommonTipView"));
 
         Stack.Push(new CommonTipContext("20", true));
         Assert.False(Shown("UIRoot/CommonTipView/bg/Button_confirm"));
         Assert.True(Shown("UIRoot/CommonTipView/bg/Button_ads"));
         Assert.Equal("Yes", TextAt("UIRoot/CommonTipView/bg/Button_ads/Text"));
-        Click("UIRoot/CommonTipView/bg/Button_cancel");
+        Click("CommonTipView/bg/Button_cancel");
         Assert.Null(Stack.PeekStackTopView());
     }
 
@@ -206,7 +205,7 @@ public class UiTest : GameTest
                 Stack.Push(new UiCommonViewContext("17", "1037", () => { confirmed++; Stack.Pop(); }, close, layout));
             Assert.Equal("Quit the game?", TextAt("UIRoot/UiCommonView/background/" + text));
             Assert.True(Shown("UIRoot/UiCommonView/background/" + button));
-            Click("UIRoot/UiCommonView/background/" + button);
+            Click("UiCommonView/background/" + button);
             Assert.Equal(button.EndsWith("confirm") ? 1 : 0, confirmed);
             Assert.Null(View("UiCommonView"));
         }
@@ -219,7 +218,7 @@ public class UiTest : GameTest
         Stack.Push(new QuitGameContext());
         Assert.Equal("Quit the game?", TextAt("UIRoot/QuitGameView/bg/Text"));
         Assert.Same(View("QuitGameView").GetComponent<QuitGameView>(), QuitGameView.Instance);
-        Click("UIRoot/QuitGameView/bg/cancel");
+        Click("QuitGameView/bg/cancel");
         Assert.False(Shown("UIRoot/QuitGameView"));
         Assert.Null(QuitGameView.Instance);
     }
@@ -263,15 +262,15 @@ public class UiTest : GameTest
         int rowDiamonds = StrategyGameData.Instance.rechargeDataConfig.rechargeDataList.Find(r => r.rechargeId == "diamond_1").diamondCount;
         FirstPurchaseData first = StrategyGameData.Instance.firstPurchaseDataConfig.firstPurchaseDataDictionary["first_purchase"];
         Stack.Push(new BuyCoinContext());
-        Click("UIRoot/Shop/bg/items/diamond_1");
+        Click("Shop/bg/items/diamond_1");
         Assert.Equal(diamond, profile.Diamond);
 
         UnityEngine.Purchasing.UnityPurchasing.ApproveNextPurchaseForTest();
-        Click("UIRoot/Shop/bg/items/diamond_1");
+        Click("Shop/bg/items/diamond_1");
         Assert.Equal(diamond + rowDiamonds, profile.Diamond);
 
         UnityEngine.Purchasing.UnityPurchasing.ApproveNextPurchaseForTest();
-        Click("UIRoot/Shop/bg/items/first_purchase");
+        Click("Shop/bg/items/first_purchase");
         Assert.Equal(gold + first.gold, profile.Gold);
         Assert.Equal(diamond + rowDiamonds + first.diamond, profile.Diamond);
         Assert.False(Shown("UIRoot/Shop/bg/items/first_purchase"));
@@ -288,7 +287,7 @@ public class UiTest : GameTest
         profile.Diamond = (int)StrategyGameData.Instance.globalDataConfig.globalDataDictionary["114"].value;
         int gold = profile.Gold;
         Stack.Push(new AcitivityContext());
-        Click("UIRoot/AcitivityView/bg/Button_spin");
+        Click("AcitivityView/bg/Button_spin");
         Assert.Equal(0, profile.Diamond);
         Engine.Run(3.5f);
         Assert.Equal("AcitivityConfirmView", Stack.PeekStackTopView());
@@ -297,9 +296,9 @@ public class UiTest : GameTest
         int won = profile.Gold - gold;
         Assert.InRange(won, drawn.goldRandomMin, drawn.goldRandomMax);
         Assert.Equal("+" + won, TextAt("UIRoot/AcitivityConfirmView/bg/gold"));
-        Click("UIRoot/AcitivityConfirmView/bg/Button_confirm");
+        Click("AcitivityConfirmView/bg/Button_confirm");
 
-        Click("UIRoot/AcitivityView/bg/Button_spin");
+        Click("AcitivityView/bg/Button_spin");
         Assert.Equal(gold + won, profile.Gold);
         Assert.Equal("CommonTipView", Stack.PeekStackTopView());
     }
@@ -312,8 +311,8 @@ public class UiTest : GameTest
         int gold = StrategyGameData.Instance.profile.Gold, diamond = StrategyGameData.Instance.profile.Diamond;
         Stack.Push(new SignContext());
         Assert.Equal("Claim", TextAt("UIRoot/SignView/bg/Button_claim/Text"));
-        Click("UIRoot/SignView/bg/Button_claim");
-        Click("UIRoot/SignView/bg/Button_claim");
+        Click("SignView/bg/Button_claim");
+        Click("SignView/bg/Button_claim");
         Assert.Equal(gold + days[0].goldCount, StrategyGameData.Instance.profile.Gold);
         Assert.True(Shown("UIRoot/SignView/bg/days/day1/claimed"));
         Assert.Equal("Claimed today", TextAt("UIRoot/SignView/bg/Button_claim/Text"));
@@ -321,12 +320,12 @@ public class UiTest : GameTest
         Engine.Reset();
         OpenUi();
         Stack.Push(new SignContext());
-        Click("UIRoot/SignView/bg/Button_claim");
+        Click("SignView/bg/Button_claim");
         Assert.Equal(gold + days[0].goldCount, StrategyGameData.Instance.profile.Gold);
         Assert.Equal("Claimed today", TextAt("UIRoot/SignView/bg/Button_claim/Text"));
 
         TimeManager.Instance.TimeStamp += 24 * 3600;
-        Click("UIRoot/SignView/bg/Button_claim");
+        Click("SignView/bg/Button_claim");
         Assert.Equal(diamond + days[1].diamondCount, StrategyGameData.Instance.profile.Diamond);
         Assert.True(Shown("UIRoot/SignView/bg/days/day2/claimed"));
     }
@@ -340,7 +339,7 @@ public class UiTest : GameTest
         Stack.Push(new AdsRewardContext());
         Engine.Step();
         Assert.Equal("0", TextAt("UIRoot/AdsRewardView/bg/count"));
-        Click("UIRoot/AdsRewardView/bg/Button_watch");
+        Click("AdsRewardView/bg/Button_watch");
         Assert.Equal("1", TextAt("UIRoot/AdsRewardView/bg/count"));
         Assert.Equal(1, StrategyGameData.Instance.profile.AdsCount);
         Assert.Equal(1, ends);

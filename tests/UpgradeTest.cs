@@ -10,10 +10,8 @@ public class UpgradeTest : GameTest
 {
     static StrategyGameProfile Profile { get { return StrategyGameData.Instance.profile; } }
     static CharacterData Character(string id) { return StrategyGameData.Instance.characterDataConfig.characterDataDictionary[id]; }
-    static Transform UI(string path) { return GameObject.FindWithTag("UIRoot").transform.Find(path); }
     static string TextAt(string path) { return UI(path).GetComponent<Text>().text; }
     static string Top() { return Singleton<ContextManager>.Instance.PeekStackTopView(); }
-    static void Click(string path) { UI(path).GetComponent<Button>().onClick.Invoke(); Engine.Step(); }
 
     static CharacterSelectItem Item(string id)
     {
