@@ -57,10 +57,10 @@ public class FightCharacterSelectView : BaseView
             ResourceManager.Instance.ReturnObjectToPool(item);
         }
         items.Clear();
-        // 997 主角, 998 基地, 999 召唤物 are not fighters. The keys, as a battle renames the hero's row.
+        // The player's fighters are the carousel's (isMianViewDisplay). The keys, as a battle renames the hero's row.
         foreach (KeyValuePair<string, CharacterData> pair in StrategyGameData.Instance.characterDataConfig.characterDataDictionary)
         {
-            if (pair.Key == "997" || pair.Key == "998" || pair.Key == "999")
+            if (!pair.Value.isMianViewDisplay)
             {
                 continue;
             }

@@ -126,7 +126,7 @@ public class HomeTest : GameTest
     public void EachMainMenuButtonOpensItsScreenAndATapOnItsMaskClosesIt()
     {
         EnterHome();
-        string[,] buttons = { { "Fight", "FightCharacterSelectView" }, { "Sign", "SignView" }, { "UpgradeCore", "UpgradeCoreView" }, { "AdsReward", "AdsRewardView" } };
+        string[,] buttons = { { "Fight", "FightCharacterSelectView" }, { "Sign", "SignView" }, { "UpgradeCore", "UpgradeCoreView" }, { "AdsReward", "AdsRewardView" }, { "MagicLab", "MagicLabView" }, { "PlayerInformation", "PlayerInformationView" } };
         for (int i = 0; i < buttons.GetLength(0); i++)
         {
             GameObject.Find("UIRoot/HomeSceneMainMenuView/" + buttons[i, 0]).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
@@ -228,8 +228,7 @@ public class HomeTest : GameTest
 
         Click("HomeSceneMainMenuView/Fight");
         string v = "FightCharacterSelectView/";
-        Click(v + "box_player/201/button_player");
-        Assert.Equal(FightCharacterSelectItem.FightCharacterSelectItemStatus.Locked, GameObject.Find("UIRoot/" + v + "box_player/201").GetComponent<FightCharacterSelectItem>().Status);
+        Assert.Equal(new[] { "110", "111" }, GameObject.Find("UIRoot/" + v + "box_player").GetComponentsInChildren<FightCharacterSelectItem>().Select(i => i.name).OrderBy(id => id));
         Click(v + "box_player/111/button_player");
         Click(v + "box_skill/10001/button_player");
         Assert.Equal(FightCharacterSelectItem.FightCharacterSelectItemStatus.Selected, GameObject.Find("UIRoot/" + v + "box_player/111").GetComponent<FightCharacterSelectItem>().Status);

@@ -83,4 +83,22 @@ public class SkillTest : GameTest
         Assert.All(wave, c => Assert.Equal(c.NPCData.hp, c.Blood));
         Assert.True(FightSceneManager.Instance.CurrentEnergy >= 100 - 1);
     }
+
+    [Fact]
+    public void AnUpgradedFireballHitsHarderThanAtTheLevelBefore()
+    {
+        float[] hits = new float[2];
+        for (int level = 0; level < hits.Length; level++)
+        {
+            Engine.Reset();
+            Character target = StartBattle()[0];
+            StrategyGameData.Instance.attackDataConfig.attackDataDictionary["10000"].Level = level;
+            FightSceneManager.Instance.CurrentEnergy = 100;
+            PressDragRelease(0, target.transform.position);
+            Engine.Run(0.3f);
+            hits[level] = target.NPCData.hp - target.Blood;
+        }
+        Assert.True(hits[0] > 0);
+        Assert.True(hits[1] > hits[0], "level 1 hits for " + hits[1] + ", level 0 for " + hits[0]);
+    }
 }

@@ -37,6 +37,8 @@ namespace ZendaRa
             transform.Find("Sign").GetComponent<Button>().onClick.AddListener(() => Open(new SignContext()));
             transform.Find("UpgradeCore").GetComponent<Button>().onClick.AddListener(() => Open(new UpgradeCoreContext()));
             transform.Find("AdsReward").GetComponent<Button>().onClick.AddListener(() => Open(new AdsRewardContext()));
+            transform.Find("MagicLab").GetComponent<Button>().onClick.AddListener(() => Open(new MagicLabContext()));
+            transform.Find("PlayerInformation").GetComponent<Button>().onClick.AddListener(() => Open(new PlayerInformationContext()));
         }
 
         private void Open(BaseContext context)
