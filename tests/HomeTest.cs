@@ -223,12 +223,17 @@ public class HomeTest : GameTest
         GuideDone();
         PlayerPrefs.SetInt("CurrentCombatCharacterSlotId", 2);
         EnterHome();
-        StrategyGameData.Instance.characterDataConfig.characterDataDictionary["111"].Unlock = true;
         StrategyGameData.Instance.currentStageId = null;
 
         Click("HomeSceneMainMenuView/Fight");
         string v = "FightCharacterSelectView/";
         Assert.Equal(new[] { "110", "111" }, GameObject.Find("UIRoot/" + v + "box_player").GetComponentsInChildren<FightCharacterSelectItem>().Select(i => i.name).OrderBy(id => id));
+        Click(v + "box_player/111/button_player");
+        Assert.Equal(FightCharacterSelectItem.FightCharacterSelectItemStatus.Locked, GameObject.Find("UIRoot/" + v + "box_player/111").GetComponent<FightCharacterSelectItem>().Status);
+        StrategyGameData.Instance.characterDataConfig.characterDataDictionary["111"].Unlock = true;
+        View("FightCharacterSelectView").GetComponent<UIMask>().OnPointerClick(new PointerEventData(null));
+        Engine.Step();
+        Click("HomeSceneMainMenuView/Fight");
         Click(v + "box_player/111/button_player");
         Click(v + "box_skill/10001/button_player");
         Assert.Equal(FightCharacterSelectItem.FightCharacterSelectItemStatus.Selected, GameObject.Find("UIRoot/" + v + "box_player/111").GetComponent<FightCharacterSelectItem>().Status);
