@@ -89,13 +89,17 @@ public class AI_Mx100 : AI
 		aimPoint = transform.FindDeepChild("AimPoint");
 		debugLog = GetComponentInChildren<DebugLog>(true);
 
-		// "-1" marks an empty attack slot. A PassiveAttack is never stored, so its field keeps
-		// whatever value it had before.
+		// "-1" marks an empty attack slot. A PassiveAttack never enters AttackList, so its slot is
+		// left null too, and slot 2's attack is the last one in the list.
 		if (!character.CharacterData.attackId_1.Equals("-1"))
         {
 			if(attackDataDictionary[character.CharacterData.attackId_1].attackType != AttackType.PassiveAttack)
             {
 				attack1 = character.Attacks.AttackList[0];
+			}
+			else
+			{
+				attack1 = null;
 			}
 		}
         else
@@ -107,7 +111,11 @@ public class AI_Mx100 : AI
 		{
 			if (attackDataDictionary[character.CharacterData.attackId_2].attackType != AttackType.PassiveAttack)
 			{
-				attack2 = character.Attacks.AttackList[1];
+				attack2 = character.Attacks.AttackList[character.Attacks.AttackList.Count - 1];
+			}
+			else
+			{
+				attack2 = null;
 			}
 		}
 		else
@@ -323,7 +331,7 @@ public class AI_Mx100 : AI
 		opponentTeamList = CharacterLoader.Instance.OpponentTeamList;
 		playerTeamList = CharacterLoader.Instance.PlayerTeamList;
 
-		if (!character.CharacterData.attackId_1.Equals("-1"))
+		if (attack1 != null)
         {
 			// The radius is attackDistance_1 and the direction is Vector2.zero, so this is an
 			// overlap test at the unit's position. No more than 100 hits are stored, and any
@@ -338,8 +346,6 @@ public class AI_Mx100 : AI
 					// then Sky, then Building/Base, and a unit is added at most once.
 					if (hitCharacter != null && hitCharacter.TeamType != this.character.TeamType)
 					{
-						// attack1 can be null here if its data is PassiveAttack, even though
-						// attackId_1 is not "-1". Init leaves it unset in that case.
 						if ((attack1.attackData.targetType & AttackTargetType.ToGround) != 0 && (hitCharacter.CharacterData.selfType == CharacterType.Ground || hitCharacter.CharacterData.selfType == CharacterType.Base))
 						{
 							myTargetList_attack1.Add(hitCharacter);
@@ -360,7 +366,7 @@ public class AI_Mx100 : AI
 			}
 		}
 
-		if (!character.CharacterData.attackId_2.Equals("-1"))
+		if (attack2 != null)
 		{
 			hitCount_attack2 = Physics2D.CircleCastNonAlloc(new Vector2(transform.position.x, transform.position.y), character.CharacterData.attackDistance_2, Vector2.zero, raycastHit2DArray_attack2);
 			if (hitCount_attack2 > 0)
@@ -444,7 +450,7 @@ public class AI_Mx100 : AI
 		}
 		else if(attack2 != null && attack2.attackData.attackType == AttackType.Skill && minDistanceCharacter_attack2 != null && attack2.CurrentCD <= 0)
         {
-			attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, 1);
+			attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, attacks_Mx100.AttackList.IndexOf(attack2));
 			PrepareAttack = true;
 			SwitchDirection(minDistanceCharacter_attack2);
 			RefreshDebugLog(1);
@@ -462,7 +468,7 @@ public class AI_Mx100 : AI
 		}
 		else if(attack2 != null && minDistanceCharacter_attack2 != null && attack2.CurrentCD <= 0)
         {
-			attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, 1);
+			attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, attacks_Mx100.AttackList.IndexOf(attack2));
 			PrepareAttack = true;
 			SwitchDirection(minDistanceCharacter_attack2);
 			RefreshDebugLog(1);
@@ -481,6 +487,7 @@ public class AI_Mx100 : AI
                 {
 					//是否寻找到攻击目标但CD时间未结束
 					hasFindOpponentButCDisNotOver = true;
+					SwitchDirection(minDistanceCharacter_attack2);
 					// Setting justStopRun and clearing stupidWaitInvoked makes the next Sense arm
 					// a random delay. Sense returns false until that delay clears justStopRun.
 					justStopRun = true;
@@ -495,6 +502,7 @@ public class AI_Mx100 : AI
                 {
 					//是否寻找到攻击目标但CD时间未结束
 					hasFindOpponentButCDisNotOver = true;
+					SwitchDirection(minDistanceCharacter_attack1);
 					justStopRun = true;
 					stupidWaitInvoked = false;
 					return;
@@ -510,6 +518,7 @@ public class AI_Mx100 : AI
 				{
 					//是否寻找到攻击目标但CD时间未结束
 					hasFindOpponentButCDisNotOver = true;
+					SwitchDirection(minDistance_attack1 < minDistance_attack2 ? minDistanceCharacter_attack1 : minDistanceCharacter_attack2);
 					justStopRun = true;
 					stupidWaitInvoked = false;
 					return;

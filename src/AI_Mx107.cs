@@ -59,8 +59,8 @@ public class AI_Mx107 : AI
     }
 
     /// <summary>
-    /// Attack ids of "-1" mean the slot is empty. AttackList index 0 backs attackId_1 and index 1
-    /// backs attackId_2.
+    /// Attack ids of "-1" mean the slot is empty. A passive attack never enters AttackList, so its
+    /// slot is left null too; attackId_1 is backed by index 0 and attackId_2 by the last entry.
     /// </summary>
     public override void Init(Character character)
     {
@@ -87,6 +87,10 @@ public class AI_Mx107 : AI
             {
                 attack1 = character.Attacks.AttackList[0];
             }
+            else
+            {
+                attack1 = null;
+            }
         }
         else
         {
@@ -97,7 +101,11 @@ public class AI_Mx107 : AI
         {
             if (attackDataDictionary[character.CharacterData.attackId_2].attackType != AttackType.PassiveAttack)
             {
-                attack2 = character.Attacks.AttackList[1];
+                attack2 = character.Attacks.AttackList[character.Attacks.AttackList.Count - 1];
+            }
+            else
+            {
+                attack2 = null;
             }
         }
         else
@@ -333,7 +341,7 @@ public class AI_Mx107 : AI
         opponentTeamList = CharacterLoader.Instance.OpponentTeamList;
         playerTeamList = CharacterLoader.Instance.PlayerTeamList;
 
-        if (!character.CharacterData.attackId_1.Equals("-1"))
+        if (attack1 != null)
         {
             // A circle cast with zero direction and zero distance acts as an overlap test at the
             // unit's position. Hits beyond the 100-entry buffer are dropped.
@@ -381,7 +389,7 @@ public class AI_Mx107 : AI
             }
         }
 
-        if (!character.CharacterData.attackId_2.Equals("-1"))
+        if (attack2 != null)
         {
             // Same filter as attack1, using attack2's range and target flags.
             hitCount_attack2 = Physics2D.CircleCastNonAlloc(new Vector2(transform.position.x, transform.position.y), character.CharacterData.attackDistance_2, Vector2.zero, raycastHit2DArray_attack2, 0f);
@@ -479,7 +487,7 @@ public class AI_Mx107 : AI
         else if (attack2 != null && attack2.attackData.attackType == AttackType.Skill && minDistanceCharacter_attack2 != null && attack2.CurrentCD <= 0)
         {
             //发射技能2
-            attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, 1);
+            attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, attacks_Mx100.AttackList.IndexOf(attack2));
             PrepareAttack = true;
             SwitchDirection(minDistanceCharacter_attack2);
             RefreshDebugLog();
@@ -497,7 +505,7 @@ public class AI_Mx107 : AI
         else if (attack2 != null && minDistanceCharacter_attack2 != null && attack2.CurrentCD <= 0)
         {
             //发射武器2
-            attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, 1);
+            attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, attacks_Mx100.AttackList.IndexOf(attack2));
             PrepareAttack = true;
             SwitchDirection(minDistanceCharacter_attack2);
             RefreshDebugLog();
@@ -508,6 +516,7 @@ public class AI_Mx107 : AI
             // Only attack1's range triggers the idle hold. A target that only attack2 reaches
             // falls through to the warning scan and keeps the unit moving.
             hasFindOpponentButCDisNotOver = true;
+            SwitchDirection(minDistanceCharacter_attack1);
             // These two flags together make Sense schedule the random wait and then return false
             // until it ends.
             justStopRun = true;

@@ -117,17 +117,22 @@ public class AI_Mx111 : AI {
         debugLog = GetComponentInChildren<DebugLog>(true);
         
         // An attack id of "-1" marks an empty slot. A passive attack in a slot also leaves the
-        // field null, so FindTarget checks for null before using either attack.
+        // field null, as it never enters AttackList, so FindTarget checks for null before using
+        // either attack; slot 2's attack is the last one in the list.
         if (!character.CharacterData.attackId_1.Equals("-1")) {
             if(attackDataDictionary[character.CharacterData.attackId_1].attackType != AttackType.PassiveAttack)
                 attack1 = character.Attacks.AttackList[0];
+            else
+                attack1 = null;
         } else {
             attack1 = null;
         }
 
         if (!character.CharacterData.attackId_2.Equals("-1")) {
             if (attackDataDictionary[character.CharacterData.attackId_2].attackType != AttackType.PassiveAttack)
-                attack2 = character.Attacks.AttackList[1];
+                attack2 = character.Attacks.AttackList[character.Attacks.AttackList.Count - 1];
+            else
+                attack2 = null;
         } else {
             attack2 = null;
         }
@@ -247,7 +252,7 @@ public class AI_Mx111 : AI {
         opponentTeamList = CharacterLoader.Instance.OpponentTeamList;
         playerTeamList = CharacterLoader.Instance.PlayerTeamList;
 
-        if (!character.CharacterData.attackId_1.Equals("-1")) {
+        if (attack1 != null) {
             // A zero-length cast with Vector2.zero direction acts as an overlap test. It returns
             // at most 100 hits, because that is the buffer size, and extra colliders are dropped.
             hitCount_attack1 = Physics2D.CircleCastNonAlloc(new Vector2(transform.position.x, transform.position.y), character.CharacterData.attackDistance_1, Vector2.zero, raycastHit2DArray_attack1, 0);
@@ -273,7 +278,7 @@ public class AI_Mx111 : AI {
             }
         }
         
-        if (!character.CharacterData.attackId_2.Equals("-1")) {
+        if (attack2 != null) {
             hitCount_attack2 = Physics2D.CircleCastNonAlloc(new Vector2(transform.position.x, transform.position.y), character.CharacterData.attackDistance_2, Vector2.zero, raycastHit2DArray_attack2, 0);
             
             if (hitCount_attack2 > 0) {
@@ -351,7 +356,7 @@ public class AI_Mx111 : AI {
         }
 
         if (attack2 != null && attack2.attackData.attackType == AttackType.Skill && minDistanceCharacter_attack2 != null && attack2.CurrentCD <= 0) {
-            attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, 1);
+            attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, attacks_Mx100.AttackList.IndexOf(attack2));
             PrepareAttack = true;
             SwitchDirection(minDistanceCharacter_attack2);
             RefreshDebugLog();
@@ -367,7 +372,7 @@ public class AI_Mx111 : AI {
         }
 
         if (attack2 != null && minDistanceCharacter_attack2 != null && attack2.CurrentCD <= 0) {
-            attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, 1);
+            attacks_Mx100.PrepareAttackData(minDistanceCharacter_attack2, attacks_Mx100.AttackList.IndexOf(attack2));
             PrepareAttack = true;
             SwitchDirection(minDistanceCharacter_attack2);
             RefreshDebugLog();

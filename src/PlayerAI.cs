@@ -67,6 +67,8 @@ public class PlayerAI : AI {
         if (!character.CharacterData.attackId_1.Equals("-1")) {
             if(attackDataDictionary[character.CharacterData.attackId_1].attackType != AttackType.PassiveAttack)
                 attack1 = character.Attacks.AttackList[0];
+            else
+                attack1 = null;
         } else {
             attack1 = null;
         }
@@ -143,9 +145,9 @@ public class PlayerAI : AI {
         opponentTeamList = CharacterLoader.Instance.OpponentTeamList;
         playerTeamList = CharacterLoader.Instance.PlayerTeamList;
 
-        // This runs even when attack slot 1 is empty or passive. In that case attack1 is null, and
-        // any opponent hit would throw on attack1.attackData.
-        hitCount_attack1 = Physics2D.CircleCastNonAlloc(new Vector2(transform.position.x, transform.position.y), character.CharacterData.attackDistance_1, Vector2.zero, raycastHit2DArray_attack1, 0);
+        // An empty or passive attack slot 1 leaves attack1 null, and then nothing is cast.
+        if (attack1 != null)
+            hitCount_attack1 = Physics2D.CircleCastNonAlloc(new Vector2(transform.position.x, transform.position.y), character.CharacterData.attackDistance_1, Vector2.zero, raycastHit2DArray_attack1, 0);
         
         if (hitCount_attack1 > 0) {
             for (int i = 0; i < hitCount_attack1; i++) {

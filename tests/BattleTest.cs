@@ -98,6 +98,35 @@ public class BattleTest : GameTest
     }
 
     [Fact]
+    public void AUnitWithAPassiveAttackInOneSlotFightsWithTheOther()
+    {
+        // Bone strike made passive, in the swordsman's first slot (AI_Mx100) and the archer's second (AI_Mx107).
+        CharacterLoader loader = StartBattle("110", "111");
+        StrategyGameData data = StrategyGameData.Instance;
+        data.attackDataConfig.attackDataDictionary["9991"].attackType = AttackType.PassiveAttack;
+        CharacterData swordsman = data.characterDataConfig.characterDataDictionary["110"];
+        swordsman.attackId_1 = "9991";
+        swordsman.attackId_2 = "1101";
+        swordsman.attackDistance_2 = 1.5f;
+        CharacterData archer = data.characterDataConfig.characterDataDictionary["111"];
+        archer.attackId_2 = "9991";
+        archer.attackDistance_2 = 6f;
+
+        // The passive attack fires once at spawn; a second attack is the unit's active one.
+        bool[] fought = new bool[2];
+        for (int i = 0; i < 1500 && !(fought[0] && fought[1]); i++)
+        {
+            Engine.Step();
+            foreach (Character unit in Units(loader.PlayerTeamList))
+            {
+                fought[unit.CharacterData == swordsman ? 0 : 1] |= unit.Attacks.AttackCount > 1;
+            }
+        }
+        Assert.True(fought[0], "the swordsman never attacked");
+        Assert.True(fought[1], "the archer never attacked");
+    }
+
+    [Fact]
     public void AUnitAtZeroBloodDiesLeavesItsTeamAndGoesBackToThePool()
     {
         CharacterLoader loader = StartBattle();
