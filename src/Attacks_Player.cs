@@ -309,9 +309,10 @@ public class Attacks_Player : Attacks
         character.ActiveAttack = null;
         forceControl = false;
         character.State = CharacterState.IDLE_FIGHT;
-        // The cooldown is reset on the CurrentAttack index, not on attackId; this class never sets
-        // CurrentAttack.
-        AttackList[CurrentAttack].CurrentCD = AttackList[CurrentAttack].attackData.CDMax;
+        // The cooldown is reset on the attack of attackId; a skill is not in AttackList and has none.
+        Attack finishedAttack = AttackList.Find(attack => attack.attackData.id == attackId);
+        if (finishedAttack != null)
+            finishedAttack.CurrentCD = finishedAttack.attackData.CDMax;
         wantsAttack = false;
         RollState = -1;
 
@@ -411,10 +412,9 @@ public class Attacks_Player : Attacks
     {
         for (int i = 0; i < segmentArray.Length; i++)
         {
-            // StopCoroutine with a name string only stops coroutines started by name. These were
-            // started with an IEnumerator, so the loop carries on.
+            // A dead or beaten-up character launches no further segments.
             if (character.State == CharacterState.DEAD || character.State == CharacterState.BEAT_UP)
-                StopCoroutine("LauchDamageBox");
+                yield break;
             string keyName = segmentArray[i];
             DamageBoxData damageBoxData = StrategyGameData.Instance.attackDataConfig.damageBoxDataDictionary[keyName];
             if (damageBoxData.delayTime > 0)
@@ -447,7 +447,7 @@ public class Attacks_Player : Attacks
         for (int i = 0; i < segmentArray.Length; i++)
         {
             if (character.State == CharacterState.DEAD || character.State == CharacterState.BEAT_UP)
-                StopCoroutine("LauchProjectile");
+                yield break;
             string keyName = segmentArray[i];
             ProjectileData projectileData = StrategyGameData.Instance.attackDataConfig.projectileDataDictionary[keyName];
             if (projectileData.delayTime > 0)

@@ -130,6 +130,8 @@ public class BlastUpMovement_Common : BlastUpMovement
         // A unit already in the air is not given a new launch, and forceControl is not set again.
         if (character.Grounded)
         {
+            // The shadow's colour before it is hidden, for the landing.
+            shadowColor = character.Shadow.color;
             //初始化击飞参数
             character.StartBlastUp();
             //强制控制

@@ -73,7 +73,8 @@ public class StandUpMovement_Common : StandUpMovement
     {
         // The forward slide starts 0.45 s into the stand-up animation.
         yield return Yielders.GetWaitForSeconds(0.45f);
-        moveFront = true;
+        // A hit before then has taken control away, and the slide stays off.
+        moveFront = character.CurrentMovement == this;
     }
 
     IEnumerator CountAnimationStop(float time)

@@ -127,6 +127,30 @@ public class BattleTest : GameTest
     }
 
     [Fact]
+    public void AKnockedUpUnitLandsWithItsShadowAsBefore()
+    {
+        // The swordsman's slash knocks up (no box in the data does).
+        CharacterLoader loader = StartBattle("110");
+        DamageBoxData slash = StrategyGameData.Instance.attackDataConfig.damageBoxDataDictionary["110101"];
+        slash.canBlastUp = true;
+        slash.blastUpHeigh = 1f;
+        Character grunt = null;
+        for (int i = 0; i < 1000 && grunt == null; i++)
+        {
+            Engine.Step();
+            grunt = Units(loader.OpponentTeamList).FirstOrDefault(c => !c.Grounded);
+        }
+        Assert.NotNull(grunt);
+
+        for (int i = 0; i < 200 && !grunt.Grounded; i++)
+        {
+            Engine.Step();
+        }
+        Assert.True(grunt.Grounded);
+        Assert.Equal(Color.white, grunt.Shadow.color);
+    }
+
+    [Fact]
     public void AUnitAtZeroBloodDiesLeavesItsTeamAndGoesBackToThePool()
     {
         CharacterLoader loader = StartBattle();

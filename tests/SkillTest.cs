@@ -58,10 +58,62 @@ public class SkillTest : GameTest
         Assert.True(target.Blood < target.NPCData.hp);
         Assert.Equal(CharacterState.BUFF_FROZEN, target.State);
 
+        // The skill's end puts no cooldown on the hero's own attack, which has not fired yet.
+        Attacks_Player hero = (Attacks_Player)FightSceneManager.Instance.MainPlayer.Attacks;
+        for (int i = 0; i < 200 && hero.IsSkillAttacking; i++) Engine.Step();
+        Assert.False(hero.IsSkillAttacking);
+        Assert.Equal(0f, hero.AttackList[0].CurrentCD);
+
         Engine.Run(3f);
         Assert.True(SceneController.Instance.isSkillRelease);
         Assert.Equal(Color.white, frost.transform.Find("button_player").GetComponent<Image>().color);
         Assert.NotEqual(CharacterState.BUFF_FROZEN, target.State);
+    }
+
+    [Fact]
+    public void AFireballBurnsAnEnemyThatStepsIntoItAfterItsFirstHit()
+    {
+        // The second grunt is out of the area at the first hit and steps into it while it burns.
+        List<Character> wave = StartBattle();
+        Character first = wave[0], second = wave[1];
+        second.transform.position += new Vector3(4f, 0f, 0f);
+        FightSceneManager.Instance.CurrentEnergy = 100;
+        PressDragRelease(0, first.transform.position);
+        for (int i = 0; i < 50 && first.Blood == first.NPCData.hp; i++) Engine.Step();
+        Assert.True(first.Blood < first.NPCData.hp);
+        Assert.Equal(second.NPCData.hp, second.Blood);
+
+        second.transform.position = first.transform.position;
+        Engine.Step();
+        Assert.True(second.Blood < second.NPCData.hp);
+    }
+
+    [Fact]
+    public void ARushFromFrostEndsAfterItsDurationAlsoWhenFrostHitsAgain()
+    {
+        // Frost carries buff row 3, made a rush: +0.5 speed after 0.5 s, for 2 s.
+        List<Character> wave = StartBattle();
+        AttackDataConfig attacks = StrategyGameData.Instance.attackDataConfig;
+        attacks.damageBoxDataDictionary["1000101"].buffId = "3";
+        attacks.buffDataDictionary["3"].buffType = BuffType.Buff_Rush;
+        attacks.buffDataDictionary["3"].value = 0.5f;
+        attacks.buffDataDictionary["3"].duration = 2f;
+        Character target = wave[0];
+        wave[1].transform.position += new Vector3(4f, 0f, 0f);
+        float speed = target.CharacterData.speed_forward;
+        FightSceneManager.Instance.CurrentEnergy = 100;
+
+        for (int shot = 0; shot < 2; shot++)
+        {
+            PressDragRelease(1, target.transform.position);
+            Engine.Run(1.2f);
+            Assert.True(target.ContainsBuff(BuffType.Buff_Rush));
+            Assert.Equal(speed + 0.5f, target.CharacterData.speed_forward);
+        }
+        Engine.Run(2f);
+        Assert.Equal(2, releases);
+        Assert.False(target.ContainsBuff(BuffType.Buff_Rush));
+        Assert.Equal(speed, target.CharacterData.speed_forward);
     }
 
     [Fact]

@@ -33,9 +33,10 @@ namespace ZendaRa.StrategyGameKit
 			{
 				for (var j = 0; j < skeletonAnimation.Length; j++)
 				{
-					skeletonAnimation[j].timeScale = 0.1f;
+					// A paused bridge stays paused.
+					skeletonAnimation[j].timeScale = isPause ? 0f : 0.1f;
 					yield return Yielders.GetWaitForSeconds(0.06f);
-					skeletonAnimation[j].timeScale = 1.0f;
+					skeletonAnimation[j].timeScale = isPause ? 0f : 1.0f;
 					yield return Yielders.GetWaitForSeconds(0.02f);
 				}
 

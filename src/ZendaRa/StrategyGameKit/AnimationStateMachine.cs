@@ -11,11 +11,11 @@ namespace ZendaRa.StrategyGameKit
 		public bool Loop { get; protected set; }
 
 		/// <summary>
-		/// Only State is set here; Loop stays false until UpdateAnimationEventArgs runs.
+		/// Sets State, PreviousState and Loop as UpdateAnimationEventArgs does.
 		/// </summary>
 		public AnimationEventArgs(AnimationState state, AnimationState previousState) : base()
 		{
-			State = state;
+			UpdateAnimationEventArgs(state, previousState);
 		}
 
 		public virtual void UpdateAnimationEventArgs(AnimationState state, AnimationState previousState)

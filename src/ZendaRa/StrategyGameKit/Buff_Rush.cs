@@ -8,9 +8,12 @@ namespace ZendaRa.StrategyGameKit {
     public class Buff_Rush : Buff {
         bool buffEffect;
         public override void Init(BuffInfo buffInfo, Character character_causer, Character character_goal) {
-            base.Init(buffInfo, character_causer, character_goal);
-            buffEffect = false;
+            // Stops the timers of an earlier Init before base.Init starts the duration timer.
             this.StopAllCoroutines();
+            base.Init(buffInfo, character_causer, character_goal);
+            // A boost from an earlier Init is taken back; this one comes after its own delay.
+            OnRemove();
+            buffEffect = false;
             StartCoroutine(WaitForSecond());
         }
 

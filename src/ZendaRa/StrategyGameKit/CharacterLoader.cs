@@ -163,7 +163,7 @@ namespace ZendaRa.StrategyGameKit {
             Dictionary<string, EquipData> equipDataDictionary = StrategyGameData.Instance.equipConfig.equipDataDictionary;
             // Stats follow the profile: attack from the equipped weapon, defence and hp from the
             // equipped equipment.
-            CharacterData characterData = StrategyGameData.Instance.characterDataConfig.characterDataDictionary["997"];
+            CharacterData characterData = StrategyGameData.Instance.characterDataConfig.characterDataDictionary["997"].Clone();
             characterData.Id = "Player";
             characterData.attack = weaponDataDictionary[StrategyGameData.Instance.profile.WeaponId].Attack;
             characterData.defence = equipDataDictionary[StrategyGameData.Instance.profile.EquipId].defence;

@@ -297,10 +297,9 @@ namespace ZendaRa.StrategyGameKit
                 if (temp.Character.IsLeaderPlayer) //无敌
                     continue;
                 tempNum = temp.Character.InstanceId;
-                // Returns rather than continues, so once an already-handled unit shows up, the
-                // rest of this frame's hits are dropped, including new ones.
+                // An already-handled unit (or a second collider of one) is skipped.
                 if (targetHashSet.Contains(tempNum))
-                    return;
+                    continue;
                 targetHashSet.Add(tempNum);
 
                 //有攻击自身，上边无敌判断已经判断不可攻击目标，自己一定可以攻击
@@ -371,9 +370,9 @@ namespace ZendaRa.StrategyGameKit
                         {
                             if (Mathf.Abs(Mathf.Abs(charPositionX - targetCharacterHurBoxArray[i].transform.position.x) - minDiff) < diffSecond)
                             {
-                                // Compacts the near-tied targets to the front of the buffer.
-                                // hurtPosition is not compacted, so hurtPosition[priorityIndex]
-                                // can belong to a different hit than the moved target.
+                                // Compacts the near-tied targets and their hit tags to the
+                                // front of the buffers.
+                                hurtPosition[arrayHeadIndex] = hurtPosition[i];
                                 targetCharacterHurBoxArray[arrayHeadIndex++] = targetCharacterHurBoxArray[i];
                             }
                         }
