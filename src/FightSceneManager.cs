@@ -162,6 +162,8 @@ public class FightSceneManager : MonoBehaviour
 		GameObject BGRoot = GameObject.FindWithTag("BGRoot");
 
        
+			// A second Init (the test screen's stage change) replaces the background the first one placed.
+			Destroy(currentBG);
 			CharacterLoader characterLoader;
 			if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
 			{
@@ -180,12 +182,12 @@ public class FightSceneManager : MonoBehaviour
 			else
 			{
 				// Only endless mode adds drop handling and an enemy factory. The guard stops a
-				// second DropPackManager from being added when Init runs again.
+				// second DropPackManager and EnemyFactory from being added when Init runs again.
 				if (!this.gameObject.HasComponent<DropPackManager>())
 				{
                     this.gameObject.AddComponent<DropPackManager>();
+                    this.gameObject.AddComponent<EnemyFactory>();
 				}
-                this.gameObject.AddComponent<EnemyFactory>();
 				currentBG = UnityEngine.Object.Instantiate(Resources.Load("Prefab/Background/EndlessBG") as GameObject, GameObject.FindWithTag("BGRoot").transform);
 				EndlessTotalFuck = 0;
 			}
@@ -240,10 +242,12 @@ public class FightSceneManager : MonoBehaviour
     }
 
 	/// <summary>
-	/// Clears the field, then runs Init again after half a second.
+	/// Clears the field and stops the energy and spawn coroutines that Init starts again, then runs
+	/// Init again after half a second.
 	/// </summary>
 	public void InitForTest()
 	{
+		StopAllCoroutines ();
 		KillAllCharacter ();
 		StartCoroutine (WaitInit ());
 	}
@@ -267,7 +271,7 @@ public class FightSceneManager : MonoBehaviour
 	{
 		for (int i = 1, length = CharacterLoader.Instance.OpponentTeamList.Count ; i < length ; i ++) 
 		{
-			CharacterLoader.Instance.OpponentTeamList[1].State = CharacterState.DEAD;
+			CharacterLoader.Instance.OpponentTeamList[length - i].State = CharacterState.DEAD;
 		}
 	}
 

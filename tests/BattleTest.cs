@@ -180,6 +180,11 @@ public class BattleTest : GameTest
         Assert.NotSame(firstTeam, CharacterLoader.Instance.PlayerTeamList);
         Assert.True(CharacterLoader.Instance.PlayerTeamList[0].IsBase);
         Assert.True(CharacterLoader.Instance.PlayerTeamList[1].IsLeaderPlayer);
+        // One background and one energy regeneration, at the weapon's speed, after the change.
+        Assert.Equal(1, GameObject.FindWithTag("BGRoot").transform.childCount);
+        float energy = FightSceneManager.Instance.CurrentEnergy;
+        Engine.Run(1f);
+        Assert.Equal(energy + StrategyGameData.Instance.weaponConfig.weaponDataDictionary[StrategyGameData.Instance.profile.WeaponId].MpRecoverSpeed, FightSceneManager.Instance.CurrentEnergy, 3);
 
         view = UI("FightViewTest").GetComponent<FightViewTest>();
         view.timeScaleSlider.value = 2f;
