@@ -51,12 +51,13 @@ public class DropPackManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each pass through the loop projects the counter's world position to screen space and sets z
-	/// to 0 so only x and y are used.
+	/// Runs until both counters are found. Each pass looks up a missing counter, waiting a frame, or
+	/// projects a found counter's world position to screen space and sets z to 0 so only x and y
+	/// are used.
 	/// </summary>
 	IEnumerator Init()
 	{
-		while (UI_gold != null && UI_diamond != null)
+		while (UI_gold == null || UI_diamond == null)
 		{
 			if (UI_diamond == null)
 			{
@@ -162,11 +163,11 @@ public class DropPackManager : MonoBehaviour {
 				AudioManager.Instance.PlayTone("diaojinbi");
 			}
 			goldItem = dropItemObject.GetComponent<GoldItem>();
-			// Each pickup starts 1 unit above the character. Flight time is 1 + (ran2 - 0.6) *
-			// 0.3, so it ranges from 0.82 at the centre to 1.0 at the edge.
+			// Each pickup starts 1 unit above the character. Flight time is 1 + ran2 / 0.6 * 0.3,
+			// so it ranges from 1.0 at the centre to 1.3 at the edge.
 			goldItem.Init(new Vector3(characterPosition.x, characterPosition.y + 1, -2)
 				, characterPosition + new Vector3(ran2 * Mathf.Cos (ran1), ran2 * (Mathf.Sin(ran1) / 2), -2)
-				, 1 + (ran2 - radius) * (flyTime_max - flyTime_min)
+				, flyTime_min + ran2 / radius * (flyTime_max - flyTime_min)
 				, dropItem.cashType
 				, character.CharacterData.selfType
 				, dropItem
@@ -221,7 +222,7 @@ public class DropPackManager : MonoBehaviour {
 					goldItem = dropItemObject.GetComponent<GoldItem>();
 					goldItem.Init(new Vector3(characterPosition.x, characterPosition.y + 1, -2)
 					              , characterPosition + new Vector3(ran2 * Mathf.Cos (ran1), ran2 * (Mathf.Sin(ran1) / 2), -2)
-					              , 1 + (ran2 - radius) * (flyTime_max - flyTime_min)
+					              , flyTime_min + ran2 / radius * (flyTime_max - flyTime_min)
 					              , packageData.dropItemList[i].cashType
 					              , character.CharacterData.selfType
 					              , packageData.dropItemList[i]

@@ -68,9 +68,10 @@ public class GoldItem : PoolObject
     }
 
     IEnumerator Fly_Ground() {
-        lerpPosition = this.transform.position;
-        // Waiting lets the hop from Init play out before the item heads to the wallet.
+        // Waiting lets the hop from Init play out before the item heads to the wallet from where
+        // the hop left it.
         yield return Yielders.GetWaitForSeconds(flyWaitTime);
+        lerpPosition = this.transform.position;
         if (cashType == GameCashType.DIAMOND) {
             while ((lerpPosition - DropPackManager.Instance.UI_diamond.position).magnitude > 2) {
                 lerpPosition = Vector3.Lerp(lerpPosition, DropPackManager.Instance.UI_diamond.position, 0.15f);

@@ -272,6 +272,21 @@ public class BattleTest : GameTest
         grunt.NPCData.dropChance = 1f;
 
         Kill(grunt);
+        // A ground drop hops to where it lands and flies to its counter from there.
+        GameObject item = null;
+        for (int i = 0; i < 200 && item == null; i++)
+        {
+            Engine.Step();
+            item = GameObject.Find("Gold(Clone)") ?? GameObject.Find("zuanshi(Clone)");
+        }
+        Engine.Run(0.6f);
+        Vector3 landed = item.transform.position;
+        for (int i = 0; i < 100 && item.transform.position == landed; i++)
+        {
+            Engine.Step();
+        }
+        Transform counter = item.name == "Gold(Clone)" ? DropPackManager.Instance.UI_gold : DropPackManager.Instance.UI_diamond;
+        Assert.True(Vector3.Lerp(landed, counter.position, 0.15f) == item.transform.position);
         Engine.Run(1f);
         Engine.Run(6f);
 
