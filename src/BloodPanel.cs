@@ -27,10 +27,9 @@ public class BloodPanel : MonoBehaviour
     {
         this.currentBlood = currentBlood;
         this.bloodMax = bloodMax;
-        // The baseline is MaxBlood, not the currentBlood passed in, so a first change from a
-        // partial value shows as the difference from full health.
-        lastTimeBlood = character.MaxBlood;
-        bloodBar.fillAmount = 1;
+        // The bar and the baseline of the first change start from the currentBlood passed in.
+        lastTimeBlood = currentBlood;
+        bloodBar.fillAmount = currentBlood / bloodMax;
         this.character = character;
     }
 

@@ -73,8 +73,8 @@ public class FightCharacterSelectItem : PoolObject
             firstIndex = StrategyGameData.Instance.characterDataConfig.characterDataList.IndexOf(StrategyGameData.Instance.characterDataConfig.characterDataDictionary[characterId]);
         }
         playerImage.sprite = WiardGameData.Instance.UISpriteArray.playerSprites[firstIndex];
-        // There is no UnSelected case, so that state keeps whatever scales and raycast flags the
-        // pooled object last had. RefreshStatus does handle it.
+        // A pooled entry reused for another state gets that state's scales and raycast flags, as in
+        // RefreshStatus.
         switch (status)
         {
             case FightCharacterSelectItemStatus.Locked:  // 关闭
@@ -83,6 +83,13 @@ public class FightCharacterSelectItem : PoolObject
                 lockImg.localScale = Vector3.one;
                 // Locked leaves the mask non-raycast so clicks pass through to the button beneath.
                 // The check's raycast flag is left as it was.
+                maskTra.GetComponent<Image>().raycastTarget = false;
+                break;
+            case FightCharacterSelectItemStatus.UnSelected:  // 打开
+                checkTra.localScale = Vector3.zero;
+                maskTra.localScale = Vector3.zero;
+                lockImg.localScale = Vector3.zero;
+                checkTra.GetComponent<Image>().raycastTarget = false;
                 maskTra.GetComponent<Image>().raycastTarget = false;
                 break;
             case FightCharacterSelectItemStatus.Selected:  // 选择

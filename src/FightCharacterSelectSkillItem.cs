@@ -73,7 +73,8 @@ public class FightCharacterSelectSkillItem : PoolObject
             firstIndex = StrategyGameData.Instance.attackDataConfig.attackDataList.IndexOf(StrategyGameData.Instance.attackDataConfig.attackDataDictionary[skillId]);
         }
         playerImage.sprite = WiardGameData.Instance.UISpriteArray.skillIcons[firstIndex];
-        // UnSelected has no case, so a reused entry keeps its old visuals for that state.
+        // A pooled entry reused for another state gets that state's scales and raycast flags, as in
+        // RefreshStatus.
         switch (status)
         {
             case FightCharacterSelectItemStatus.Locked:  // 关闭
@@ -81,6 +82,13 @@ public class FightCharacterSelectSkillItem : PoolObject
                 checkTra.localScale = Vector3.zero;
                 lockImg.localScale = Vector3.one;
                 // Locked leaves the check's raycast flag as it was and only disables the mask's.
+                maskTra.GetComponent<Image>().raycastTarget = false;
+                break;
+            case FightCharacterSelectItemStatus.UnSelected:  // 打开
+                checkTra.localScale = Vector3.zero;
+                maskTra.localScale = Vector3.zero;
+                lockImg.localScale = Vector3.zero;
+                checkTra.GetComponent<Image>().raycastTarget = false;
                 maskTra.GetComponent<Image>().raycastTarget = false;
                 break;
             case FightCharacterSelectItemStatus.Selected:  // 选择

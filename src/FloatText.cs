@@ -132,7 +132,7 @@ public class GoldPanel : MonoBehaviour
         if (play)
         {
             // After 0.5 s the label snaps to the real profile gold, so rounding during the lerp
-            // never stays on screen.
+            // never stays on screen; the tip hides and the play ends after 0.7 s.
             if (time > 0.5f)
             {
                 oldGold = newGold;
@@ -141,8 +141,8 @@ public class GoldPanel : MonoBehaviour
                 if (time > 0.7f)
                 {
                     tip.gameObject.SetActive(false);
+                    play = false;
                 }
-                play = false;
             }
             else
             {

@@ -61,6 +61,9 @@ public class FloatTextItem : PoolObject
     {
         transform.SetParent(parent);
         transform.localPosition = localPosition;
+        // The local animation starts from localPosition and jumps straight up.
+        initPosition = localPosition;
+        floatDirection = FloatDirection.UP;
         transform.localScale = Vector3.one * scaleFactor;
         this.text.text = text;
         this.text.color = color;
@@ -111,8 +114,8 @@ public class FloatTextItem : PoolObject
         //向上漂浮
         if (local)
         {
-            // Rises to local y 60, an absolute target rather than an offset from the current y.
-            transform.DOLocalMoveY(60f, time * 0.67f, true);
+            // Rises to 60 above the start.
+            transform.DOLocalMoveY(initPosition.y + 60f, time * 0.67f, true);
         }
         else
         {
