@@ -233,6 +233,11 @@ public class BattleTest : GameTest
         Assert.NotSame(firstTeam, CharacterLoader.Instance.PlayerTeamList);
         Assert.True(CharacterLoader.Instance.PlayerTeamList[0].IsBase);
         Assert.True(CharacterLoader.Instance.PlayerTeamList[1].IsLeaderPlayer);
+        // One background and one energy regeneration, at the weapon's speed, after the change.
+        Assert.Equal(1, GameObject.FindWithTag("BGRoot").transform.childCount);
+        float energy = FightSceneManager.Instance.CurrentEnergy;
+        Engine.Run(1f);
+        Assert.Equal(energy + StrategyGameData.Instance.weaponConfig.weaponDataDictionary[StrategyGameData.Instance.profile.WeaponId].MpRecoverSpeed, FightSceneManager.Instance.CurrentEnergy, 3);
 
         view = UI("FightViewTest").GetComponent<FightViewTest>();
         view.timeScaleSlider.value = 2f;
@@ -320,6 +325,21 @@ public class BattleTest : GameTest
         grunt.NPCData.dropChance = 1f;
 
         Kill(grunt);
+        // A ground drop hops to where it lands and flies to its counter from there.
+        GameObject item = null;
+        for (int i = 0; i < 200 && item == null; i++)
+        {
+            Engine.Step();
+            item = GameObject.Find("Gold(Clone)") ?? GameObject.Find("zuanshi(Clone)");
+        }
+        Engine.Run(0.6f);
+        Vector3 landed = item.transform.position;
+        for (int i = 0; i < 100 && item.transform.position == landed; i++)
+        {
+            Engine.Step();
+        }
+        Transform counter = item.name == "Gold(Clone)" ? DropPackManager.Instance.UI_gold : DropPackManager.Instance.UI_diamond;
+        Assert.True(Vector3.Lerp(landed, counter.position, 0.15f) == item.transform.position);
         Engine.Run(1f);
         Engine.Run(6f);
 
