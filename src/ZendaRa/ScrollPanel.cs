@@ -58,6 +58,7 @@ namespace ZendaRa
             stopRunning = true;
             ClearItemList();
             containerRT.anchoredPosition = new Vector2(0, containerRT.anchoredPosition.y);
+            selectItemIndex = 0;
             itemCount = count;
             for (int i = 0; i < itemCount; i++)
             {
@@ -149,9 +150,9 @@ namespace ZendaRa
             else
             {
                 // Chosen landing. Going from 4 to 7 with scrollRange 3 and 10 items gives 30 + 3 =
-                // 33 steps, landing on (33 + 4) % 10 = 7. The full laps keep the count positive
-                // even when the target is behind.
-                moveCount = scrollRange * itemCount+(distination-selectItemIndex);
+                // 33 steps, landing on (33 + 4) % 10 = 7; rightward it is 30 + 4 - 7 = 27 steps back.
+                // The full laps keep the count positive even when the target is behind.
+                moveCount = scrollRange * itemCount + (moveDirection == Direction.Left ? distination - selectItemIndex : selectItemIndex - distination);
                 moveDistance = moveCount * spacingInWorldSpace;
             }
 
@@ -161,12 +162,12 @@ namespace ZendaRa
             {
                 stopRunning = true;
                 if (completeCallback!=null) {
-                    // The callback gets the offset moved, not the landing index (33 % 10 = 3). The
-                    // index update and snap run only when a callback is given.
+                    // The callback gets the offset moved, not the landing index (33 % 10 = 3).
                     completeCallback(moveCount % itemCount);
-                    selectItemIndex = (moveCount + selectItemIndex) % itemCount;
-                    SetPosition(selectItemIndex);
                 }
+                // Leftward the strip lands moveCount items on, rightward moveCount items back.
+                selectItemIndex = ((selectItemIndex - direction * moveCount) % itemCount + itemCount) % itemCount;
+                SetPosition(selectItemIndex);
                
                 
             });
