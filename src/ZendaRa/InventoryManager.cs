@@ -17,7 +17,7 @@ namespace ZendaRa
             Instance = this;
 
         }
-        private void OnDestoy()
+        private void OnDestroy()
         {
             Instance = null;
         }
@@ -331,10 +331,11 @@ namespace ZendaRa
                     ITEM_MOVEING = false;
                     return;
                 }
+                // Marked IN_INVENTORY at once, so Update no longer drags or drops it while it flies.
+                currentPickupItem.ItemStatus = InventoryItemStatus.IN_INVENTORY;
                 currentPickupItem.transform.DOMove(removeItemTargetTransform.position, 0.2f).OnComplete(() =>
                 {
                     scrollRect.enabled = true;
-                    currentPickupItem.ItemStatus = InventoryItemStatus.IN_INVENTORY;
                     currentPickupItem.IndexAtTargetGroup = -1;
                     ResourceManager.Instance.ReturnTransformToPool(currentPickupItem.transform);
 
@@ -437,13 +438,14 @@ namespace ZendaRa
 
         /// <summary>
         /// Drag input is polled here rather than through UI drag events. Only a single touch is
-        /// read: with no touches or more than one, the dragged item neither moves nor drops.
+        /// read: with no touches or more than one, the dragged item neither moves nor drops. An
+        /// item flying after a drop (no longer OUT_*) is left to its flight.
         /// </summary>
         private void Update()
         {
             if (currentPickupItem != null)
             {
-                if (Input.touchCount == 1)
+                if (Input.touchCount == 1 && (currentPickupItem.ItemStatus == InventoryItemStatus.OUT_INVENTORY || currentPickupItem.ItemStatus == InventoryItemStatus.OUT_TARGET_GROUP))
                 {
                     Touch touch = Input.GetTouch(0);
                     if (touch.phase == TouchPhase.Ended)

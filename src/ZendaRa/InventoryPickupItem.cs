@@ -5,7 +5,8 @@ namespace ZendaRa
 {
     /// <summary>
     /// A press starts a delayed drag. If a click arrives within TIME_GAP (0.25 s),
-    /// StopAllCoroutines cancels the drag, so a tap counts as a click and a hold counts as a drag.
+    /// StopAllCoroutines cancels the drag and frees ITEM_MOVEING, so a tap counts as a click and a
+    /// hold counts as a drag.
     /// </summary>
     public class InventoryPickupItem : LoopScrollRectItem, IPointerDownHandler, IPointerClickHandler
     {
@@ -82,6 +83,7 @@ namespace ZendaRa
                 return;
             }
             StopAllCoroutines();
+            InventoryManager.ITEM_MOVEING = false;
             if (ItemStatus == InventoryItemStatus.IN_INVENTORY || ItemStatus == InventoryItemStatus.IN_TARGET_GROUP)
             {
                 OnClick();
