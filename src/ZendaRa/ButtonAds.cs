@@ -17,6 +17,9 @@ namespace ZendaRa
         public Text adsText;
         public Image coinImg;
         private ZendaRaObject zendaRaObject;
+        // The button's own sprite and label, put back when a full-level button is shown payable again.
+        private Sprite sprite;
+        private string text;
         /// <summary>
         /// Subscribed while enabled so the red/green colour follows AdsCount as ads complete.
         /// OnDisable removes it, so a disabled or destroyed button gets no further calls.
@@ -35,11 +38,15 @@ namespace ZendaRa
             }
         }
         /// <summary>
-        /// Only recolours; the cost text stays as Init wrote it. Relies on Init having stored
-        /// zendaRaObject.
+        /// Only recolours; the cost text stays as Init wrote it, and a full-level (disabled) button
+        /// keeps its white. Relies on Init having stored zendaRaObject.
         /// </summary>
         private void adsRefresh()
         {
+            if (!GetComponent<Button>().enabled)
+            {
+                return;
+            }
             // Red below the cost, green at or above it. Equality counts as affordable, matching
             // the >= check in the click handler. Example: AdsCount 4 with adsNeed 5 is red;
             // AdsCount 5 is green.
@@ -57,7 +64,7 @@ namespace ZendaRa
         /// <summary>
         /// Can be called again on the same button to show another object; each call rewrites the
         /// colours and replaces the click listener. isFullLevel disables the button and hides the
-        /// cost instead of showing it.
+        /// cost instead of showing it; a later Init without it enables and shows them again.
         /// </summary>
         public void Init(ZendaRaObject zendaRaObject,Action successEvent, bool isFullLevel = false)
         {
@@ -77,6 +84,17 @@ namespace ZendaRa
             // Without adsText the display update is skipped, but the click is still wired below.
             if (adsText != null)
             {
+                // A button left at full level by an earlier Init is enabled and shown again.
+                if (b.enabled)
+                {
+                    sprite = b.image.sprite;
+                    text = adsText.text;
+                }
+                b.enabled = true;
+                b.image.sprite = sprite;
+                adsText.text = text;
+                adsCoinText.gameObject.SetActive(true);
+                coinImg.gameObject.SetActive(true);
                 // objectType chooses the cast, so it must agree with the object's runtime class. A
                 // mismatch fails inside that case rather than falling through to default.
                 switch (zendaRaObject.objectType)
@@ -127,6 +145,7 @@ namespace ZendaRa
                             adsCoinText.color = Color.white;
                             adsCoinText.gameObject.SetActive(false);
                             coinImg.gameObject.SetActive(false);
+                            adsText.text = LTLocalization.GetText("21");
                         }
                         else
                         {
@@ -386,7 +405,6 @@ namespace ZendaRa
                     // Any type without its own case above lands here. It deducts the base adsNeed
                     // and leaves the cost label as it was.
                     default:
-                        AudioManager.Instance.PlayTone("UI_Click");
                         if (StrategyGameData.Instance.profile.AdsCount >= zendaRaObject.adsNeed)
                         {
                             StrategyGameData.Instance.profile.AdsCount -= zendaRaObject.adsNeed;

@@ -17,6 +17,9 @@ namespace ZendaRa
         public Text coinDescribeText;
         public Image coinImg;
         private ZendaRaObject zendaRaObject;
+        // The button's own sprite and label, put back when a full-level button is shown payable again.
+        private Sprite sprite;
+        private string text;
         private void OnEnable()
         {
             StrategyGameData.Instance.profile.goldRefreshEvent += goldRefresh;
@@ -29,11 +32,15 @@ namespace ZendaRa
             }
         }
         /// <summary>
-        /// gap is ignored; the colour is recomputed from the current Gold. Relies on Init having
-        /// stored zendaRaObject.
+        /// gap is ignored; the colour is recomputed from the current Gold, and a full-level
+        /// (disabled) button keeps its white. Relies on Init having stored zendaRaObject.
         /// </summary>
         private void goldRefresh(int gap)
         {
+            if (!GetComponent<Button>().enabled)
+            {
+                return;
+            }
             if (StrategyGameData.Instance.profile.Gold < zendaRaObject.goldNeed)
             {
                 coinText.color = Color.red;
@@ -61,6 +68,17 @@ namespace ZendaRa
             // Without coinText the display update is skipped, but the click is still wired.
             if (coinText != null)
             {
+                // A button left at full level by an earlier Init is enabled and shown again.
+                if (b.enabled)
+                {
+                    sprite = b.image.sprite;
+                    text = coinDescribeText.text;
+                }
+                b.enabled = true;
+                b.image.sprite = sprite;
+                coinDescribeText.text = text;
+                coinText.gameObject.SetActive(true);
+                coinImg.gameObject.SetActive(true);
                 if (isFullLevel)
                 {
                     b.enabled = false;

@@ -13,6 +13,9 @@ namespace ZendaRa {
         public Text coinDescribeText;
         public Image  coinImg;
         ZendaRaObject zendaRaObject;
+        // The button's own sprite and label, put back when a full-level button is shown payable again.
+        Sprite sprite;
+        string text;
         /// <summary>
         /// Subscribes on every enable so colours follow balance changes while visible; the handler
         /// reads zendaRaObject, which is null until Init succeeds.
@@ -27,9 +30,11 @@ namespace ZendaRa {
                 StrategyGameData.Instance.profile.diamondRefreshEvent -= diamondRefresh;
         }
         /// <summary>
-        /// The gap argument is ignored; the colour is recomputed from the current balance.
+        /// The gap argument is ignored; the colour is recomputed from the current balance, and a
+        /// full-level (disabled) button keeps its white.
         /// </summary>
         void diamondRefresh(int gap) {
+            if (!GetComponent<Button>().enabled) return;
             if (StrategyGameData.Instance.profile.Diamond < zendaRaObject.diamondNeed) {
                 coinText.color = Color.red;
                 coinDescribeText.color = Color.red;
@@ -50,6 +55,16 @@ namespace ZendaRa {
                 return;
             }
             if (coinText != null) {
+                // A button left at full level by an earlier Init is enabled and shown again.
+                if (btn.enabled) {
+                    sprite = btn.image.sprite;
+                    text = coinDescribeText.text;
+                }
+                btn.enabled = true;
+                btn.image.sprite = sprite;
+                coinDescribeText.text = text;
+                coinText.gameObject.SetActive(true);
+                coinImg.gameObject.SetActive(true);
                 // Full level disables the button and hides the cost, so no click listener below
                 // can spend diamonds.
                 if (isFullLevel) {
