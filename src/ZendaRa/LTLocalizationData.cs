@@ -15,7 +15,7 @@ namespace ZendaRa
         {
             string result = "{\"LanguageType\":\"" + LanguageType + "\"";
             List<string> keys = new List<string>(LanguageData.Keys);
-            for (int i = 1; i < keys.Count; i++)
+            for (int i = 0; i < keys.Count; i++)
             {
                 string key = keys[i];
                 result += ",\"" + key + "\":\"" + LanguageData[keys[i]] + "\"";

@@ -106,13 +106,13 @@ namespace ZendaRa
 
         public void Update()
         {
-            for (int i = 0; i < count; i++)
+            for (int i = 0; i < transformList.Count; i++)
             {
                 // Translate uses the object's own axes, so moveVelocityFractor is a speed in local
                 // units per second.
                 transformList[i].Translate(moveVector3 * Time.deltaTime * moveVelocityFractor);
             }
-            for (int i = 0; i < count; i++)
+            for (int i = 0; i < transformList.Count; i++)
             {
                 int index;
                 // With randomShow, the gap is 0.5 to 1.5 times distance. It is rolled per item
@@ -123,7 +123,7 @@ namespace ZendaRa
                     case Direction.Left:
                         if (transformList[i].localPosition.x < minShift)
                         {
-                            index = i == 0 ? count - 1 : i - 1;
+                            index = i == 0 ? transformList.Count - 1 : i - 1;
                             // Places the item one gap after its predecessor in list order, keeping
                             // the ring order. y and z are reset to 0.
                             transformList[i].localPosition = new Vector3(transformList[index].localPosition.x + dis, 0, 0);
@@ -134,25 +134,25 @@ namespace ZendaRa
                     case Direction.Right:
                         if (transformList[i].localPosition.x > maxShift)
                         {
-                            index = i == count - 1 ? 0 : i + 1;
+                            index = i == transformList.Count - 1 ? 0 : i + 1;
                             transformList[i].localPosition = new Vector3(transformList[index].localPosition.x - dis, 0, 0);
                             transformList[i].gameObject.SetActive(true);
                         }
                         break;
 
-                    case Direction.Up:
+                    case Direction.Down:
                         if (transformList[i].localPosition.y < minShift)
                         {
-                            index = i == 0 ? count - 1 : i - 1;
+                            index = i == 0 ? transformList.Count - 1 : i - 1;
                             transformList[i].localPosition = new Vector3(0, transformList[index].localPosition.y + dis, 0);
                             transformList[i].gameObject.SetActive(true);
                         }
                         break;
 
-                    case Direction.Down:
+                    case Direction.Up:
                         if (transformList[i].localPosition.y > maxShift)
                         {
-                            index = i == count - 1 ? 0 : i + 1;
+                            index = i == transformList.Count - 1 ? 0 : i + 1;
                             transformList[i].localPosition = new Vector3(0, transformList[index].localPosition.y - dis, 0);
                             transformList[i].gameObject.SetActive(true);
                         }

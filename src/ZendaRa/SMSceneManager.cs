@@ -33,7 +33,7 @@ namespace ZendaRa
         {
             Instance = this;
         }
-        void Ondestroy()
+        void OnDestroy()
         {
             Instance = null;
         }
@@ -101,7 +101,7 @@ namespace ZendaRa
                 return;
             }
             SceneTransitionType transiTonType = sceneToTransitionDic[targetScene];
-            if (!transitionDic.ContainsKey(transiTonType))
+            if (!transitionDic.ContainsKey(transiTonType) || string.IsNullOrEmpty(transitionDic[transiTonType].prefabPath))
             {
                 Debug.Log("场景切换未添加到gamedata中： " + transiTonType);
                 return;

@@ -20,7 +20,7 @@ namespace ZendaRa
         [Tooltip("使用服务器时间，发布的时候选中")]
         public bool useServerTime;
 
-        private WWW wwwTime;
+        private UnityWebRequestAsyncOperation wwwTime;
         public string[] gameDataToLoad;
 
         bool notificationSwitch;
@@ -119,15 +119,16 @@ namespace ZendaRa
                 #else
                     www.timeout = 10;
                 #endif
-                yield return www.SendWebRequest();
+                yield return wwwTime = www.SendWebRequest();
                 var x = www.downloadHandler.text;
-                if (!string.IsNullOrEmpty(www.error) || (string.IsNullOrEmpty(x))) //有网络的情况下直接使用服务器时间，没网络情况下使用本地时间
+                int serverTime;
+                if (!string.IsNullOrEmpty(www.error) || (string.IsNullOrEmpty(x)) || !int.TryParse(x, out serverTime)) //有网络的情况下直接使用服务器时间，没网络情况下使用本地时间
                 {
                     timeManager.TimeStamp = Convert.ToInt32((DateTime.Now - TimeManager.TimeZeroPoint).TotalSeconds);
                 }
                 else
                 {
-                    timeManager.TimeStamp = int.Parse(www.downloadHandler.text);
+                    timeManager.TimeStamp = serverTime;
                 }
             }
             gameObject.AddComponent<AudioManager>();

@@ -30,7 +30,7 @@ namespace ZendaRa.Math
             for (int i = 0; i < NumberArray.Length; i++)
                 if (NumberArray[i] > Number)
                     return i - 1;
-            return -1;
+            return NumberArray.Length - 1;
         }
 
     }
