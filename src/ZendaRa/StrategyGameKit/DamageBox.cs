@@ -59,9 +59,8 @@ namespace ZendaRa.StrategyGameKit
         private float groundSortingOrderMax;
         private float groundSortingOrderMin;
         /// <summary>
-        /// Runs once per pooled object, on the first Init. The renderer arrays come from the effect
-        /// passed in on that first Init, so later effects with a different renderer count are not
-        /// re-read.
+        /// Runs on the first Init of a pooled object, and again on each Init that brings an effect,
+        /// whose renderers it reads.
         /// </summary>
         public virtual void InitOnlyOnce()
         {
@@ -127,8 +126,11 @@ namespace ZendaRa.StrategyGameKit
             this.AttackDataId = damageBoxInfo.AttackId;
             this.parentProjectile = damageBoxInfo.ParentProjectile;
             this.duration = damageBoxData.duration;
-            // The cast buffers and hash set must exist before Update first runs.
-            if (!hasInit)
+            // The cast buffers and hash set must exist before Update first runs. The renderer
+            // arrays belong to this use's effect, so they are cleared and read again for each use.
+            particleSystemRenderer = null;
+            spriteRenderer = null;
+            if (!hasInit || damageBoxInfo.DamageBoxEffectGameObject != null)
             {
                 InitOnlyOnce();
                 hasInit = true;
