@@ -85,11 +85,7 @@ public class FightCharacterSelectSkillItem : PoolObject
                 maskTra.GetComponent<Image>().raycastTarget = false;
                 break;
             case FightCharacterSelectItemStatus.UnSelected:  // 打开
-                checkTra.localScale = Vector3.zero;
-                maskTra.localScale = Vector3.zero;
-                lockImg.localScale = Vector3.zero;
-                checkTra.GetComponent<Image>().raycastTarget = false;
-                maskTra.GetComponent<Image>().raycastTarget = false;
+                RefreshStatus(status);
                 break;
             case FightCharacterSelectItemStatus.Selected:  // 选择
                 maskTra.localScale = Vector3.one;
