@@ -100,14 +100,14 @@ namespace ZendaRa
                 Debug.Log("场景未添加到gamedata中： " + targetScene);
                 return;
             }
-            SceneTransitionType transiTonType = sceneToTransitionDic[targetScene];
-            if (!transitionDic.ContainsKey(transiTonType) || string.IsNullOrEmpty(transitionDic[transiTonType].prefabPath))
+            SceneTransitionType transitionType = sceneToTransitionDic[targetScene];
+            if (!transitionDic.ContainsKey(transitionType) || string.IsNullOrEmpty(transitionDic[transitionType].prefabPath))
             {
-                Debug.Log("场景切换未添加到gamedata中： " + transiTonType);
+                Debug.Log("场景切换未添加到gamedata中： " + transitionType);
                 return;
             }
             string screenId = sceneTypeToNameDic[targetScene];
-            string transitionPrefab = transitionDic[transiTonType].prefabPath;
+            string transitionPrefab = transitionDic[transitionType].prefabPath;
             LoadScreen(screenId, transitionPrefab);
             // Updated only after the transition is spawned, so an exception there leaves both
             // unchanged. LastScene then holds the scene shown before this call.
@@ -130,13 +130,13 @@ namespace ZendaRa
                 return;
             }
 
-            GameObject obj = (GameObject)Resources.Load(transitionPrefab);
-            if (obj == null)
+            GameObject prefab = (GameObject)Resources.Load(transitionPrefab);
+            if (prefab == null)
             {
                 throw new System.ArgumentException("no transition prefab found at path " + transitionPrefab);
             }
             // No scene is loaded here; the spawned transition only receives screenId.
-            GameObject transObj = GameObject.Instantiate<GameObject>(obj);
+            GameObject transObj = GameObject.Instantiate<GameObject>(prefab);
             SMTransition transition = transObj.GetComponent<SMTransition>();
             if (transition == null)
             {
@@ -158,14 +158,14 @@ namespace ZendaRa
                 return;
             }
             string transitionPrefab = transitionDic[SceneTransitionType.TILES].prefabPath;
-            GameObject obj = (GameObject)Resources.Load(transitionPrefab);
-            if (obj == null)
+            GameObject prefab = (GameObject)Resources.Load(transitionPrefab);
+            if (prefab == null)
             {
                 throw new System.ArgumentException("no transition prefab found at path " + transitionPrefab);
             }
             // Tiles are square at one eighth of the screen width, integer-divided: 1080 px gives
             // 135, and 1085 also gives 135.
-            SMTilesTransition transition = GameObject.Instantiate<GameObject>(obj).GetComponent<SMTilesTransition>();
+            SMTilesTransition transition = GameObject.Instantiate<GameObject>(prefab).GetComponent<SMTilesTransition>();
 
             // set tile size
             transition.preferredTileSize = new Vector2(Screen.width / 8, Screen.width / 8);
