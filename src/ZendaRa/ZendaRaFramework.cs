@@ -13,7 +13,7 @@ namespace ZendaRa
         private const int NETWORK_TIMEOUT = 20;
         public static ZendaRaFramework Instance;
 
-        int rateUsFlag;
+        int launchCount;
 
         [HideInInspector]
         public float progress;
@@ -30,17 +30,17 @@ namespace ZendaRa
 
         public bool AllowRateUsPopup
         {
-            get { return rateUsFlag >= 15; }
+            get { return launchCount >= 15; }
             set {
                 if (!value)
                 {
-                    rateUsFlag = -1;
+                    launchCount = -1;
                 }
                 else
                 {
-                    rateUsFlag = 15;
+                    launchCount = 15;
                 }
-                PlayerPrefs.SetInt(KEY_ALLOW_RATE_US, rateUsFlag);
+                PlayerPrefs.SetInt(KEY_ALLOW_RATE_US, launchCount);
             }
         }
 
@@ -72,14 +72,14 @@ namespace ZendaRa
             if (!PlayerPrefs.HasKey(KEY_ALLOW_RATE_US))
             {
                 PlayerPrefs.SetInt(KEY_ALLOW_RATE_US, 1);
-                rateUsFlag = 1;
+                launchCount = 1;
             } else
             {
-                rateUsFlag = PlayerPrefs.GetInt(KEY_ALLOW_RATE_US);
-                if (rateUsFlag > 0)
+                launchCount = PlayerPrefs.GetInt(KEY_ALLOW_RATE_US);
+                if (launchCount > 0)
                 {
-                    rateUsFlag++;
-                    PlayerPrefs.SetInt(KEY_ALLOW_RATE_US, rateUsFlag);
+                    launchCount++;
+                    PlayerPrefs.SetInt(KEY_ALLOW_RATE_US, launchCount);
                 }
             }
         }
@@ -100,9 +100,9 @@ namespace ZendaRa
 
         IEnumerator DoInitFramework()
         {
-            foreach (var o in gameDataToLoad)
+            foreach (var dataPath in gameDataToLoad)
             {
-                ResourceRequest request = Resources.LoadAsync(o);
+                ResourceRequest request = Resources.LoadAsync(dataPath);
                 yield return request;
 
                 (request.asset as XJScriptableObject).Init();
@@ -120,9 +120,9 @@ namespace ZendaRa
                     www.timeout = 10;
                 #endif
                 yield return wwwTime = www.SendWebRequest();
-                var x = www.downloadHandler.text;
+                var response = www.downloadHandler.text;
                 int serverTime;
-                if (!string.IsNullOrEmpty(www.error) || (string.IsNullOrEmpty(x)) || !int.TryParse(x, out serverTime)) //有网络的情况下直接使用服务器时间，没网络情况下使用本地时间
+                if (!string.IsNullOrEmpty(www.error) || (string.IsNullOrEmpty(response)) || !int.TryParse(response, out serverTime)) //有网络的情况下直接使用服务器时间，没网络情况下使用本地时间
                 {
                     timeManager.TimeStamp = Convert.ToInt32((DateTime.Now - TimeManager.TimeZeroPoint).TotalSeconds);
                 }
