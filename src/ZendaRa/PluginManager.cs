@@ -34,10 +34,10 @@ namespace ZendaRa
 
             // Play Games must be initialized and activated before Authenticate so that the Social
             // calls go through the Play Games platform.
-            PlayGamesClientConfiguration config2 = new PlayGamesClientConfiguration.Builder()
+            PlayGamesClientConfiguration playGamesConfig = new PlayGamesClientConfiguration.Builder()
                         .EnableSavedGames()
                         .Build();
-            PlayGamesPlatform.InitializeInstance(config2);
+            PlayGamesPlatform.InitializeInstance(playGamesConfig);
             PlayGamesPlatform.DebugLogEnabled = true;
 
             // Activate the Google Play Games platform
@@ -100,8 +100,7 @@ namespace ZendaRa
 
         public void SubmitScore(int score)
         {
-            string leaderboardKey = "";
-            leaderboardKey = ZendaRaData.Instance.pluginManagerConfig.androidLeaderBoardKey;
+            string leaderboardKey = ZendaRaData.Instance.pluginManagerConfig.androidLeaderBoardKey;
             // Scores are reported only while signed in; otherwise they are dropped without retry.
             if(Social.localUser.authenticated)
             {
@@ -120,7 +119,7 @@ namespace ZendaRa
         }
         #endregion
 
-        public void LogEvent(string category, string action, string lebel, long value)
+        public void LogEvent(string category, string action, string label, long value)
         {
 
         }
