@@ -83,16 +83,16 @@ namespace ZendaRa
         /// </summary>
         private void AddCharacterSelectObject()
         {
-            GameObject playSlec = (GameObject)Instantiate(Resources.Load("Prefab/HomeScene/PlayerScroll"));
-            playSlec.transform.localPosition = new Vector3(0, -1, 0);
-            playSlec.transform.localScale = Vector3.one;
+            GameObject playerScroll = (GameObject)Instantiate(Resources.Load("Prefab/HomeScene/PlayerScroll"));
+            playerScroll.transform.localPosition = new Vector3(0, -1, 0);
+            playerScroll.transform.localScale = Vector3.one;
         }
 
         private void GenerateBackGround()
         {
             GameObject bg = (GameObject)Instantiate(Resources.Load("Prefab/HomeScene/bg"));
 
-            bg.transform.localPosition = new Vector3(0, 0, 0);
+            bg.transform.localPosition = Vector3.zero;
             bg.transform.localScale = Vector3.one;
             // Screen-space-camera mode draws against worldCamera, so a camera tagged MainCamera
             // must exist here.
