@@ -48,49 +48,49 @@ namespace ZendaRa {
 		public GameObject PlayEffect(ParticleType type,Vector3 position,Transform parent = null, int direction =1){
 			// Unknown types return null. notDestroy prefabs are instantiated fresh and never
 			// pooled; all others come from the pool and return themselves after their duration.
-			GameObject obj = null;
+			GameObject effect = null;
 			if (particleDictionary.ContainsKey (type)) {
 				ParticleObject particleObj = particleDictionary[type];
 				if (particleObj.notDestroy) {
-					obj = GameObject.Instantiate (Resources.Load<GameObject> (particleObj.path));
-					obj.transform.SetParent (parent,true);
-					obj.transform.localScale = new Vector3(1,1,1);
-                    obj.transform.position = position;
-                    obj.GetComponent<ParticleSystem> ().Play ();
+					effect = GameObject.Instantiate (Resources.Load<GameObject> (particleObj.path));
+					effect.transform.SetParent (parent,true);
+					effect.transform.localScale = Vector3.one;
+                    effect.transform.position = position;
+                    effect.GetComponent<ParticleSystem> ().Play ();
 
 				} else {
-					obj = ZendaRa.ResourceManager.Instance.GetObjectFromPool (particleObj.path, true, 2, typeof(ParticlePoolObject));
-					obj.GetComponent<ParticlePoolObject> ().Play (position,parent);
+					effect = ZendaRa.ResourceManager.Instance.GetObjectFromPool (particleObj.path, true, 2, typeof(ParticlePoolObject));
+					effect.GetComponent<ParticlePoolObject> ().Play (position,parent);
 				}
 			}
-			if(obj!=null)
+			if(effect!=null)
 			{
 				// Applied after Play because the pooled Play resets scale to one; a direction of
 				// -1 mirrors the effect on x.
-				obj.transform.localScale = new Vector3(direction,1,1);
+				effect.transform.localScale = new Vector3(direction,1,1);
 			}
-            return obj;
+            return effect;
 		}
 		/// <summary>
 		/// This overload leaves the scale at one whatever direction is passed.
 		/// </summary>
 		public GameObject PlayEffect(ParticleType type,Quaternion rotation, Vector3 position,Transform parent = null,Direction direction =Direction.Right){
-			GameObject gameObj = null;
+			GameObject effect = null;
 			if (particleDictionary.ContainsKey (type)) {
 				ParticleObject particleObj = particleDictionary[type];
 				if (particleObj.notDestroy) {
-					gameObj = GameObject.Instantiate (Resources.Load<GameObject> (particleObj.path));
-					gameObj.transform.SetParent (parent,true);
-					gameObj.transform.localScale = new Vector3(1,1,1);
-                    gameObj.transform.position = position;
-                    gameObj.GetComponent<ParticleSystem> ().Play ();
+					effect = GameObject.Instantiate (Resources.Load<GameObject> (particleObj.path));
+					effect.transform.SetParent (parent,true);
+					effect.transform.localScale = Vector3.one;
+                    effect.transform.position = position;
+                    effect.GetComponent<ParticleSystem> ().Play ();
 				} else {
-					gameObj = ZendaRa.ResourceManager.Instance.GetObjectFromPool (particleObj.path, true, 2, typeof(ParticlePoolObject));
-					gameObj.GetComponent<ParticlePoolObject> ().Play (position, rotation, parent);
+					effect = ZendaRa.ResourceManager.Instance.GetObjectFromPool (particleObj.path, true, 2, typeof(ParticlePoolObject));
+					effect.GetComponent<ParticlePoolObject> ().Play (position, rotation, parent);
 				}
 			}
 
-			return gameObj;
+			return effect;
 		}
 		public GameObject PlayEffect(string particlePath,Quaternion rotation, Vector3 position,Transform parent = null,int direction =1 ,bool notDestroy = false, float duration = -1){
 			// Null, the bare root path, or the root plus "-1" (for example "Particle/Prefab/-1")
@@ -98,20 +98,20 @@ namespace ZendaRa {
 			if (particlePath == null) return  null;
 			if(particlePath.Equals(RootPath))return null;
 			if(particlePath.Equals(RootPath+"-1"))return null;
-			GameObject gameObj = null;
+			GameObject effect = null;
 
 			if (notDestroy) {
-				gameObj = GameObject.Instantiate (Resources.Load<GameObject> (particlePath));
-				gameObj.transform.SetParent (parent,true);
-				gameObj.transform.localScale = new Vector3(1,1,1);
-                gameObj.transform.position = position;
-                gameObj.GetComponent<ParticleSystem> ().Play ();
+				effect = GameObject.Instantiate (Resources.Load<GameObject> (particlePath));
+				effect.transform.SetParent (parent,true);
+				effect.transform.localScale = Vector3.one;
+                effect.transform.position = position;
+                effect.GetComponent<ParticleSystem> ().Play ();
 			} else {
-				gameObj = ZendaRa.ResourceManager.Instance.GetObjectFromPool (particlePath, true, 2, typeof(ParticlePoolObject));
+				effect = ZendaRa.ResourceManager.Instance.GetObjectFromPool (particlePath, true, 2, typeof(ParticlePoolObject));
 				// A negative duration keeps the prefab's own duration.
-				gameObj.GetComponent<ParticlePoolObject> ().Play (position, rotation, parent, duration);
+				effect.GetComponent<ParticlePoolObject> ().Play (position, rotation, parent, duration);
 			}
-			return gameObj;
+			return effect;
         }
 	}
 }
