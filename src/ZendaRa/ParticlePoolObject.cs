@@ -29,13 +29,13 @@ namespace ZendaRa
             particle.Play();
             StartCoroutine(End());
         }
-        public void Play(Vector3 position, Quaternion rotaion, Transform parent = null)
+        public void Play(Vector3 position, Quaternion rotation, Transform parent = null)
         {
             gameObject.SetActive(true);
             transform.SetParent(parent, true);
             transform.localScale = Vector3.one;
             transform.position = position;
-            transform.rotation = rotaion;
+            transform.rotation = rotation;
             particle.Play();
             // Looping systems are never returned here; whoever plays them must return them.
             if (!notDestroy)
@@ -47,13 +47,13 @@ namespace ZendaRa
         }
 
 
-        public void Play(Vector3 position, Quaternion rotaion, Transform parent = null, float duration = -1)
+        public void Play(Vector3 position, Quaternion rotation, Transform parent = null, float duration = -1)
         {
             gameObject.SetActive(true);
             transform.SetParent(parent, true);
             transform.localScale = Vector3.one;
             transform.position = position;
-            transform.rotation = rotaion;
+            transform.rotation = rotation;
             particle.Play();
             // The override stays on the instance, so later plays of this pooled object reuse it.
             if(duration>=0)

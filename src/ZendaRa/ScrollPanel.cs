@@ -133,13 +133,13 @@ namespace ZendaRa
             itemTransformList.Clear();
         }
 
-        public void DoScroll(Action<int> completeCallback, Direction moveDirection = Direction.Left, int distination = -1)
+        public void DoScroll(Action<int> completeCallback, Direction moveDirection = Direction.Left, int destination = -1)
         {
             this.moveDirection = moveDirection;
             stopRunning = false;
             int moveCount;
             float moveDistance;
-            if (distination == -1)
+            if (destination == -1)
             {
                 // Random landing. With scrollRange 3, itemCount 10 and selectItemIndex 4,
                 // Range(20, 30) gives 20..29, so moveCount is 16..25 and the landing index
@@ -152,7 +152,7 @@ namespace ZendaRa
                 // Chosen landing. Going from 4 to 7 with scrollRange 3 and 10 items gives 30 + 3 =
                 // 33 steps, landing on (33 + 4) % 10 = 7; rightward it is 30 + 4 - 7 = 27 steps back.
                 // The full laps keep the count positive even when the target is behind.
-                moveCount = scrollRange * itemCount + (moveDirection == Direction.Left ? distination - selectItemIndex : selectItemIndex - distination);
+                moveCount = scrollRange * itemCount + (moveDirection == Direction.Left ? destination - selectItemIndex : selectItemIndex - destination);
                 moveDistance = moveCount * spacingInWorldSpace;
             }
 
