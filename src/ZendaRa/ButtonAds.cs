@@ -75,8 +75,8 @@ namespace ZendaRa
                 return;
             }
             this.zendaRaObject = zendaRaObject;
-            Button b = GetComponent<Button>();
-            if (b == null)
+            Button button = GetComponent<Button>();
+            if (button == null)
             {
                 Debug.LogError("CoinButton 为空");
                 return;
@@ -85,13 +85,13 @@ namespace ZendaRa
             if (adsText != null)
             {
                 // A button left at full level by an earlier Init is enabled and shown again.
-                if (b.enabled)
+                if (button.enabled)
                 {
-                    sprite = b.image.sprite;
+                    sprite = button.image.sprite;
                     text = adsText.text;
                 }
-                b.enabled = true;
-                b.image.sprite = sprite;
+                button.enabled = true;
+                button.image.sprite = sprite;
                 adsText.text = text;
                 adsCoinText.gameObject.SetActive(true);
                 coinImg.gameObject.SetActive(true);
@@ -108,8 +108,8 @@ namespace ZendaRa
                         // reset to white, and the background becomes sprite 0 of the shared array.
                         if (isFullLevel)
                         {
-                            b.enabled = false;
-                            b.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
+                            button.enabled = false;
+                            button.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
                             adsText.color = Color.white;
                             adsCoinText.color = Color.white;
                             adsCoinText.gameObject.SetActive(false);
@@ -139,8 +139,8 @@ namespace ZendaRa
                         CharacterGrowData growData = zendaRaObject as CharacterGrowData;
                         if (isFullLevel)
                         {
-                            b.enabled = false;
-                            b.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
+                            button.enabled = false;
+                            button.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
                             adsText.color = Color.white;
                             adsCoinText.color = Color.white;
                             adsCoinText.gameObject.SetActive(false);
@@ -168,8 +168,8 @@ namespace ZendaRa
                         WeaponData weaponData = (WeaponData)zendaRaObject;
                         if (isFullLevel)
                         {
-                            b.enabled = false;
-                            b.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
+                            button.enabled = false;
+                            button.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
                             adsText.color = Color.white;
                             adsCoinText.color = Color.white;
                             adsCoinText.gameObject.SetActive(false);
@@ -195,8 +195,8 @@ namespace ZendaRa
                         EquipData equipData = (EquipData)zendaRaObject;
                         if (isFullLevel)
                         {
-                            b.enabled = false;
-                            b.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
+                            button.enabled = false;
+                            button.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
                             adsText.color = Color.white;
                             adsCoinText.color = Color.white;
                             adsCoinText.gameObject.SetActive(false);
@@ -222,8 +222,8 @@ namespace ZendaRa
                         EmbattleUnlockSlotData unlockSlotData = (EmbattleUnlockSlotData)zendaRaObject;
                         if (isFullLevel)
                         {
-                            b.enabled = false;
-                            b.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
+                            button.enabled = false;
+                            button.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
                             adsText.color = Color.white;
                             adsCoinText.color = Color.white;
                             adsCoinText.gameObject.SetActive(false);
@@ -249,8 +249,8 @@ namespace ZendaRa
                         EmbattleUnlockMagicSlotData unlockMagicSlotData = (EmbattleUnlockMagicSlotData)zendaRaObject;
                         if (isFullLevel)
                         {
-                            b.enabled = false;
-                            b.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
+                            button.enabled = false;
+                            button.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
                             adsText.color = Color.white;
                             adsCoinText.color = Color.white;
                             adsCoinText.gameObject.SetActive(false);
@@ -277,8 +277,8 @@ namespace ZendaRa
                         // ZendaRaObject.
                         if (isFullLevel)
                         {
-                            b.enabled = false;
-                            b.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
+                            button.enabled = false;
+                            button.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
                             adsCoinText.color = Color.white;
                             adsText.color = Color.white;
                             adsCoinText.gameObject.SetActive(false);
@@ -305,10 +305,10 @@ namespace ZendaRa
             // Removes listeners from earlier Init calls; without this, a reused button would
             // charge once per past Init. Listeners set in the Inspector are not removed by this
             // call.
-            b.onClick.RemoveAllListeners();
+            button.onClick.RemoveAllListeners();
             // Captures this call's zendaRaObject and successEvent. objectType is read again on
             // every click.
-            b.onClick.AddListener(() =>
+            button.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayTone("UI_Click");
                 switch (zendaRaObject.objectType)

@@ -28,7 +28,7 @@ namespace ZendaRa
         }
         /// <summary>
         /// Example: 3 ads toward adsNeed 5 gives fillAmount 0.6 and the label "3/5". The float
-        /// casts avoid integer division, which would give 0 until the goal is reached.
+        /// cast avoids integer division, which would give 0 until the goal is reached.
         /// </summary>
         public virtual void Refresh()
         {
@@ -44,7 +44,7 @@ namespace ZendaRa
                 adsCount = zendaRaObject.AdsFinished;
                 if (progressBar != null)
                 {
-                    progressBar.fillAmount = (float)adsCount / (float)zendaRaObject.adsNeed;
+                    progressBar.fillAmount = (float)adsCount / zendaRaObject.adsNeed;
                 }
                 if (progressText != null)
                 {
@@ -56,7 +56,7 @@ namespace ZendaRa
                 adsCount = StrategyGameData.Instance.profile.AdsCount;
                 if (progressBar != null)
                 {
-                    progressBar.fillAmount = (float)adsCount / (float)zendaRaObject.adsNeed;
+                    progressBar.fillAmount = (float)adsCount / zendaRaObject.adsNeed;
                 }
                 if (progressText != null)
                 {
@@ -80,17 +80,17 @@ namespace ZendaRa
         {
             this.zendaRaObject = zendaRaObject;
             adsFinishedEvent = finishedEvent;
-            Button b = GetComponent<Button>();
-            if (b == null)
+            Button button = GetComponent<Button>();
+            if (button == null)
             {
                 Debug.LogError("Ads Button 为空");
                 return;
             }
             Refresh();
-            b.onClick.RemoveAllListeners();
+            button.onClick.RemoveAllListeners();
             if (zendaRaObject.privateAds)
             {
-                b.onClick.AddListener(delegate ()
+                button.onClick.AddListener(delegate ()
                 {
                     AudioManager.Instance.PlayTone("UI_Click");
                     // Counts are credited only inside the callback given to ShowRewardAds, not on
@@ -113,7 +113,7 @@ namespace ZendaRa
             }
             else
             {
-                b.onClick.AddListener(() =>
+                button.onClick.AddListener(() =>
                 {
                     AudioManager.Instance.PlayTone("UI_Click");
                     PluginManager.Instance.ShowRewardAds(() =>

@@ -59,8 +59,8 @@ namespace ZendaRa
                 return;
             }
             this.zendaRaObject = zendaRaObject;
-            Button b = GetComponent<Button>();
-            if (b == null)
+            Button button = GetComponent<Button>();
+            if (button == null)
             {
                 Debug.LogError("CoinButton 为空");
                 return;
@@ -69,20 +69,20 @@ namespace ZendaRa
             if (coinText != null)
             {
                 // A button left at full level by an earlier Init is enabled and shown again.
-                if (b.enabled)
+                if (button.enabled)
                 {
-                    sprite = b.image.sprite;
+                    sprite = button.image.sprite;
                     text = coinDescribeText.text;
                 }
-                b.enabled = true;
-                b.image.sprite = sprite;
+                button.enabled = true;
+                button.image.sprite = sprite;
                 coinDescribeText.text = text;
                 coinText.gameObject.SetActive(true);
                 coinImg.gameObject.SetActive(true);
                 if (isFullLevel)
                 {
-                    b.enabled = false;
-                    b.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
+                    button.enabled = false;
+                    button.image.sprite = WiardGameData.Instance.UISpriteArray.mySprites[0];
                     coinText.color = Color.white;
                     coinDescribeText.color = Color.white;
                     coinText.gameObject.SetActive(false);
@@ -107,8 +107,8 @@ namespace ZendaRa
                 }
             }
             // Drops listeners from earlier Init calls so one click charges only once.
-            b.onClick.RemoveAllListeners();
-            b.onClick.AddListener(() =>
+            button.onClick.RemoveAllListeners();
+            button.onClick.AddListener(() =>
             {
                 AudioManager.Instance.PlayTone("UI_Click");
                 if (StrategyGameData.Instance.profile.Gold >= zendaRaObject.goldNeed)
