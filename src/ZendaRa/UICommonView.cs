@@ -178,11 +178,9 @@ namespace ZendaRa
         /// </summary>
         private void NewLine()
         {
-            string parStr = LTLocalization.GetText(UiCommonViewContext.Instance.describe1);
-            string s = "\\n";
-            string targetStr = "\n";
-            parStr = parStr.Replace(s, targetStr);
-            describe1.text = parStr;
+            string text = LTLocalization.GetText(UiCommonViewContext.Instance.describe1);
+            text = text.Replace("\\n", "\n");
+            describe1.text = text;
         }
     }
 }
