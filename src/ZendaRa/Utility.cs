@@ -125,13 +125,13 @@ namespace ZendaRa
         /// <summary>
         /// For example, 3725 gives "01:02:05". Hours do not wrap at 24, so 90000 gives "25:00:00".
         /// </summary>
-        public static string GetFormatTime(int tTime)
+        public static string GetFormatTime(int totalSeconds)
         {
             string formatH;
             string formatM;
             string formatS;
 
-            int curHour = tTime / 3600;
+            int curHour = totalSeconds / 3600;
             if (curHour < 10)
             {
                 formatH = "0" + curHour;
@@ -141,7 +141,7 @@ namespace ZendaRa
                 formatH = "" + curHour;
             }
 
-            int curMinute = (tTime % 3600) / 60;
+            int curMinute = (totalSeconds % 3600) / 60;
             if (curMinute < 10)
             {
                 formatM = "0" + curMinute;
@@ -151,7 +151,7 @@ namespace ZendaRa
                 formatM = "" + curMinute;
             }
 
-            int curSecond = (tTime % 3600) % 60;
+            int curSecond = (totalSeconds % 3600) % 60;
             if (curSecond < 10)
             {
                 formatS = "0" + curSecond;
@@ -254,10 +254,7 @@ namespace ZendaRa
                 return null;
             }
 
-            T comp;
-            comp = null;
-
-            comp = result.GetComponent<T>();
+            T comp = result.GetComponent<T>();
             if (comp == null)
             {
                 comp = result.AddComponent<T>();
@@ -305,18 +302,18 @@ namespace ZendaRa
         /// </summary>
         public static int VersionNameToVersionCode(string versionName)
         {
-            string[] ss = versionName.Split('.');
+            string[] parts = versionName.Split('.');
 
-            return int.Parse(ss[0]) * 10000 + int.Parse(ss[1]) * 100 + int.Parse(ss[2]);
+            return int.Parse(parts[0]) * 10000 + int.Parse(parts[1]) * 100 + int.Parse(parts[2]);
         }
         #endregion
 
         /// <summary>
         /// X grows to the right and y grows upward. Any other Side value yields (0, 0).
         /// </summary>
-        public static int2 SideOffset(Side s)
+        public static int2 SideOffset(Side side)
         {
-            switch (s)
+            switch (side)
             {
                 case Side.Right:
                     return new int2(1, 0);
