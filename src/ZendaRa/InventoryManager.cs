@@ -83,7 +83,7 @@ namespace ZendaRa
         {
             ITEM_MOVEING = false;
             currentPickupItem = null;
-            HightLightSelectedFrame();
+            HighLightSelectedFrame();
 
             //重设选中store item的位置
             for (int i = 0; i < selectedItemArray.Length; i++)
@@ -177,7 +177,7 @@ namespace ZendaRa
                     currentPickupItem.transform.localScale = Vector3.one;
                     scrollRect.enabled = true;
                     currentPickupItem = null;
-                    HightLightSelectedFrame();
+                    HighLightSelectedFrame();
 
                     ITEM_MOVEING = false;
                     return;
@@ -219,7 +219,7 @@ namespace ZendaRa
                         currentPickupItem.transform.localScale = Vector3.one;
                         scrollRect.enabled = true;
                         currentPickupItem = null;
-                        HightLightSelectedFrame();
+                        HighLightSelectedFrame();
                         ITEM_MOVEING = false;
                         return;
                     }
@@ -254,7 +254,7 @@ namespace ZendaRa
                         currentPickupItem.transform.localScale = Vector3.one;
                         scrollRect.enabled = true;
                         currentPickupItem = null;
-                        HightLightSelectedFrame();
+                        HighLightSelectedFrame();
                         ITEM_MOVEING = false;
                         return;
                     }
@@ -287,7 +287,7 @@ namespace ZendaRa
                         ResourceManager.Instance.ReturnTransformToPool(removeItem.transform);
                         scrollRect.enabled = true;
                         currentPickupItem = null;
-                        HightLightSelectedFrame();
+                        HighLightSelectedFrame();
                         ITEM_MOVEING = false;
                         return;
                     }
@@ -308,7 +308,7 @@ namespace ZendaRa
 
                         scrollRect.enabled = true;
                         currentPickupItem = null;
-                        HightLightSelectedFrame();
+                        HighLightSelectedFrame();
                         ITEM_MOVEING = false;
                     });
                     return;
@@ -327,7 +327,7 @@ namespace ZendaRa
                     ResourceManager.Instance.ReturnTransformToPool(currentPickupItem.transform);
                     scrollRect.enabled = true;
                     currentPickupItem = null;
-                    HightLightSelectedFrame();
+                    HighLightSelectedFrame();
                     ITEM_MOVEING = false;
                     return;
                 }
@@ -346,7 +346,7 @@ namespace ZendaRa
                     // the redraw shows its cell as selectable again.
                     scrollRect.RefreshCells();
                     currentPickupItem = null;
-                    HightLightSelectedFrame();
+                    HighLightSelectedFrame();
                     ITEM_MOVEING = false;
                 });
             }
@@ -373,16 +373,16 @@ namespace ZendaRa
             {
                 if (idArray[i] != -1)
                 {
-                    ipi = ResourceManager.Instance.GetObjectFromPool(itemPrefabPath, true).GetComponent<InventoryPickupItem>();
-                    ipi.transform.SetParent(transform);
-                    ipi.transform.position = selectedFrameArray[i].position;
-                    ipi.transform.localScale = Vector3.one;
+                    startItem = ResourceManager.Instance.GetObjectFromPool(itemPrefabPath, true).GetComponent<InventoryPickupItem>();
+                    startItem.transform.SetParent(transform);
+                    startItem.transform.position = selectedFrameArray[i].position;
+                    startItem.transform.localScale = Vector3.one;
                     // InitSinceShow may set DISABLE if this id is already in the set; the property
                     // assignment below overrides that and also fires OnStatusChanged.
-                    ipi.InitSinceShow(idArray[i]);
-                    selectedItemArray[i] = ipi;
-                    ipi.ItemStatus = InventoryItemStatus.IN_TARGET_GROUP;
-                    ipi.IndexAtTargetGroup = i;
+                    startItem.InitSinceShow(idArray[i]);
+                    selectedItemArray[i] = startItem;
+                    startItem.ItemStatus = InventoryItemStatus.IN_TARGET_GROUP;
+                    startItem.IndexAtTargetGroup = i;
                     selectedItemIDSet.Add(idArray[i]);
                 }
             }
@@ -390,7 +390,7 @@ namespace ZendaRa
 
 
         //刷新选择框之间的高亮帧
-        private void HightLightSelectedFrame()
+        private void HighLightSelectedFrame()
         {
             // Uses the same nearest-within-MIN_DRAG_GAP rule as MouseUp, so the lit frame is the
             // one a drop would fill. With no drag in progress, all highlights are turned off.
@@ -434,7 +434,7 @@ namespace ZendaRa
             }
         }
 
-        InventoryPickupItem ipi;
+        InventoryPickupItem startItem;
 
         /// <summary>
         /// Drag input is polled here rather than through UI drag events. Only a single touch is
@@ -458,7 +458,7 @@ namespace ZendaRa
                     }
                 }
                 // After a drop clears currentPickupItem, this call turns every highlight off.
-                HightLightSelectedFrame();
+                HighLightSelectedFrame();
             }
         }
 
