@@ -117,7 +117,7 @@ namespace ZendaRa
                 int index;
                 // With randomShow, the gap is 0.5 to 1.5 times distance. It is rolled per item
                 // every frame but only used when that item wraps.
-                float dis = (randomShow) ? Random.Range(0.5f ,1.5f)*distance : distance;
+                float gap = (randomShow) ? Random.Range(0.5f ,1.5f)*distance : distance;
                 switch (moveDirection)
                 {
                     case Direction.Left:
@@ -126,7 +126,7 @@ namespace ZendaRa
                             index = i == 0 ? transformList.Count - 1 : i - 1;
                             // Places the item one gap after its predecessor in list order, keeping
                             // the ring order. y and z are reset to 0.
-                            transformList[i].localPosition = new Vector3(transformList[index].localPosition.x + dis, 0, 0);
+                            transformList[i].localPosition = new Vector3(transformList[index].localPosition.x + gap, 0, 0);
                             transformList[i].gameObject.SetActive(true);
                         }
                         break;
@@ -135,7 +135,7 @@ namespace ZendaRa
                         if (transformList[i].localPosition.x > maxShift)
                         {
                             index = i == transformList.Count - 1 ? 0 : i + 1;
-                            transformList[i].localPosition = new Vector3(transformList[index].localPosition.x - dis, 0, 0);
+                            transformList[i].localPosition = new Vector3(transformList[index].localPosition.x - gap, 0, 0);
                             transformList[i].gameObject.SetActive(true);
                         }
                         break;
@@ -144,7 +144,7 @@ namespace ZendaRa
                         if (transformList[i].localPosition.y < minShift)
                         {
                             index = i == 0 ? transformList.Count - 1 : i - 1;
-                            transformList[i].localPosition = new Vector3(0, transformList[index].localPosition.y + dis, 0);
+                            transformList[i].localPosition = new Vector3(0, transformList[index].localPosition.y + gap, 0);
                             transformList[i].gameObject.SetActive(true);
                         }
                         break;
@@ -153,7 +153,7 @@ namespace ZendaRa
                         if (transformList[i].localPosition.y > maxShift)
                         {
                             index = i == transformList.Count - 1 ? 0 : i + 1;
-                            transformList[i].localPosition = new Vector3(0, transformList[index].localPosition.y - dis, 0);
+                            transformList[i].localPosition = new Vector3(0, transformList[index].localPosition.y - gap, 0);
                             transformList[i].gameObject.SetActive(true);
                         }
                         break;

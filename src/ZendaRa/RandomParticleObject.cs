@@ -41,8 +41,8 @@ namespace ZendaRa
                     // X and y are random inside the box, but z always comes from minPosition. The
                     // point is in parent's local space and is converted to world space before
                     // playing.
-                    Vector3 vec = new Vector3(UnityEngine.Random.Range(minPosition.x, maxPosition.x), UnityEngine.Random.Range(minPosition.y, maxPosition.y), minPosition.z);
-                    ParticleManager.Instance.PlayEffect(effectType, parent.TransformPoint(vec), parent, 1);
+                    Vector3 localPoint = new Vector3(UnityEngine.Random.Range(minPosition.x, maxPosition.x), UnityEngine.Random.Range(minPosition.y, maxPosition.y), minPosition.z);
+                    ParticleManager.Instance.PlayEffect(effectType, parent.TransformPoint(localPoint), parent, 1);
                 }
             }
         }
