@@ -101,7 +101,7 @@ namespace ZendaRa {
         /// growList is shared with the source, not copied. Id and name get a "(Clone)" suffix.
         /// </summary>
         public CharacterData Clone() {
-            CharacterData newCD = new CharacterData {
+            CharacterData clone = new CharacterData {
                 Id = this.Id + "(Clone)",
                 AIBehaviorId = AIBehaviorId,
                 attack = attack,
@@ -131,20 +131,20 @@ namespace ZendaRa {
                 Mass = Mass,
                 CDTime = CDTime,
             };
-            newCD.name = this.name + "(Clone)";
-            newCD.objectType = this.objectType;
-            newCD.privateAds = this.privateAds;
-            newCD.resourceFileName = this.resourceFileName;
-            newCD.selfType = this.selfType;
-            newCD.speed_back = this.speed_back;
-            newCD.speed_forward = this.speed_forward;
-            newCD.speed_warning = this.speed_warning;
-            newCD.targetType = this.targetType;
-            newCD.unlock = this.unlock;
-            newCD.warningAnim = this.warningAnim;
-            newCD.warningDistance = this.warningDistance;
-            newCD.inTeam = inTeam;
-            return newCD;
+            clone.name = this.name + "(Clone)";
+            clone.objectType = this.objectType;
+            clone.privateAds = this.privateAds;
+            clone.resourceFileName = this.resourceFileName;
+            clone.selfType = this.selfType;
+            clone.speed_back = this.speed_back;
+            clone.speed_forward = this.speed_forward;
+            clone.speed_warning = this.speed_warning;
+            clone.targetType = this.targetType;
+            clone.unlock = this.unlock;
+            clone.warningAnim = this.warningAnim;
+            clone.warningDistance = this.warningDistance;
+            clone.inTeam = inTeam;
+            return clone;
         }
 
         public override void Init() {

@@ -43,16 +43,16 @@ namespace ZendaRa
                 ClaimTimerObject[] claimTimerArray = ZendaRaData.Instance.claimTimerArray;
                 for (int i = 0, imax = claimTimerArray.Length; i < imax; i++)
                 {
-                    ClaimTimerType timertype = claimTimerArray[i].timerType;
-                    if (timerDic.ContainsKey(timertype))
+                    ClaimTimerType timerType = claimTimerArray[i].timerType;
+                    if (timerDic.ContainsKey(timerType))
                     {
-                        Debug.Log("Timer已经被添加，类型：" + timertype);
+                        Debug.Log("Timer已经被添加，类型：" + timerType);
                         continue;
                     }
                     else
                     {
                         claimTimerArray[i].Init();
-                        timerDic.Add(timertype, claimTimerArray[i]);
+                        timerDic.Add(timerType, claimTimerArray[i]);
                     }
                 }
                 isInit = true;

@@ -23,9 +23,9 @@ namespace ZendaRa
         /// <summary>
         /// Throws KeyNotFoundException for a value that is not a declared member.
         /// </summary>
-        public static string AsString(this ParticleType state)
+        public static string AsString(this ParticleType type)
         {
-            return particleTypesAsStrings[(int)state];
+            return particleTypesAsStrings[(int)type];
         }
     }
 }
