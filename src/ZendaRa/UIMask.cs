@@ -21,8 +21,8 @@ namespace ZendaRa
         public static GameObject Create(Color color, Transform parent, bool touchClose)
         {
             GameObject maskGo = new GameObject();
-            UIMask um=maskGo.AddComponent<UIMask>();
-            um.touchToClose = touchClose;
+            UIMask uiMask=maskGo.AddComponent<UIMask>();
+            uiMask.touchToClose = touchClose;
             Image img = maskGo.AddComponent<Image>();
             maskGo.name = "mask";
             // Adding Image gave the object a RectTransform, so this lookup finds one.
@@ -36,8 +36,7 @@ namespace ZendaRa
             rect.localPosition = Vector3.zero;
             rect.localScale = Vector3.one;
 
-            Image m_Image = rect.GetComponent<Image>();
-            m_Image.color = color;
+            img.color = color;
             // As first sibling the mask draws behind the panel's other children, which stay on top
             // and take their own clicks.
             rect.SetSiblingIndex(0);
