@@ -165,32 +165,32 @@ public class Attacks_Mx100 : Attacks
 
         for (int i = 0; i < attackIdArray.Length; i++)
         {
-            AttackData ad;
-            Attack ta;
+            AttackData attackData;
+            Attack attack;
             // Ids missing from the config are skipped without a warning, so AttackList can be
             // shorter than attackIdArray.
             if (StrategyGameData.Instance.attackDataConfig.attackDataDictionary.ContainsKey(attackIdArray[i]))
             {
-                ad = StrategyGameData.Instance.attackDataConfig.attackDataDictionary[attackIdArray[i]];
-                ta = new Attack(ad, 0);
+                attackData = StrategyGameData.Instance.attackDataConfig.attackDataDictionary[attackIdArray[i]];
+                attack = new Attack(attackData, 0);
                 // Passive attacks fire once here at init, aimed at the unit itself, and never
                 // enter AttackList, so they have no cooldown.
-                if (ad.attackType == AttackType.PassiveAttack)
+                if (attackData.attackType == AttackType.PassiveAttack)
                 {
-                    DoAttack(ad, character, character.transform.position);
+                    DoAttack(attackData, character, character.transform.position);
                 }
                 else
                 {
-                    AttackList.Add(ta);
+                    AttackList.Add(attack);
                     // A startActive attack begins on its full cooldown; any other attack is usable
                     // at once.
-                    if (ta.attackData.startActive)
+                    if (attack.attackData.startActive)
                     {
-                        ta.CurrentCD = ta.attackData.CDMax;
+                        attack.CurrentCD = attack.attackData.CDMax;
                     }
                     else
                     {
-                        ta.CurrentCD = 0;
+                        attack.CurrentCD = 0;
                     }
                 }
             }

@@ -106,26 +106,26 @@ public class Attacks_Player : Attacks
 
         for (int i = 0; i < attackIdArray.Length; i++)
         {
-            AttackData ad;
-            Attack ta;
+            AttackData attackData;
+            Attack attack;
             if (StrategyGameData.Instance.attackDataConfig.attackDataDictionary.ContainsKey(attackIdArray[i]))
             {
-                ad = StrategyGameData.Instance.attackDataConfig.attackDataDictionary[attackIdArray[i]];
-                ta = new Attack(ad, 0);
-                if (ad.attackType == AttackType.PassiveAttack)
+                attackData = StrategyGameData.Instance.attackDataConfig.attackDataDictionary[attackIdArray[i]];
+                attack = new Attack(attackData, 0);
+                if (attackData.attackType == AttackType.PassiveAttack)
                 {
-                    DoAttack(ad);
+                    DoAttack(attackData);
                 }
                 else
                 {
-                    AttackList.Add(ta);
-                    if (ta.attackData.startActive)
+                    AttackList.Add(attack);
+                    if (attack.attackData.startActive)
                     {
-                        ta.CurrentCD = ta.attackData.CDMax;
+                        attack.CurrentCD = attack.attackData.CDMax;
                     }
                     else
                     {
-                        ta.CurrentCD = 0;
+                        attack.CurrentCD = 0;
                     }
                 }
             }
