@@ -22,8 +22,8 @@ public class Attacks_Player : Attacks
     /// </summary>
     private bool forceControl = false;
     /// <summary>
-    /// Selects both the attack data and the Spine animation to play in PlayAnimation and
-    /// PlayAnimation2.
+    /// Selects both the attack data and the Spine animation to play in PlaySkillAnimation and
+    /// PlayNormalAttackAnimation.
     /// </summary>
     private string attackId;
 
@@ -167,7 +167,7 @@ public class Attacks_Player : Attacks
         return true;
     }
 
-    private void PlayAnimation()
+    private void PlaySkillAnimation()
     {
         for (int i = 0; i < character.SkeletonAnimation.Length; i++)
         {
@@ -267,7 +267,7 @@ public class Attacks_Player : Attacks
         IsNormalAttacking = false;
         DoAttack(attackDataDictionary[attackId], null, targetPosition);
 
-        PlayAnimation();
+        PlaySkillAnimation();
     }
     /// <summary>
     /// 普通攻击
@@ -278,10 +278,10 @@ public class Attacks_Player : Attacks
 
         DoAttack(attackDataDictionary[attackId],target,target.transform.position);
 
-        PlayAnimation2();
+        PlayNormalAttackAnimation();
     }
 
-    private void PlayAnimation2()
+    private void PlayNormalAttackAnimation()
     {
         for (int i = 0; i < character.SkeletonAnimation.Length; i++)
         {
