@@ -22,8 +22,8 @@ public class Attacks_Player : Attacks
     /// </summary>
     private bool forceControl = false;
     /// <summary>
-    /// Selects both the attack data and the Spine animation to play in PlayAnimation and
-    /// PlayAnimation2.
+    /// Selects both the attack data and the Spine animation to play in PlaySkillAnimation and
+    /// PlayNormalAttackAnimation.
     /// </summary>
     private string attackId;
 
@@ -106,26 +106,26 @@ public class Attacks_Player : Attacks
 
         for (int i = 0; i < attackIdArray.Length; i++)
         {
-            AttackData ad;
-            Attack ta;
+            AttackData attackData;
+            Attack attack;
             if (StrategyGameData.Instance.attackDataConfig.attackDataDictionary.ContainsKey(attackIdArray[i]))
             {
-                ad = StrategyGameData.Instance.attackDataConfig.attackDataDictionary[attackIdArray[i]];
-                ta = new Attack(ad, 0);
-                if (ad.attackType == AttackType.PassiveAttack)
+                attackData = StrategyGameData.Instance.attackDataConfig.attackDataDictionary[attackIdArray[i]];
+                attack = new Attack(attackData, 0);
+                if (attackData.attackType == AttackType.PassiveAttack)
                 {
-                    DoAttack(ad);
+                    DoAttack(attackData);
                 }
                 else
                 {
-                    AttackList.Add(ta);
-                    if (ta.attackData.startActive)
+                    AttackList.Add(attack);
+                    if (attack.attackData.startActive)
                     {
-                        ta.CurrentCD = ta.attackData.CDMax;
+                        attack.CurrentCD = attack.attackData.CDMax;
                     }
                     else
                     {
-                        ta.CurrentCD = 0;
+                        attack.CurrentCD = 0;
                     }
                 }
             }
@@ -167,7 +167,7 @@ public class Attacks_Player : Attacks
         return true;
     }
 
-    private void PlayAnimation()
+    private void PlaySkillAnimation()
     {
         for (int i = 0; i < character.SkeletonAnimation.Length; i++)
         {
@@ -267,7 +267,7 @@ public class Attacks_Player : Attacks
         IsNormalAttacking = false;
         DoAttack(attackDataDictionary[attackId], null, targetPosition);
 
-        PlayAnimation();
+        PlaySkillAnimation();
     }
     /// <summary>
     /// 普通攻击
@@ -278,10 +278,10 @@ public class Attacks_Player : Attacks
 
         DoAttack(attackDataDictionary[attackId],target,target.transform.position);
 
-        PlayAnimation2();
+        PlayNormalAttackAnimation();
     }
 
-    private void PlayAnimation2()
+    private void PlayNormalAttackAnimation()
     {
         for (int i = 0; i < character.SkeletonAnimation.Length; i++)
         {
