@@ -80,12 +80,12 @@ public class Projectile_DamagePass : Projectile_Wiard
         }
         else
         {
-            Character obj = null;
-            if ((obj = collider.GetCharacter()) == null)
+            Character hitCharacter = null;
+            if ((hitCharacter = collider.GetCharacter()) == null)
             {
                 return;
             }
-            if (obj.IsDead == true)
+            if (hitCharacter.IsDead == true)
             {
                 return;
             }
@@ -103,36 +103,36 @@ public class Projectile_DamagePass : Projectile_Wiard
 
             #region 处理
             // ToSelf overrides the team flags: with it set, only the firing character passes.
-            if (((projectileData.attackTeamType & AttackTeamType.ToSelf) != 0) && obj != character)
+            if (((projectileData.attackTeamType & AttackTeamType.ToSelf) != 0) && hitCharacter != character)
             {
                 return;
             }
-            if (((projectileData.attackTeamType & AttackTeamType.ToAllOpponent) == 0) && (obj.TeamType != character.TeamType))
+            if (((projectileData.attackTeamType & AttackTeamType.ToAllOpponent) == 0) && (hitCharacter.TeamType != character.TeamType))
             {
                 return;
             }
-            if (((projectileData.attackTeamType & AttackTeamType.ToAllTeammate) == 0) && (obj.TeamType == character.TeamType))
+            if (((projectileData.attackTeamType & AttackTeamType.ToAllTeammate) == 0) && (hitCharacter.TeamType == character.TeamType))
             {
                 return;
             }
 
             // Target-type flags are checked separately from team flags; a unit must pass both
             // groups.
-            if (((projectileData.attackTargetType & AttackTargetType.ToGround) == 0) && (obj.CharacterData.selfType == CharacterType.Ground))
+            if (((projectileData.attackTargetType & AttackTargetType.ToGround) == 0) && (hitCharacter.CharacterData.selfType == CharacterType.Ground))
             {
                 return;
             }
-            if (((projectileData.attackTargetType & AttackTargetType.ToSky) == 0) && (obj.CharacterData.selfType == CharacterType.Sky))
+            if (((projectileData.attackTargetType & AttackTargetType.ToSky) == 0) && (hitCharacter.CharacterData.selfType == CharacterType.Sky))
             {
                 return;
             }
-            if (((projectileData.attackTargetType & AttackTargetType.ToBuilding) == 0) && (obj.CharacterData.selfType == CharacterType.Building))
+            if (((projectileData.attackTargetType & AttackTargetType.ToBuilding) == 0) && (hitCharacter.CharacterData.selfType == CharacterType.Building))
             {
                 return;
             }
 
             //特殊情况，玩家的武将不能打自己的基地
-            if (character.IsLeaderPlayer && obj.IsBase)
+            if (character.IsLeaderPlayer && hitCharacter.IsBase)
             {
                 return;
             }

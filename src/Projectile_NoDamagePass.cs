@@ -102,12 +102,12 @@ public class Projectile_NoDamagePass : Projectile_Wiard
     /// </summary>
     void OnTriggerEnter2D(Collider2D collider)
     {
-        Character obj = null;
-        if ((obj = collider.GetCharacter()) == null)
+        Character hitCharacter = null;
+        if ((hitCharacter = collider.GetCharacter()) == null)
         {
             return;
         }
-        if (obj.IsDead == true)
+        if (hitCharacter.IsDead == true)
         {
             return;
         }
@@ -124,35 +124,35 @@ public class Projectile_NoDamagePass : Projectile_Wiard
 
         #region 处理
         // ToSelf overrides the team flags: with it set, only the firing character passes.
-        if (((projectileData.attackTeamType & AttackTeamType.ToSelf) != 0) && obj != character)
+        if (((projectileData.attackTeamType & AttackTeamType.ToSelf) != 0) && hitCharacter != character)
         {
             return;
         }
-        if (((projectileData.attackTeamType & AttackTeamType.ToAllOpponent) == 0) && (obj.TeamType != character.TeamType))
+        if (((projectileData.attackTeamType & AttackTeamType.ToAllOpponent) == 0) && (hitCharacter.TeamType != character.TeamType))
         {
             return;
         }
-        if (((projectileData.attackTeamType & AttackTeamType.ToAllTeammate) == 0) && (obj.TeamType == character.TeamType))
+        if (((projectileData.attackTeamType & AttackTeamType.ToAllTeammate) == 0) && (hitCharacter.TeamType == character.TeamType))
         {
             return;
         }
 
-        if (((projectileData.attackTargetType & AttackTargetType.ToGround) == 0) && (obj.CharacterData.selfType == CharacterType.Ground))
+        if (((projectileData.attackTargetType & AttackTargetType.ToGround) == 0) && (hitCharacter.CharacterData.selfType == CharacterType.Ground))
         {
             return;
         }
-        if (((projectileData.attackTargetType & AttackTargetType.ToSky) == 0) && (obj.CharacterData.selfType == CharacterType.Sky))
+        if (((projectileData.attackTargetType & AttackTargetType.ToSky) == 0) && (hitCharacter.CharacterData.selfType == CharacterType.Sky))
         {
             return;
         }
-        if (((projectileData.attackTargetType & AttackTargetType.ToBuilding) == 0) && (obj.CharacterData.selfType == CharacterType.Building))
+        if (((projectileData.attackTargetType & AttackTargetType.ToBuilding) == 0) && (hitCharacter.CharacterData.selfType == CharacterType.Building))
         {
             return;
         }
         // The player's leader can never hit a base.
         if (character.IsLeaderPlayer)
         {
-            if (obj.IsBase)
+            if (hitCharacter.IsBase)
                 return;
         }
         #endregion

@@ -45,9 +45,9 @@ public class Projectile_Wiard : PoolObject
     /// </summary>
     public static void CreateProjectile(ProjectileData projectileData, Character parent, Vector3 position, Vector2 offset, Character target, Vector3 targetPosition, string attackDataId)
     {
-        GameObject obj = ResourceManager.Instance.GetObjectFromPool(projectileData.resourcePath, true, 5, typeof(Projectile_Wiard));
-        obj.transform.position = position + new Vector3(offset.x, offset.y, 0f);
-        obj.GetComponent<Projectile_Wiard>().Init(projectileData, parent, target, targetPosition, attackDataId);
+        GameObject projectile = ResourceManager.Instance.GetObjectFromPool(projectileData.resourcePath, true, 5, typeof(Projectile_Wiard));
+        projectile.transform.position = position + new Vector3(offset.x, offset.y, 0f);
+        projectile.GetComponent<Projectile_Wiard>().Init(projectileData, parent, target, targetPosition, attackDataId);
     }
 
     /// <summary>
