@@ -79,7 +79,7 @@ using System; using System.Collections; using System.Collections.Generic; using 
 			// 按下时，判定是否选中
 			if (moveComplete) {
 				// 射线检测
-				var worldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition); var hits = Physics2D.OverlapPointAll((Vector2)worldPoint); if (hits.Length > 0) { for (int i = 0; i < hits.Length; i++) { var layer = hits[i].gameObject.layer; var checkItem = hits[0].GetComponent < CharacterSelectItem > (); lastSelectItem = checkItem; } } } } else if (Input.GetMouseButton(0)) { var gap = Mathf.Abs(Input.mousePosition.x - lastPosition.x);
+				var worldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition); var hits = Physics2D.OverlapPointAll((Vector2)worldPoint); if (hits.Length > 0) { for (int i = 0; i < hits.Length; i++) { var checkItem = hits[0].GetComponent < CharacterSelectItem > (); lastSelectItem = checkItem; } } } } else if (Input.GetMouseButton(0)) { var gap = Mathf.Abs(Input.mousePosition.x - lastPosition.x);
 			if (gap > minMoveGap && moveComplete == true) {
 				// Cleared until the tween finishes, so further drags and taps on characters are
 				// ignored and two moves cannot stack on top of each other.
@@ -119,7 +119,7 @@ using System; using System.Collections; using System.Collections.Generic; using 
 			if (slideGap > 1) { isClick = false; }else { isClick = true; }
 			{ 
 				var worldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition); 
-				var hits = Physics2D.OverlapPointAll((Vector2)worldPoint); if (hits.Length > 0) { for (int i = 0; i < hits.Length; i++) { var layer = hits[i].gameObject.layer; var checkItem = hits[i].GetComponent < CharacterSelectItem > (); lastSelectItem = checkItem;
+				var hits = Physics2D.OverlapPointAll((Vector2)worldPoint); if (hits.Length > 0) { for (int i = 0; i < hits.Length; i++) { var checkItem = hits[i].GetComponent < CharacterSelectItem > (); lastSelectItem = checkItem;
 						// 点击角色
 						if (checkItem != null && checkItem.itemType == SelectItemType.Character && lastSelectItem == checkItem && ! isSlide && isClick && moveComplete) {
 							// 解锁或者强化UI显示
