@@ -13,20 +13,20 @@ public class ScreenAdaptation : MonoBehaviour
         float adaptiveHeight = 768.0f;//设置的高
 
         float referScale = 0;
-        float adaptiveScale = 0;
+        float currentScale = 0;
         float ratio = 0;
 
         float currentWidth = Screen.width;
-        float currentHight = 0;
+        float currentHeight = 0;
 
-        currentHight = Screen.height;
+        currentHeight = Screen.height;
 
         referScale = adaptiveWidth / adaptiveHeight;
-        adaptiveScale = currentWidth / currentHight;
+        currentScale = currentWidth / currentHeight;
 
-        if (adaptiveScale < referScale)
+        if (currentScale < referScale)
         {
-            ratio = referScale / adaptiveScale;
+            ratio = referScale / currentScale;
         }
 
         var scaler = GetComponent<CanvasScaler>();
