@@ -23,12 +23,12 @@ public class SignView : BaseView
         GameObject dayPrefab = Resources.Load<GameObject>("View/Common/sign_day");
         for (int i = 0; i < days.Count; i++)
         {
-            GameObject obj = GameObject.Instantiate(dayPrefab);
-            obj.name = "day" + (i + 1);
-            obj.transform.SetParent(dayParent, false);
-            obj.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/UI/" + days[i].icon);
-            obj.transform.Find("gold").GetComponent<Text>().text = days[i].goldCount.ToString();
-            obj.transform.Find("diamond").GetComponent<Text>().text = days[i].diamondCount.ToString();
+            GameObject dayItem = GameObject.Instantiate(dayPrefab);
+            dayItem.name = "day" + (i + 1);
+            dayItem.transform.SetParent(dayParent, false);
+            dayItem.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/UI/" + days[i].icon);
+            dayItem.transform.Find("gold").GetComponent<Text>().text = days[i].goldCount.ToString();
+            dayItem.transform.Find("diamond").GetComponent<Text>().text = days[i].diamondCount.ToString();
         }
         claimText = transform.Find("bg/Button_claim/Text").GetComponent<Text>();
         transform.Find("bg/Button_claim").GetComponent<Button>().onClick.AddListener(OnClickClaim);
