@@ -23,7 +23,7 @@ public class WaistRotator : MonoBehaviour
     [HideInInspector]
     public float[] lerpRotation;
 
-    Vector3 vector;
+    Vector3 toTarget;
     float angle;
     float deltaTheta;
     float theta;
@@ -51,13 +51,13 @@ public class WaistRotator : MonoBehaviour
         {
             // The x offset is made positive so the angle does not depend on which way the unit
             // faces; z is removed to keep the angle in the 2D plane.
-            vector = (targetPosition - character.AimPoint).Abs(Axis.X).ResetZ();
+            toTarget = (targetPosition - character.AimPoint).Abs(Axis.X).ResetZ();
 
-            angle = Vector3.Angle(new Vector3(vector.x, 0, vector.z), vector);
+            angle = Vector3.Angle(new Vector3(toTarget.x, 0, toTarget.z), toTarget);
 
             // Vector3.Angle is never negative, so the sign of the height difference gives the up
             // or down direction.
-            if (vector.y < 0)
+            if (toTarget.y < 0)
                 angle = -angle;
 
             // BlendFactor 0 aims straight at the target; 1 always gives 90 degrees. E.g. angle 30
