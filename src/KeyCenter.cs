@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using IosBridgeValue = System.Int64;
 
 public class KeyCenter
 {
