@@ -123,7 +123,7 @@ public class PauseView : BaseView
     /// <summary>
     /// Unlike the close button, Continue pops without the click sound.
     /// </summary>
-    private void OnclickContinue()
+    private void OnClickContinue()
     {
         Singleton<ContextManager>.Instance.Pop();
     }
@@ -202,7 +202,7 @@ public class PauseView : BaseView
         exit.onClick.AddListener(OnClickExit);
 
         close.onClick.AddListener(OnClickClose);
-        Continue.onClick.AddListener(OnclickContinue);
+        Continue.onClick.AddListener(OnClickContinue);
     }
 
     #endregion
