@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using IosBridgeValue = System.Int64;
 
 public class KeyCenter
 {
