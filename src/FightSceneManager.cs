@@ -28,7 +28,7 @@ public class FightSceneManager : MonoBehaviour
 	/// <summary>
 	/// This counter is reset to 0 each time endless mode starts.
 	/// </summary>
-	public int EndlessTotalFuck
+	public int EndlessKillCount
 	{
 		get;
 		set;
@@ -189,7 +189,7 @@ public class FightSceneManager : MonoBehaviour
                     this.gameObject.AddComponent<EnemyFactory>();
 				}
 				currentBG = UnityEngine.Object.Instantiate(Resources.Load("Prefab/Background/EndlessBG") as GameObject, GameObject.FindWithTag("BGRoot").transform);
-				EndlessTotalFuck = 0;
+				EndlessKillCount = 0;
 			}
 			// Stretches the background to fill its parent and resets its scale.
 			RectTransform rectTransform = currentBG.GetComponent<RectTransform>();

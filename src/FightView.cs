@@ -180,7 +180,7 @@ public class FightView : BaseView
             endlessGoldText.text = DropPackManager.Instance.GetTotalGold() + "";
             endlessDiamondText.text = DropPackManager.Instance.GetTotalDiamond() + "";
             // Shows the same text that LateUpdate builds from killText.
-            endlessKillEnemyCount.text = LTLocalization.GetText("16") + ":   " + FightSceneManager.Instance.EndlessTotalFuck;
+            endlessKillEnemyCount.text = LTLocalization.GetText("16") + ":   " + FightSceneManager.Instance.EndlessKillCount;
         }
     }
 
@@ -232,7 +232,7 @@ public class FightView : BaseView
         {
             endlessKillEnemyCountText.Remove(0, endlessKillEnemyCountText.Length);
             endlessKillEnemyCountText.Append(killText);
-            endlessKillEnemyCountText.Append(FightSceneManager.Instance.EndlessTotalFuck);
+            endlessKillEnemyCountText.Append(FightSceneManager.Instance.EndlessKillCount);
             endlessKillEnemyCount.text = endlessKillEnemyCountText.ToString();
         }
     }

@@ -35,7 +35,7 @@ public class StatsView : BaseView
 
         goldText.text = DropPackManager.Instance.GetTotalGold() + "";
         diamondText.text = DropPackManager.Instance.GetTotalDiamond() + "";
-        killText.text = LTLocalization.GetText("16") + ":   " + FightSceneManager.Instance.EndlessTotalFuck;
+        killText.text = LTLocalization.GetText("16") + ":   " + FightSceneManager.Instance.EndlessKillCount;
     }
 
     private void OnClickButtonConfirm()

@@ -355,8 +355,8 @@ public class BattleTest : GameTest
         Engine.Run(2f);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(drops.TotalDiamond.ToString(), UI("StatsView/diamond").GetComponent<Text>().text);
-        Assert.Equal("Kills:   " + FightSceneManager.Instance.EndlessTotalFuck, UI("StatsView/killEnemyCount").GetComponent<Text>().text);
-        Assert.True(FightSceneManager.Instance.EndlessTotalFuck >= 1);
+        Assert.Equal("Kills:   " + FightSceneManager.Instance.EndlessKillCount, UI("StatsView/killEnemyCount").GetComponent<Text>().text);
+        Assert.True(FightSceneManager.Instance.EndlessKillCount >= 1);
         Click("StatsView/ButtonConfirm");
         Engine.Run(0.5f);
         Assert.Equal("HomeScene", SceneManager.GetActiveScene().name);

@@ -507,7 +507,7 @@ namespace ZendaRa.StrategyGameKit
         {
             if (StrategyGameData.Instance.currentGameMode == GameMode.Endless && TeamType == TeamType.Opponent && !IsBase)
             {
-                FightSceneManager.Instance.EndlessTotalFuck++;
+                FightSceneManager.Instance.EndlessKillCount++;
                 DropItem dropItem = DropPackManager.Instance.GetDropPack(this);
                 if (dropItem != null)
                 {
