@@ -100,8 +100,8 @@ public class FightSceneManager : MonoBehaviour
 	{
 		if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("FightScene_Test"))
 		{  
-			ZendaRa.ZendaRaFramework xj = ZendaRa.ZendaRaFramework.Create("Prefab/Framework");
-			xj.loadEvent = LoadEventSuccess;
+			ZendaRa.ZendaRaFramework framework = ZendaRa.ZendaRaFramework.Create("Prefab/Framework");
+			framework.loadEvent = LoadEventSuccess;
 		}
 		else 
 		{
@@ -109,9 +109,9 @@ public class FightSceneManager : MonoBehaviour
 	}
 	}
 
-	private void LoadEventSuccess(LoadEvenetType obj)
+	private void LoadEventSuccess(LoadEvenetType loadEventType)
 	{
-		if(obj == LoadEvenetType.SUCCESS)
+		if(loadEventType == LoadEvenetType.SUCCESS)
 		{
 		Init();
 	}
@@ -167,8 +167,8 @@ public class FightSceneManager : MonoBehaviour
 			CharacterLoader characterLoader;
 			if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
 			{
-                float tt = UnityEngine.Random.Range(0,1f);
-                if (tt < 0.5f)
+                float roll = UnityEngine.Random.Range(0,1f);
+                if (roll < 0.5f)
                 {
                     // Main missions choose between two backgrounds with equal odds.
                     currentBG = UnityEngine.Object.Instantiate(Resources.Load("Prefab/Background/MainMissionBG_1") as GameObject, GameObject.FindWithTag("BGRoot").transform);
