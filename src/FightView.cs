@@ -215,11 +215,11 @@ public class FightView : BaseView
     /// </summary>
     void LateUpdate()
     {
-        energyTextText.Remove(0, energyTextText.Length);
-        energyTextText.Append((int)FightSceneManager.Instance.CurrentEnergy);
-        energyTextText.Append("/");
-        energyTextText.Append(energyMax);
-        energyText.text = energyTextText.ToString();
+        energyTextBuilder.Remove(0, energyTextBuilder.Length);
+        energyTextBuilder.Append((int)FightSceneManager.Instance.CurrentEnergy);
+        energyTextBuilder.Append("/");
+        energyTextBuilder.Append(energyMax);
+        energyText.text = energyTextBuilder.ToString();
 
         // fillAmount is CurrentEnergy over energyMax, clamped by Unity to 0..1; for example 35
         // energy with a max of 100 fills 0.35. If energyMax is zero the division gives infinity or
@@ -230,10 +230,10 @@ public class FightView : BaseView
         // real count by up to nine frames.
         if (Time.frameCount % 10 == 0)
         {
-            endlessKillEnemyCountText.Remove(0, endlessKillEnemyCountText.Length);
-            endlessKillEnemyCountText.Append(killText);
-            endlessKillEnemyCountText.Append(FightSceneManager.Instance.EndlessKillCount);
-            endlessKillEnemyCount.text = endlessKillEnemyCountText.ToString();
+            endlessKillEnemyCountBuilder.Remove(0, endlessKillEnemyCountBuilder.Length);
+            endlessKillEnemyCountBuilder.Append(killText);
+            endlessKillEnemyCountBuilder.Append(FightSceneManager.Instance.EndlessKillCount);
+            endlessKillEnemyCount.text = endlessKillEnemyCountBuilder.ToString();
         }
     }
 
@@ -275,8 +275,8 @@ public class FightView : BaseView
     /// Reused every frame so LateUpdate builds the energy label without a new string each time; the
     /// capacity is only a starting size and grows if the text is longer.
     /// </summary>
-    StringBuilder energyTextText = new StringBuilder(7);
-    StringBuilder endlessKillEnemyCountText = new StringBuilder(12);
+    StringBuilder energyTextBuilder = new StringBuilder(7);
+    StringBuilder endlessKillEnemyCountBuilder = new StringBuilder(12);
     /// <summary>
     /// Read when the view is constructed, so globalDataList must already hold at least 11 entries
     /// by then; the stage header in OnEnter reads the same entry.
