@@ -134,22 +134,22 @@ public class FightView : BaseView
         }
 
         string combatPlayerStr = "View/Common/combat_player";
-        GameObject objPlayer = Resources.Load(combatPlayerStr) as GameObject;
+        GameObject combatPlayerPrefab = Resources.Load(combatPlayerStr) as GameObject;
 
         string combatSkillStr = "View/Common/combat_skill";
-        GameObject objSkill = Resources.Load(combatSkillStr) as GameObject;
+        GameObject combatSkillPrefab = Resources.Load(combatSkillStr) as GameObject;
 
         fightCandidateList = StrategyGameData.Instance.fightCandidateConfig.FightCandidateList;
         fightSkillCandidateList = StrategyGameData.Instance.fightCandidateConfig.FightMagiCandidateList;
 
         for (int i = 0; i < fightCandidateList.Count; i++)
         {
-            GameObject obj = GameObject.Instantiate(objPlayer);
-            obj.transform.SetParent(parentTran);
-            obj.transform.localScale = Vector3.one;
+            GameObject playerItem = GameObject.Instantiate(combatPlayerPrefab);
+            playerItem.transform.SetParent(parentTran);
+            playerItem.transform.localScale = Vector3.one;
             // Each item receives its list index, so the button order follows the order of
             // FightCandidateList.
-            obj.transform.GetComponent<CombatPlayerItem>().Init(i);
+            playerItem.transform.GetComponent<CombatPlayerItem>().Init(i);
         }
 
         // This copies the skill candidates into combatSkillList, and CombatSkillItem.Init(i)
@@ -161,11 +161,11 @@ public class FightView : BaseView
 
         for (int i = 0; i < combatSkillList.Count; i++)
         {
-            GameObject obj = GameObject.Instantiate(objSkill);
-            obj.transform.SetParent(skillParentTran);
+            GameObject skillItem = GameObject.Instantiate(combatSkillPrefab);
+            skillItem.transform.SetParent(skillParentTran);
             // Skill buttons are drawn at 1.1 times the scale of the unit buttons.
-            obj.transform.localScale = Vector3.one * 1.1f;
-            obj.transform.GetComponent<CombatSkillItem>().Init(i);
+            skillItem.transform.localScale = Vector3.one * 1.1f;
+            skillItem.transform.GetComponent<CombatSkillItem>().Init(i);
         }
 
         if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
