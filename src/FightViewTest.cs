@@ -216,43 +216,43 @@ public class FightViewTest : BaseView
         {
             FightSceneManager.Instance.ShowDebugLog = false;
 
-            for (int b = 0; b < CharacterLoader.Instance.OpponentTeamList.Count; b++)
+            for (int i = 0; i < CharacterLoader.Instance.OpponentTeamList.Count; i++)
             {
-                AI aitemp = CharacterLoader.Instance.OpponentTeamList[b].ai;
+                AI ai = CharacterLoader.Instance.OpponentTeamList[i].ai;
 
-                if (aitemp is AI_Mx100)
+                if (ai is AI_Mx100)
                 {
-                    (aitemp as AI_Mx100).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx100).debugLog.gameObject.SetActive(false);
                 }
 
-                if (aitemp is AI_Mx107)
+                if (ai is AI_Mx107)
                 {
-                    (aitemp as AI_Mx107).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx107).debugLog.gameObject.SetActive(false);
                 }
 
-                if (aitemp is AI_Mx111)
+                if (ai is AI_Mx111)
                 {
-                    (aitemp as AI_Mx111).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx111).debugLog.gameObject.SetActive(false);
                 }
             }
 
-            for (int b = 0; b < CharacterLoader.Instance.PlayerTeamList.Count; b++)
+            for (int i = 0; i < CharacterLoader.Instance.PlayerTeamList.Count; i++)
             {
-                AI aitemp = CharacterLoader.Instance.PlayerTeamList[b].ai;
+                AI ai = CharacterLoader.Instance.PlayerTeamList[i].ai;
 
-                if (aitemp is AI_Mx100)
+                if (ai is AI_Mx100)
                 {
-                    (aitemp as AI_Mx100).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx100).debugLog.gameObject.SetActive(false);
                 }
 
-                if (aitemp is AI_Mx107)
+                if (ai is AI_Mx107)
                 {
-                    (aitemp as AI_Mx107).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx107).debugLog.gameObject.SetActive(false);
                 }
 
-                if (aitemp is AI_Mx111)
+                if (ai is AI_Mx111)
                 {
-                    (aitemp as AI_Mx111).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx111).debugLog.gameObject.SetActive(false);
                 }
             }
 
@@ -262,43 +262,43 @@ public class FightViewTest : BaseView
         {
             FightSceneManager.Instance.ShowDebugLog = true;
 
-            for (int b = 0; b < CharacterLoader.Instance.OpponentTeamList.Count; b++)
+            for (int i = 0; i < CharacterLoader.Instance.OpponentTeamList.Count; i++)
             {
-                AI aitemp = CharacterLoader.Instance.OpponentTeamList[b].ai;
+                AI ai = CharacterLoader.Instance.OpponentTeamList[i].ai;
 
-                if (aitemp is AI_Mx100)
+                if (ai is AI_Mx100)
                 {
-                    (aitemp as AI_Mx100).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx100).debugLog.gameObject.SetActive(true);
                 }
 
-                if (aitemp is AI_Mx107)
+                if (ai is AI_Mx107)
                 {
-                    (aitemp as AI_Mx107).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx107).debugLog.gameObject.SetActive(true);
                 }
 
-                if (aitemp is AI_Mx111)
+                if (ai is AI_Mx111)
                 {
-                    (aitemp as AI_Mx111).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx111).debugLog.gameObject.SetActive(true);
                 }
             }
 
-            for (int b = 0; b < CharacterLoader.Instance.PlayerTeamList.Count; b++)
+            for (int i = 0; i < CharacterLoader.Instance.PlayerTeamList.Count; i++)
             {
-                AI aitemp = CharacterLoader.Instance.PlayerTeamList[b].ai;
+                AI ai = CharacterLoader.Instance.PlayerTeamList[i].ai;
 
-                if (aitemp is AI_Mx100)
+                if (ai is AI_Mx100)
                 {
-                    (aitemp as AI_Mx100).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx100).debugLog.gameObject.SetActive(true);
                 }
 
-                if (aitemp is AI_Mx107)
+                if (ai is AI_Mx107)
                 {
-                    (aitemp as AI_Mx107).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx107).debugLog.gameObject.SetActive(true);
                 }
 
-                if (aitemp is AI_Mx111)
+                if (ai is AI_Mx111)
                 {
-                    (aitemp as AI_Mx111).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx111).debugLog.gameObject.SetActive(true);
                 }
             }
 
