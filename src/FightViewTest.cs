@@ -40,7 +40,7 @@ public class FightViewTest : BaseView
     public Button showLog;
 
     private float value;
-    private float valueTemp;
+    private float sliderValue;
 
     private void OnEnable()
     {
@@ -321,10 +321,10 @@ public class FightViewTest : BaseView
         {
             // Each slider is offset by 0.1 from the one before. For example, with value 0.95,
             // slider 1 gets 1.05, which wraps to 0.05.
-            valueTemp = value + i * 0.1f;
-            // 执行除法取余只为了将valueTemp控制在0-1之间
-            valueTemp = valueTemp - (int)valueTemp;
-            groundSliders[i].value = valueTemp;
+            sliderValue = value + i * 0.1f;
+            // 执行除法取余只为了将sliderValue控制在0-1之间
+            sliderValue = sliderValue - (int)sliderValue;
+            groundSliders[i].value = sliderValue;
         }
     }
 
