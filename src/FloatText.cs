@@ -72,7 +72,7 @@ public class GoldPanel : MonoBehaviour
 
     private float time;
     private bool play;
-    private int cost;
+    private int goldChange;
     private float delta;
 
     /// <summary>
@@ -84,8 +84,8 @@ public class GoldPanel : MonoBehaviour
         this.oldGold = oldGold;
         this.newGold = newGold;
         this.oldGoldInt = oldGold;
-        // cost is signed; it is negative for a loss.
-        this.cost = newGold - oldGold;
+        // goldChange is signed; it is negative for a loss.
+        this.goldChange = newGold - oldGold;
         delta = 0;
         tip.gameObject.SetActive(true);
         if (newGold > oldGold)
@@ -158,11 +158,11 @@ public class GoldPanel : MonoBehaviour
                 }
                 else
                 {
-                    // Large totals step linearly instead: cost * dt / 0.5 per frame, e.g. cost
-                    // 1000 at dt 0.02 adds 40 a frame, reaching the full cost in about 0.5 s.
-                    delta += cost / (0.5f / Time.deltaTime);
-                    // Counts up from gold minus cost, the value before the change.
-                    oldGoldInt = (int)(StrategyGameData.Instance.profile.Gold - cost + delta);
+                    // Large totals step linearly instead: goldChange * dt / 0.5 per frame, e.g. goldChange
+                    // 1000 at dt 0.02 adds 40 a frame, reaching the full change in about 0.5 s.
+                    delta += goldChange / (0.5f / Time.deltaTime);
+                    // Counts up from gold minus goldChange, the value before the change.
+                    oldGoldInt = (int)(StrategyGameData.Instance.profile.Gold - goldChange + delta);
                     goldText.text = oldGoldInt.ToString();
                     tip.gameObject.SetActive(true);
                 }
