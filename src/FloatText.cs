@@ -116,11 +116,11 @@ public class GoldPanel : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        this.newGoldInt = (int)StrategyGameData.Instance.profile.Gold;
-        this.newGold = this.newGoldInt * 1.0f;
+        this.newGoldInt = StrategyGameData.Instance.profile.Gold;
+        this.newGold = this.newGoldInt;
         this.oldGold = this.newGold;
 
-        this.goldText.text = ((int)StrategyGameData.Instance.profile.Gold).ToString();
+        this.goldText.text = StrategyGameData.Instance.profile.Gold.ToString();
     }
 
     //时间 变化
