@@ -27,7 +27,7 @@ public class FightCharacterSelectItem : PoolObject
     private String characterId;
     private Transform lockImg;
     private Image playerImage;
-    private Text enemyText;
+    private Text cdTimeText;
 
     // 回调
     private Action<FightCharacterSelectItem> callback;
@@ -50,7 +50,7 @@ public class FightCharacterSelectItem : PoolObject
         playerImage = this.transform.GetChild(0).GetChild(0).GetComponent<Image>();
         maskTra = this.transform.GetChild(0).GetChild(1);
         checkTra = this.transform.GetChild(0).GetChild(2);
-        enemyText = this.transform.Find("Image/Image/Text").GetComponent<Text>();
+        cdTimeText = this.transform.Find("Image/Image/Text").GetComponent<Text>();
         lockImg = this.transform.Find("button_player/lock");
     }
 
@@ -64,8 +64,8 @@ public class FightCharacterSelectItem : PoolObject
         this.characterId = characterId;
         this.callback = callback;
         int firstIndex = 0;
-        // The number shown is the fighter's CDTime, not an enemy count.
-        enemyText.text = StrategyGameData.Instance.characterDataConfig.characterDataDictionary[characterId].CDTime.ToString();
+        // The number shown is the fighter's CDTime.
+        cdTimeText.text = StrategyGameData.Instance.characterDataConfig.characterDataDictionary[characterId].CDTime.ToString();
         // The icon is picked by the fighter's position in characterDataList. If the entry is
         // absent the index stays 0, so the first sprite shows; e.g. position 3 selects
         // playerSprites[3].

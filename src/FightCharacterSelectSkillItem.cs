@@ -31,7 +31,7 @@ public class FightCharacterSelectSkillItem : PoolObject
     private string skillId;
     private Transform lockImg;
     private Image playerImage;
-    private Text enemyText;
+    private Text energyConsumeText;
 
     // 回调
     private Action<FightCharacterSelectSkillItem> callback;
@@ -53,7 +53,7 @@ public class FightCharacterSelectSkillItem : PoolObject
         playerImage = this.transform.GetChild(0).GetChild(0).GetComponent<Image>();
         maskTra = this.transform.GetChild(0).GetChild(1);
         checkTra = this.transform.GetChild(0).GetChild(2);
-        enemyText = this.transform.Find("Image/Image/Text").GetComponent<Text>();
+        energyConsumeText = this.transform.Find("Image/Image/Text").GetComponent<Text>();
         lockImg = this.transform.Find("button_player/lock");
     }
 
@@ -66,7 +66,7 @@ public class FightCharacterSelectSkillItem : PoolObject
         this.skillId = skillId;
         this.callback = callback;
         int firstIndex = 0;
-        enemyText.text = StrategyGameData.Instance.attackDataConfig.attackDataDictionary[skillId].energyConsume.ToString();
+        energyConsumeText.text = StrategyGameData.Instance.attackDataConfig.attackDataDictionary[skillId].energyConsume.ToString();
         // The icon index is the spell's position in attackDataList, or 0 if it is absent; e.g.
         // position 2 selects skillIcons[2].
         if(StrategyGameData.Instance.attackDataConfig.attackDataList.Contains(StrategyGameData.Instance.attackDataConfig.attackDataDictionary[skillId])) {
