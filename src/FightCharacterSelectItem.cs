@@ -63,16 +63,16 @@ public class FightCharacterSelectItem : PoolObject
         this.status = status;
         this.characterId = characterId;
         this.callback = callback;
-        int firstIndex = 0;
+        int spriteIndex = 0;
         // The number shown is the fighter's CDTime.
         cdTimeText.text = StrategyGameData.Instance.characterDataConfig.characterDataDictionary[characterId].CDTime.ToString();
         // The icon is picked by the fighter's position in characterDataList. If the entry is
         // absent the index stays 0, so the first sprite shows; e.g. position 3 selects
         // playerSprites[3].
         if(StrategyGameData.Instance.characterDataConfig.characterDataList.Contains(StrategyGameData.Instance.characterDataConfig.characterDataDictionary[characterId])) {
-            firstIndex = StrategyGameData.Instance.characterDataConfig.characterDataList.IndexOf(StrategyGameData.Instance.characterDataConfig.characterDataDictionary[characterId]);
+            spriteIndex = StrategyGameData.Instance.characterDataConfig.characterDataList.IndexOf(StrategyGameData.Instance.characterDataConfig.characterDataDictionary[characterId]);
         }
-        playerImage.sprite = WiardGameData.Instance.UISpriteArray.playerSprites[firstIndex];
+        playerImage.sprite = WiardGameData.Instance.UISpriteArray.playerSprites[spriteIndex];
         // A pooled entry reused for another state gets that state's scales and raycast flags, as in
         // RefreshStatus.
         switch (status)

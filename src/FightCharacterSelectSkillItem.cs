@@ -30,7 +30,7 @@ public class FightCharacterSelectSkillItem : PoolObject
     private Button clickButton;
     private string skillId;
     private Transform lockImg;
-    private Image playerImage;
+    private Image skillImage;
     private Text energyConsumeText;
 
     // 回调
@@ -50,7 +50,7 @@ public class FightCharacterSelectSkillItem : PoolObject
         clickButton = gameObject.GetComponentInChildren<Button>();
         clickButton.onClick.AddListener(OnSelectedButtonClick);
         // Depends on the child order: icon, then mask, then check under the first child.
-        playerImage = this.transform.GetChild(0).GetChild(0).GetComponent<Image>();
+        skillImage = this.transform.GetChild(0).GetChild(0).GetComponent<Image>();
         maskTra = this.transform.GetChild(0).GetChild(1);
         checkTra = this.transform.GetChild(0).GetChild(2);
         energyConsumeText = this.transform.Find("Image/Image/Text").GetComponent<Text>();
@@ -65,14 +65,14 @@ public class FightCharacterSelectSkillItem : PoolObject
         this.status = status;
         this.skillId = skillId;
         this.callback = callback;
-        int firstIndex = 0;
+        int spriteIndex = 0;
         energyConsumeText.text = StrategyGameData.Instance.attackDataConfig.attackDataDictionary[skillId].energyConsume.ToString();
         // The icon index is the spell's position in attackDataList, or 0 if it is absent; e.g.
         // position 2 selects skillIcons[2].
         if(StrategyGameData.Instance.attackDataConfig.attackDataList.Contains(StrategyGameData.Instance.attackDataConfig.attackDataDictionary[skillId])) {
-            firstIndex = StrategyGameData.Instance.attackDataConfig.attackDataList.IndexOf(StrategyGameData.Instance.attackDataConfig.attackDataDictionary[skillId]);
+            spriteIndex = StrategyGameData.Instance.attackDataConfig.attackDataList.IndexOf(StrategyGameData.Instance.attackDataConfig.attackDataDictionary[skillId]);
         }
-        playerImage.sprite = WiardGameData.Instance.UISpriteArray.skillIcons[firstIndex];
+        skillImage.sprite = WiardGameData.Instance.UISpriteArray.skillIcons[spriteIndex];
         // A pooled entry reused for another state gets that state's scales and raycast flags, as in
         // RefreshStatus.
         switch (status)
