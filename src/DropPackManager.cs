@@ -22,7 +22,7 @@ public class DropPackManager : MonoBehaviour {
 
 	Character character;
 	float chanceRemain;
-	float ran1, ran2;
+	float dropAngle, dropDistance;
 	//实际获取数值
 	public int TotalGold;
 	public int TotalDiamond;
@@ -150,10 +150,10 @@ public class DropPackManager : MonoBehaviour {
 
 		for(int i = 0; i < dropCount; i++){
 			//坐标计算
-			ran1 = Random.Range(0f, 2 * Mathf.PI);
+			dropAngle = Random.Range(0f, 2 * Mathf.PI);
 			// The landing offset is a random angle and distance within radius. The y term is
 			// halved, so the spread is an ellipse up to 0.6 wide and 0.3 high.
-			ran2 = Random.Range(0f, radius);
+			dropDistance = Random.Range(0f, radius);
 			if(dropItem.cashType == GameCashType.DIAMOND){
 				dropItemObject = ResourceManager.Instance.GetObjectFromPool("Particle/Prefab/zuanshi");
 				AudioManager.Instance.PlayTone("diaoluozuanshi");
@@ -163,11 +163,11 @@ public class DropPackManager : MonoBehaviour {
 				AudioManager.Instance.PlayTone("diaojinbi");
 			}
 			goldItem = dropItemObject.GetComponent<GoldItem>();
-			// Each pickup starts 1 unit above the character. Flight time is 1 + ran2 / 0.6 * 0.3,
+			// Each pickup starts 1 unit above the character. Flight time is 1 + dropDistance / 0.6 * 0.3,
 			// so it ranges from 1.0 at the centre to 1.3 at the edge.
 			goldItem.Init(new Vector3(characterPosition.x, characterPosition.y + 1, -2)
-				, characterPosition + new Vector3(ran2 * Mathf.Cos (ran1), ran2 * (Mathf.Sin(ran1) / 2), -2)
-				, flyTime_min + ran2 / radius * (flyTime_max - flyTime_min)
+				, characterPosition + new Vector3(dropDistance * Mathf.Cos (dropAngle), dropDistance * (Mathf.Sin(dropAngle) / 2), -2)
+				, flyTime_min + dropDistance / radius * (flyTime_max - flyTime_min)
 				, dropItem.cashType
 				, character.CharacterData.selfType
 				, dropItem
@@ -209,8 +209,8 @@ public class DropPackManager : MonoBehaviour {
 				
 				for(int j = 0; j < dropCount; j++){
 					//坐标计算
-					ran1 = Random.Range(0f, 2 * Mathf.PI);
-					ran2 = Random.Range(0f, radius);
+					dropAngle = Random.Range(0f, 2 * Mathf.PI);
+					dropDistance = Random.Range(0f, radius);
 					if(packageData.dropItemList[i].cashType == GameCashType.DIAMOND){
 						dropItemObject = ResourceManager.Instance.GetObjectFromPool("Prefab/Particle/prefab/ui/zuanshi");
 						AudioManager.Instance.PlayTone("diaoluozuanshi");
@@ -221,8 +221,8 @@ public class DropPackManager : MonoBehaviour {
 					}
 					goldItem = dropItemObject.GetComponent<GoldItem>();
 					goldItem.Init(new Vector3(characterPosition.x, characterPosition.y + 1, -2)
-					              , characterPosition + new Vector3(ran2 * Mathf.Cos (ran1), ran2 * (Mathf.Sin(ran1) / 2), -2)
-					              , flyTime_min + ran2 / radius * (flyTime_max - flyTime_min)
+					              , characterPosition + new Vector3(dropDistance * Mathf.Cos (dropAngle), dropDistance * (Mathf.Sin(dropAngle) / 2), -2)
+					              , flyTime_min + dropDistance / radius * (flyTime_max - flyTime_min)
 					              , packageData.dropItemList[i].cashType
 					              , character.CharacterData.selfType
 					              , packageData.dropItemList[i]
