@@ -171,7 +171,7 @@ public class DropPackManager : MonoBehaviour {
 				, dropItem.cashType
 				, character.CharacterData.selfType
 				, dropItem
-				, i==0?true:false
+				, i==0
 			);
 		}
 		
@@ -226,7 +226,7 @@ public class DropPackManager : MonoBehaviour {
 					              , packageData.dropItemList[i].cashType
 					              , character.CharacterData.selfType
 					              , packageData.dropItemList[i]
-					              , j==0?true:false
+					              , j==0
 					              );
 				}
 				// Stops after the first matching item, so at most one item type drops per call.
