@@ -9,31 +9,31 @@ public class DeadLine : MonoBehaviour {//挡板碰到角色时，让角色创建
     [Header("死亡线位置")]
     public float X = 27.9f;
     private Character character;
-    private bool flag;
-    private BornConfig bc;
+    private bool armed;
+    private BornConfig bornConfig;
     private CharacterData characterData;
     private int level;
     /// <summary>
     /// Disarms the line so it no longer acts on its character.
     /// </summary>
     public void Clear() {
-        flag = false;
+        armed = false;
     }
     public void Init(Character character) {
         this.character = character;
-        flag = true;
+        armed = true;
     }
     // Update is called once per frame
     void Update() {
         // JustBorn is checked so a freshly spawned unit is not recycled right away.
-        if (character.transform.position.x > X && flag && !character.JustBorn) {
-            bc = new BornConfig(new Vector3(X+0.5f, character.transform.position.y, 0));
+        if (character.transform.position.x > X && armed && !character.JustBorn) {
+            bornConfig = new BornConfig(new Vector3(X+0.5f, character.transform.position.y, 0));
             characterData = character.CharacterData;
             level = character.CharacterData.Level;
             ResourceManager.Instance.ReturnObjectToPool(character.gameObject);
-            EnemyFactory.Instance.CreateEnemy(bc, characterData, level);
+            EnemyFactory.Instance.CreateEnemy(bornConfig, characterData, level);
             // Disarms after one respawn so the same character is never recycled twice.
-            flag = false;
+            armed = false;
         }
     }
 }
