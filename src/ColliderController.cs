@@ -12,7 +12,7 @@ public class ColliderController : MonoBehaviour
     Character character;
     Collider2D[] colliderBoxArray;
     private string skillCollider = "SkillCollider";
-    MeshRenderer[] dmr;
+    MeshRenderer[] meshRenderers;
     bool enemyChangeColor;
     bool enemyRestoreColor;
 
@@ -60,11 +60,11 @@ public class ColliderController : MonoBehaviour
         // per-renderer material instances.
         if (enemyChangeColor)
         {
-            for (int i = 0; i < dmr.Length; i++)
+            for (int i = 0; i < meshRenderers.Length; i++)
             {
-                for (int j = 0; j < dmr[i].materials.Length; j++)
+                for (int j = 0; j < meshRenderers[i].materials.Length; j++)
                 {
-                    dmr[i].materials[j].color = Color.blue;
+                    meshRenderers[i].materials[j].color = Color.blue;
                 }
             }
             
@@ -73,12 +73,12 @@ public class ColliderController : MonoBehaviour
         {
             // Renderers are collected again here, because restoring can happen before any trigger
             // entered.
-            dmr = transform.parent.GetComponentsInChildren<MeshRenderer>();
-            for (int i = 0; i < dmr.Length; i++)
+            meshRenderers = transform.parent.GetComponentsInChildren<MeshRenderer>();
+            for (int i = 0; i < meshRenderers.Length; i++)
             {
-                for (int j = 0; j < dmr[i].materials.Length; j++)
+                for (int j = 0; j < meshRenderers[i].materials.Length; j++)
                 {
-                    dmr[i].materials[j].color = Color.white;
+                    meshRenderers[i].materials[j].color = Color.white;
                 }
             }
         }
@@ -93,7 +93,7 @@ public class ColliderController : MonoBehaviour
         {
             if (gameObject.layer == LayerMask.NameToLayer("Enemy"))
             {
-                dmr = gameObject.transform.parent.GetComponentsInChildren<MeshRenderer>();
+                meshRenderers = gameObject.transform.parent.GetComponentsInChildren<MeshRenderer>();
                 enemyChangeColor = true;
                 enemyRestoreColor = false;
             }
@@ -102,7 +102,7 @@ public class ColliderController : MonoBehaviour
         {
             if (gameObject.layer == LayerMask.NameToLayer("Player"))
             {
-                dmr = gameObject.transform.parent.GetComponentsInChildren<MeshRenderer>();
+                meshRenderers = gameObject.transform.parent.GetComponentsInChildren<MeshRenderer>();
                 enemyChangeColor = true;
                 enemyRestoreColor = false;
             }
