@@ -19,13 +19,13 @@ public class ColliderController : MonoBehaviour
     private void OnEnable()
     {
         // A skill end restores colour even if no trigger exit arrives.
-        Singleton<XJEventManager>.Instance.AddListener(XJEventType.SKILL_END, new System.EventHandler(OnSKillEnd));
+        Singleton<XJEventManager>.Instance.AddListener(XJEventType.SKILL_END, new System.EventHandler(OnSkillEnd));
     }
     private void OnDisable()
     {
-        Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.SKILL_END, new System.EventHandler(OnSKillEnd));
+        Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.SKILL_END, new System.EventHandler(OnSkillEnd));
     }
-    private void OnSKillEnd(object sender, System.EventArgs e)
+    private void OnSkillEnd(object sender, System.EventArgs e)
     {
         enemyRestoreColor = true;
     }
