@@ -13,8 +13,8 @@ public class ColliderController : MonoBehaviour
     Collider2D[] colliderBoxArray;
     private string skillCollider = "SkillCollider";
     MeshRenderer[] meshRenderers;
-    bool enemyChangeColor;
-    bool enemyRestoreColor;
+    bool changeColor;
+    bool restoreColor;
 
     private void OnEnable()
     {
@@ -27,7 +27,7 @@ public class ColliderController : MonoBehaviour
     }
     private void OnSkillEnd(object sender, System.EventArgs e)
     {
-        enemyRestoreColor = true;
+        restoreColor = true;
     }
     //获取角色脚本
     public void Init(Character character)
@@ -58,7 +58,7 @@ public class ColliderController : MonoBehaviour
     {
         // The tint is reapplied every frame while set. Unity's materials accessor gives
         // per-renderer material instances.
-        if (enemyChangeColor)
+        if (changeColor)
         {
             for (int i = 0; i < meshRenderers.Length; i++)
             {
@@ -69,7 +69,7 @@ public class ColliderController : MonoBehaviour
             }
             
         }
-        if (enemyRestoreColor)
+        if (restoreColor)
         {
             // Renderers are collected again here, because restoring can happen before any trigger
             // entered.
@@ -94,8 +94,8 @@ public class ColliderController : MonoBehaviour
             if (gameObject.layer == LayerMask.NameToLayer("Enemy"))
             {
                 meshRenderers = gameObject.transform.parent.GetComponentsInChildren<MeshRenderer>();
-                enemyChangeColor = true;
-                enemyRestoreColor = false;
+                changeColor = true;
+                restoreColor = false;
             }
         }
         else if (collider2d.gameObject.CompareTag(skillCollider) && collider2d.transform.GetComponent<SkillController>().attackTeamType == AttackTeamType.ToAllTeammate)
@@ -103,8 +103,8 @@ public class ColliderController : MonoBehaviour
             if (gameObject.layer == LayerMask.NameToLayer("Player"))
             {
                 meshRenderers = gameObject.transform.parent.GetComponentsInChildren<MeshRenderer>();
-                enemyChangeColor = true;
-                enemyRestoreColor = false;
+                changeColor = true;
+                restoreColor = false;
             }
         }
     }
@@ -114,13 +114,13 @@ public class ColliderController : MonoBehaviour
         // Exit clears the tint whatever this unit's layer is.
         if (collider2d.gameObject.CompareTag(skillCollider) && collider2d.transform.GetComponent<SkillController>().attackTeamType == AttackTeamType.ToAllOpponent)
         {
-            enemyRestoreColor = true;
-            enemyChangeColor = false;
+            restoreColor = true;
+            changeColor = false;
         }
         else if (collider2d.gameObject.CompareTag(skillCollider) && collider2d.transform.GetComponent<SkillController>().attackTeamType == AttackTeamType.ToAllTeammate)
         {
-            enemyRestoreColor = true;
-            enemyChangeColor = false;
+            restoreColor = true;
+            changeColor = false;
         }
     }
 
