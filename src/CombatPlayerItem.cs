@@ -19,7 +19,7 @@ public class CombatPlayerItem : MonoBehaviour
     Image iconMask;
 
     float skillCoolTime;
-    float tempSkillCoolTime;
+    float fullSkillCoolTime;
     Text SkillCoolTimeText;
     void OnEnable()
     {
@@ -44,13 +44,13 @@ public class CombatPlayerItem : MonoBehaviour
             iconMask.fillAmount = 1f;
             isSkillCooling = true;
             StopCoroutine("CoolDownTime");
-            skillCoolTime = tempSkillCoolTime;
+            skillCoolTime = fullSkillCoolTime;
             StartCoroutine("CoolDownTime");
         }
         if (isSkillCooling)//当处于冷却状态时
         {
             // Fill falls by 1/CD per second; e.g. a 5 s CD empties it in about 5 s.
-            iconMask.fillAmount -= 1f / tempSkillCoolTime * Time.deltaTime;
+            iconMask.fillAmount -= 1f / fullSkillCoolTime * Time.deltaTime;
             if (this.iconMask.fillAmount <= 0.01f)
             {
                 this.iconMask.fillAmount = 0f;
@@ -94,7 +94,7 @@ public class CombatPlayerItem : MonoBehaviour
             {
                 playerIcon.sprite = WiardGameData.Instance.UISpriteArray.playerSprites[i];
                 skillCoolTime = characterDataList[i].CDTime;
-                tempSkillCoolTime = skillCoolTime;
+                fullSkillCoolTime = skillCoolTime;
             }
         }
 
