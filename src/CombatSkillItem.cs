@@ -9,11 +9,11 @@ public class CombatSkillItem : MonoBehaviour, IPointerDownHandler
 {
     Text mpConsumeText;
     Button combatPlayerBtn;
-    Image playerIcon;
+    Image skillIcon;
     int index;
     AttackData attackData;
     Color originalMpConsumeColor;//原始能量消耗颜色
-    List<string> fightCandidateList;//战斗可选技能列表
+    List<string> skillCandidateList;//战斗可选技能列表
     List<AttackData> attackDataList;//数据库技能列表
 
     public bool currentEnergyEnough;//技能是否可用 默认为不可用
@@ -25,22 +25,22 @@ public class CombatSkillItem : MonoBehaviour, IPointerDownHandler
     {
         mpConsumeText = transform.Find("Image/Text").GetComponent<Text>();
         combatPlayerBtn = transform.Find("button_player").GetComponent<Button>();
-        playerIcon = transform.Find("icon").GetComponent<Image>();
+        skillIcon = transform.Find("icon").GetComponent<Image>();
         originalMpConsumeColor = mpConsumeText.color;
 
         attackDataList = StrategyGameData.Instance.attackDataConfig.attackDataList;
-        fightCandidateList = FightView.Instance.combatSkillList;
+        skillCandidateList = FightView.Instance.combatSkillList;
 
         // Throws if the skill id is missing from the dictionary.
-        attackData = StrategyGameData.Instance.attackDataConfig.attackDataDictionary[fightCandidateList[index]];
+        attackData = StrategyGameData.Instance.attackDataConfig.attackDataDictionary[skillCandidateList[index]];
 
         for (int i = 0; i < attackDataList.Count; i++)
         {
             // The icon index matches the position in attackDataList, so both lists must stay
             // aligned.
-            if (attackDataList[i].id == fightCandidateList[index])
+            if (attackDataList[i].id == skillCandidateList[index])
             {
-                playerIcon.sprite = WiardGameData.Instance.UISpriteArray.skillIcons[i];
+                skillIcon.sprite = WiardGameData.Instance.UISpriteArray.skillIcons[i];
             }
         }
 
@@ -90,13 +90,13 @@ public class CombatSkillItem : MonoBehaviour, IPointerDownHandler
         if (FightSceneManager.Instance.CurrentEnergy >= attackData.energyConsume && SceneController.Instance.isSkillRelease)
         {
             combatPlayerBtn.image.color = combatPlayerBtnOriginalColor;
-            playerIcon.color = combatPlayerBtnOriginalColor;
+            skillIcon.color = combatPlayerBtnOriginalColor;
             mpConsumeText.color = originalMpConsumeColor;
         }
         else
         {
             combatPlayerBtn.image.color = combatPlayerBtnChangeColor;
-            playerIcon.color = combatPlayerBtnChangeColor;
+            skillIcon.color = combatPlayerBtnChangeColor;
             mpConsumeText.color = Color.red;
         }
     }
