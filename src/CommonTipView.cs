@@ -11,7 +11,7 @@ public class CommonTipView : BaseView
     /// Text and buttons are looked up once in InitOnce; the node paths below must match the prefab
     /// hierarchy or Find returns null and GetComponent throws.
     /// </summary>
-    private Text textKey;
+    private Text descriptionText;
     private Text cancelText;
     private Text confirmText;
 
@@ -23,7 +23,7 @@ public class CommonTipView : BaseView
     {
         base.InitOnce();
         //获取节点
-        textKey = transform.Find("bg/bg/decribe").GetComponent<Text>();
+        descriptionText = transform.Find("bg/bg/decribe").GetComponent<Text>();
         cancelBtn = transform.Find("bg/Button_cancel").GetComponent<Button>();
         confirmBtn = transform.Find("bg/Button_confirm").GetComponent<Button>();
         cancelText = transform.Find("bg/Button_cancel/Text (1)").GetComponent<Text>();
@@ -55,20 +55,20 @@ public class CommonTipView : BaseView
         }
 
         // Only EN and CN swap the description font; other languages keep whatever font the prefab
-        // or an earlier call left on textKey.
+        // or an earlier call left on descriptionText.
         switch (LTLocalization.LanguageType)
         {
             case LanguageType.EN:
-                textKey.font = Resources.Load<Font>("fonts/Berlin Sans FB Demi");
+                descriptionText.font = Resources.Load<Font>("fonts/Berlin Sans FB Demi");
                 break;
             case LanguageType.CN:
-                textKey.font = Resources.Load<Font>("fonts/汉仪粗圆简");
+                descriptionText.font = Resources.Load<Font>("fonts/汉仪粗圆简");
                 break;
             default:
                 break;
         }
         //显示文本
-        textKey.text = LTLocalization.GetText(CommonTipContext.Instance.textKey);
+        descriptionText.text = LTLocalization.GetText(CommonTipContext.Instance.textKey);
 
     }
 
