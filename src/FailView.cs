@@ -19,9 +19,9 @@ public class FailView : BaseView
 {
     private Text titleText;
     private Text upgradePlayerText;
-    private Text upgradeSwitchText;
+    private Text switchPlayerText;
     private Text refightText;
-    private Text confirmText;
+    private Text quitText;
 
     private Button buttonUpgradePlayer;
     private Button buttonSwitchPlayer;
@@ -35,9 +35,9 @@ public class FailView : BaseView
         titleText = transform.Find("FailViewBG/box_title/title").GetComponent<Text>();
         titleImg = transform.Find("FailViewBG/box_title/Image").gameObject;
         upgradePlayerText = transform.Find("FailViewBG/ButtonUpgrade/Text").GetComponent<Text>();
-        upgradeSwitchText = transform.Find("FailViewBG/ButtonSwitchPlayer/Text").GetComponent<Text>();
+        switchPlayerText = transform.Find("FailViewBG/ButtonSwitchPlayer/Text").GetComponent<Text>();
         refightText = transform.Find("ButtonRefight/Text").GetComponent<Text>();
-        confirmText = transform.Find("ButtonQuit/Text").GetComponent<Text>();
+        quitText = transform.Find("ButtonQuit/Text").GetComponent<Text>();
 
 
         buttonUpgradePlayer = transform.Find("FailViewBG/ButtonUpgrade").GetComponent<Button>();
@@ -69,10 +69,10 @@ public class FailView : BaseView
  
         titleText.text = LTLocalization.GetText("23");
         upgradePlayerText.text = LTLocalization.GetText("24");
-        upgradeSwitchText.text = LTLocalization.GetText("25");
+        switchPlayerText.text = LTLocalization.GetText("25");
         refightText.text = LTLocalization.GetText("26");
         // The quit button reuses text key 1018, the same key the tip view uses for confirm.
-        confirmText.text = LTLocalization.GetText("1018");
+        quitText.text = LTLocalization.GetText("1018");
     }
 
     public override void OnEnter(BaseContext context)
