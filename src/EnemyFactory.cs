@@ -19,17 +19,17 @@ public class EnemyFactory : MonoBehaviour {
     IEnumerator Create(BornConfig bornConfig, CharacterData characterData,int level) {
         // The wait comes from global config entry 113.
         yield return Yielders.GetWaitForSeconds(StrategyGameData.Instance.globalDataConfig.globalDataDictionary["113"].value);
-        string maptype="";
+        string levelSuffix="";
         // Level becomes a two-digit suffix of level+1: level 0 gives "01" and level 9 gives "10".
         if(level<9){
-            maptype="0"+(level+1);
+            levelSuffix="0"+(level+1);
         }else{
-            maptype=""+(level+1);
+            levelSuffix=""+(level+1);
         }
         // Unknown character ids spawn nothing, but the npc key made from id plus suffix must exist
         // or the lookup throws.
         if (StrategyGameData.Instance.characterDataConfig.characterDataDictionary.ContainsKey(characterData.Id)){
-        	CharacterLoader.Instance.GenerateOneUnit(StrategyGameData.Instance.characterDataConfig.characterDataDictionary[characterData.Id], TeamType.Opponent, bornConfig,StrategyGameData.Instance.npcConfig.npcDataDictionary[characterData.Id+maptype]);
+        	CharacterLoader.Instance.GenerateOneUnit(StrategyGameData.Instance.characterDataConfig.characterDataDictionary[characterData.Id], TeamType.Opponent, bornConfig,StrategyGameData.Instance.npcConfig.npcDataDictionary[characterData.Id+levelSuffix]);
         }
     }
 }
