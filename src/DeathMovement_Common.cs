@@ -81,10 +81,10 @@ public class DeathMovement_Common : DeathMovement
         {
             case DeathType.ParticleAndAnimation:
                 // PlayEffect's result is dereferenced without a null check.
-                GameObject obj = ParticleManager.Instance.PlayEffect(character.CharacterData.DeathAction, character.AimPoint);
-                if (obj.GetComponent<DeathPartcileSelector>() != null)
+                GameObject deathEffect = ParticleManager.Instance.PlayEffect(character.CharacterData.DeathAction, character.AimPoint);
+                if (deathEffect.GetComponent<DeathPartcileSelector>() != null)
                 {
-                    obj.GetComponent<DeathPartcileSelector>().SetTeamType(character.TeamType);
+                    deathEffect.GetComponent<DeathPartcileSelector>().SetTeamType(character.TeamType);
                 }
 
                 character.ColliderController.HideAllColliders();
