@@ -22,7 +22,7 @@ public class DisplayUISprite {
     public void Init() {
         // ToDictionary throws if two sprites share a name, so sprite names in these arrays must be
         // unique.
-        skillIconsDictionary = skillIcons.ToDictionary(dd => dd.name, dd => dd);
-        goldAdsDiamondDictionary = goldAdsDiamond.ToDictionary(dd => dd.name, dd => dd);
+        skillIconsDictionary = skillIcons.ToDictionary(sprite => sprite.name, sprite => sprite);
+        goldAdsDiamondDictionary = goldAdsDiamond.ToDictionary(sprite => sprite.name, sprite => sprite);
     }
 }
