@@ -9,7 +9,7 @@ public class CameraShake : MonoBehaviour
     float cameraShakeAmplitude;
     float cameraShakeTime;
 
-    DG.Tweening.DOTweenAnimation dta;
+    DG.Tweening.DOTweenAnimation tweenAnimation;
     void OnEnable()
     {
         Singleton<XJEventManager>.Instance.AddListener(XJEventType.CAMERA_SHAKE, OnCameraShake);
@@ -22,7 +22,7 @@ public class CameraShake : MonoBehaviour
 
     void Start()
     {
-        dta = this.GetComponent<DOTweenAnimation>();
+        tweenAnimation = this.GetComponent<DOTweenAnimation>();
     }
 
     void OnCameraShake(object sender, EventArgs e)
