@@ -26,7 +26,7 @@ public class FightView : BaseView
     private Text endlessEnergyText;
     private Text endlessGoldText;
     private Text endlessDiamondText;
-    private Text endlessKillEnemyCount;
+    private Text endlessKillCountText;
 
     private CircleCollider2D leftMoveCollider;
     private CircleCollider2D rightMoveCollider;
@@ -85,7 +85,7 @@ public class FightView : BaseView
         endlessEnergyText = transform.Find("endless/box_energy/Text").GetComponent<Text>();
         endlessGoldText = transform.Find("endless/box_gold/Text").GetComponent<Text>();
         endlessDiamondText = transform.Find("endless/box_diamond/Text").GetComponent<Text>();
-        endlessKillEnemyCount = transform.Find("endless/killEnemyCount").GetComponent<Text>();
+        endlessKillCountText = transform.Find("endless/killEnemyCount").GetComponent<Text>();
         magicBlood = transform.Find("box_skill/magicdown/up").GetComponent<Image>();
     }
 
@@ -180,7 +180,7 @@ public class FightView : BaseView
             endlessGoldText.text = DropPackManager.Instance.GetTotalGold() + "";
             endlessDiamondText.text = DropPackManager.Instance.GetTotalDiamond() + "";
             // Shows the same text that LateUpdate builds from killText.
-            endlessKillEnemyCount.text = LTLocalization.GetText("16") + ":   " + FightSceneManager.Instance.EndlessKillCount;
+            endlessKillCountText.text = LTLocalization.GetText("16") + ":   " + FightSceneManager.Instance.EndlessKillCount;
         }
     }
 
@@ -230,10 +230,10 @@ public class FightView : BaseView
         // real count by up to nine frames.
         if (Time.frameCount % 10 == 0)
         {
-            endlessKillEnemyCountBuilder.Remove(0, endlessKillEnemyCountBuilder.Length);
-            endlessKillEnemyCountBuilder.Append(killText);
-            endlessKillEnemyCountBuilder.Append(FightSceneManager.Instance.EndlessKillCount);
-            endlessKillEnemyCount.text = endlessKillEnemyCountBuilder.ToString();
+            endlessKillCountBuilder.Remove(0, endlessKillCountBuilder.Length);
+            endlessKillCountBuilder.Append(killText);
+            endlessKillCountBuilder.Append(FightSceneManager.Instance.EndlessKillCount);
+            endlessKillCountText.text = endlessKillCountBuilder.ToString();
         }
     }
 
@@ -276,7 +276,7 @@ public class FightView : BaseView
     /// capacity is only a starting size and grows if the text is longer.
     /// </summary>
     StringBuilder energyTextBuilder = new StringBuilder(7);
-    StringBuilder endlessKillEnemyCountBuilder = new StringBuilder(12);
+    StringBuilder endlessKillCountBuilder = new StringBuilder(12);
     /// <summary>
     /// Read when the view is constructed, so globalDataList must already hold at least 11 entries
     /// by then; the stage header in OnEnter reads the same entry.
