@@ -12,22 +12,22 @@ public class ColliderController : MonoBehaviour
     Character character;
     Collider2D[] colliderBoxArray;
     private string skillCollider = "SkillCollider";
-    MeshRenderer[] dmr;
-    bool enemyChangeColor;
-    bool enemyRestoreColor;
+    MeshRenderer[] meshRenderers;
+    bool changeColor;
+    bool restoreColor;
 
     private void OnEnable()
     {
         // A skill end restores colour even if no trigger exit arrives.
-        Singleton<XJEventManager>.Instance.AddListener(XJEventType.SKILL_END, new System.EventHandler(OnSKillEnd));
+        Singleton<XJEventManager>.Instance.AddListener(XJEventType.SKILL_END, new System.EventHandler(OnSkillEnd));
     }
     private void OnDisable()
     {
-        Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.SKILL_END, new System.EventHandler(OnSKillEnd));
+        Singleton<XJEventManager>.Instance.RemoveListener(XJEventType.SKILL_END, new System.EventHandler(OnSkillEnd));
     }
-    private void OnSKillEnd(object sender, System.EventArgs e)
+    private void OnSkillEnd(object sender, System.EventArgs e)
     {
-        enemyRestoreColor = true;
+        restoreColor = true;
     }
     //获取角色脚本
     public void Init(Character character)
@@ -58,27 +58,27 @@ public class ColliderController : MonoBehaviour
     {
         // The tint is reapplied every frame while set. Unity's materials accessor gives
         // per-renderer material instances.
-        if (enemyChangeColor)
+        if (changeColor)
         {
-            for (int i = 0; i < dmr.Length; i++)
+            for (int i = 0; i < meshRenderers.Length; i++)
             {
-                for (int j = 0; j < dmr[i].materials.Length; j++)
+                for (int j = 0; j < meshRenderers[i].materials.Length; j++)
                 {
-                    dmr[i].materials[j].color = Color.blue;
+                    meshRenderers[i].materials[j].color = Color.blue;
                 }
             }
             
         }
-        if (enemyRestoreColor)
+        if (restoreColor)
         {
             // Renderers are collected again here, because restoring can happen before any trigger
             // entered.
-            dmr = transform.parent.GetComponentsInChildren<MeshRenderer>();
-            for (int i = 0; i < dmr.Length; i++)
+            meshRenderers = transform.parent.GetComponentsInChildren<MeshRenderer>();
+            for (int i = 0; i < meshRenderers.Length; i++)
             {
-                for (int j = 0; j < dmr[i].materials.Length; j++)
+                for (int j = 0; j < meshRenderers[i].materials.Length; j++)
                 {
-                    dmr[i].materials[j].color = Color.white;
+                    meshRenderers[i].materials[j].color = Color.white;
                 }
             }
         }
@@ -93,18 +93,18 @@ public class ColliderController : MonoBehaviour
         {
             if (gameObject.layer == LayerMask.NameToLayer("Enemy"))
             {
-                dmr = gameObject.transform.parent.GetComponentsInChildren<MeshRenderer>();
-                enemyChangeColor = true;
-                enemyRestoreColor = false;
+                meshRenderers = gameObject.transform.parent.GetComponentsInChildren<MeshRenderer>();
+                changeColor = true;
+                restoreColor = false;
             }
         }
         else if (collider2d.gameObject.CompareTag(skillCollider) && collider2d.transform.GetComponent<SkillController>().attackTeamType == AttackTeamType.ToAllTeammate)
         {
             if (gameObject.layer == LayerMask.NameToLayer("Player"))
             {
-                dmr = gameObject.transform.parent.GetComponentsInChildren<MeshRenderer>();
-                enemyChangeColor = true;
-                enemyRestoreColor = false;
+                meshRenderers = gameObject.transform.parent.GetComponentsInChildren<MeshRenderer>();
+                changeColor = true;
+                restoreColor = false;
             }
         }
     }
@@ -114,13 +114,13 @@ public class ColliderController : MonoBehaviour
         // Exit clears the tint whatever this unit's layer is.
         if (collider2d.gameObject.CompareTag(skillCollider) && collider2d.transform.GetComponent<SkillController>().attackTeamType == AttackTeamType.ToAllOpponent)
         {
-            enemyRestoreColor = true;
-            enemyChangeColor = false;
+            restoreColor = true;
+            changeColor = false;
         }
         else if (collider2d.gameObject.CompareTag(skillCollider) && collider2d.transform.GetComponent<SkillController>().attackTeamType == AttackTeamType.ToAllTeammate)
         {
-            enemyRestoreColor = true;
-            enemyChangeColor = false;
+            restoreColor = true;
+            changeColor = false;
         }
     }
 

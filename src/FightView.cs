@@ -26,7 +26,7 @@ public class FightView : BaseView
     private Text endlessEnergyText;
     private Text endlessGoldText;
     private Text endlessDiamondText;
-    private Text endlessKillEnemyCount;
+    private Text endlessKillCountText;
 
     private CircleCollider2D leftMoveCollider;
     private CircleCollider2D rightMoveCollider;
@@ -85,7 +85,7 @@ public class FightView : BaseView
         endlessEnergyText = transform.Find("endless/box_energy/Text").GetComponent<Text>();
         endlessGoldText = transform.Find("endless/box_gold/Text").GetComponent<Text>();
         endlessDiamondText = transform.Find("endless/box_diamond/Text").GetComponent<Text>();
-        endlessKillEnemyCount = transform.Find("endless/killEnemyCount").GetComponent<Text>();
+        endlessKillCountText = transform.Find("endless/killEnemyCount").GetComponent<Text>();
         magicBlood = transform.Find("box_skill/magicdown/up").GetComponent<Image>();
     }
 
@@ -134,22 +134,22 @@ public class FightView : BaseView
         }
 
         string combatPlayerStr = "View/Common/combat_player";
-        GameObject objPlayer = Resources.Load(combatPlayerStr) as GameObject;
+        GameObject combatPlayerPrefab = Resources.Load(combatPlayerStr) as GameObject;
 
         string combatSkillStr = "View/Common/combat_skill";
-        GameObject objSkill = Resources.Load(combatSkillStr) as GameObject;
+        GameObject combatSkillPrefab = Resources.Load(combatSkillStr) as GameObject;
 
         fightCandidateList = StrategyGameData.Instance.fightCandidateConfig.FightCandidateList;
         fightSkillCandidateList = StrategyGameData.Instance.fightCandidateConfig.FightMagiCandidateList;
 
         for (int i = 0; i < fightCandidateList.Count; i++)
         {
-            GameObject obj = GameObject.Instantiate(objPlayer);
-            obj.transform.SetParent(parentTran);
-            obj.transform.localScale = Vector3.one;
+            GameObject playerItem = GameObject.Instantiate(combatPlayerPrefab);
+            playerItem.transform.SetParent(parentTran);
+            playerItem.transform.localScale = Vector3.one;
             // Each item receives its list index, so the button order follows the order of
             // FightCandidateList.
-            obj.transform.GetComponent<CombatPlayerItem>().Init(i);
+            playerItem.transform.GetComponent<CombatPlayerItem>().Init(i);
         }
 
         // This copies the skill candidates into combatSkillList, and CombatSkillItem.Init(i)
@@ -161,11 +161,11 @@ public class FightView : BaseView
 
         for (int i = 0; i < combatSkillList.Count; i++)
         {
-            GameObject obj = GameObject.Instantiate(objSkill);
-            obj.transform.SetParent(skillParentTran);
+            GameObject skillItem = GameObject.Instantiate(combatSkillPrefab);
+            skillItem.transform.SetParent(skillParentTran);
             // Skill buttons are drawn at 1.1 times the scale of the unit buttons.
-            obj.transform.localScale = Vector3.one * 1.1f;
-            obj.transform.GetComponent<CombatSkillItem>().Init(i);
+            skillItem.transform.localScale = Vector3.one * 1.1f;
+            skillItem.transform.GetComponent<CombatSkillItem>().Init(i);
         }
 
         if (StrategyGameData.Instance.currentGameMode == GameMode.Stage)
@@ -180,7 +180,7 @@ public class FightView : BaseView
             endlessGoldText.text = DropPackManager.Instance.GetTotalGold() + "";
             endlessDiamondText.text = DropPackManager.Instance.GetTotalDiamond() + "";
             // Shows the same text that LateUpdate builds from killText.
-            endlessKillEnemyCount.text = LTLocalization.GetText("16") + ":   " + FightSceneManager.Instance.EndlessTotalFuck;
+            endlessKillCountText.text = LTLocalization.GetText("16") + ":   " + FightSceneManager.Instance.EndlessKillCount;
         }
     }
 
@@ -215,11 +215,11 @@ public class FightView : BaseView
     /// </summary>
     void LateUpdate()
     {
-        energyTextText.Remove(0, energyTextText.Length);
-        energyTextText.Append((int)FightSceneManager.Instance.CurrentEnergy);
-        energyTextText.Append("/");
-        energyTextText.Append(energyMax);
-        energyText.text = energyTextText.ToString();
+        energyTextBuilder.Remove(0, energyTextBuilder.Length);
+        energyTextBuilder.Append((int)FightSceneManager.Instance.CurrentEnergy);
+        energyTextBuilder.Append("/");
+        energyTextBuilder.Append(energyMax);
+        energyText.text = energyTextBuilder.ToString();
 
         // fillAmount is CurrentEnergy over energyMax, clamped by Unity to 0..1; for example 35
         // energy with a max of 100 fills 0.35. If energyMax is zero the division gives infinity or
@@ -230,10 +230,10 @@ public class FightView : BaseView
         // real count by up to nine frames.
         if (Time.frameCount % 10 == 0)
         {
-            endlessKillEnemyCountText.Remove(0, endlessKillEnemyCountText.Length);
-            endlessKillEnemyCountText.Append(killText);
-            endlessKillEnemyCountText.Append(FightSceneManager.Instance.EndlessTotalFuck);
-            endlessKillEnemyCount.text = endlessKillEnemyCountText.ToString();
+            endlessKillCountBuilder.Remove(0, endlessKillCountBuilder.Length);
+            endlessKillCountBuilder.Append(killText);
+            endlessKillCountBuilder.Append(FightSceneManager.Instance.EndlessKillCount);
+            endlessKillCountText.text = endlessKillCountBuilder.ToString();
         }
     }
 
@@ -275,8 +275,8 @@ public class FightView : BaseView
     /// Reused every frame so LateUpdate builds the energy label without a new string each time; the
     /// capacity is only a starting size and grows if the text is longer.
     /// </summary>
-    StringBuilder energyTextText = new StringBuilder(7);
-    StringBuilder endlessKillEnemyCountText = new StringBuilder(12);
+    StringBuilder energyTextBuilder = new StringBuilder(7);
+    StringBuilder endlessKillCountBuilder = new StringBuilder(12);
     /// <summary>
     /// Read when the view is constructed, so globalDataList must already hold at least 11 entries
     /// by then; the stage header in OnEnter reads the same entry.

@@ -40,7 +40,7 @@ public class FightViewTest : BaseView
     public Button showLog;
 
     private float value;
-    private float valueTemp;
+    private float sliderValue;
 
     private void OnEnable()
     {
@@ -216,43 +216,43 @@ public class FightViewTest : BaseView
         {
             FightSceneManager.Instance.ShowDebugLog = false;
 
-            for (int b = 0; b < CharacterLoader.Instance.OpponentTeamList.Count; b++)
+            for (int i = 0; i < CharacterLoader.Instance.OpponentTeamList.Count; i++)
             {
-                AI aitemp = CharacterLoader.Instance.OpponentTeamList[b].ai;
+                AI ai = CharacterLoader.Instance.OpponentTeamList[i].ai;
 
-                if (aitemp is AI_Mx100)
+                if (ai is AI_Mx100)
                 {
-                    (aitemp as AI_Mx100).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx100).debugLog.gameObject.SetActive(false);
                 }
 
-                if (aitemp is AI_Mx107)
+                if (ai is AI_Mx107)
                 {
-                    (aitemp as AI_Mx107).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx107).debugLog.gameObject.SetActive(false);
                 }
 
-                if (aitemp is AI_Mx111)
+                if (ai is AI_Mx111)
                 {
-                    (aitemp as AI_Mx111).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx111).debugLog.gameObject.SetActive(false);
                 }
             }
 
-            for (int b = 0; b < CharacterLoader.Instance.PlayerTeamList.Count; b++)
+            for (int i = 0; i < CharacterLoader.Instance.PlayerTeamList.Count; i++)
             {
-                AI aitemp = CharacterLoader.Instance.PlayerTeamList[b].ai;
+                AI ai = CharacterLoader.Instance.PlayerTeamList[i].ai;
 
-                if (aitemp is AI_Mx100)
+                if (ai is AI_Mx100)
                 {
-                    (aitemp as AI_Mx100).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx100).debugLog.gameObject.SetActive(false);
                 }
 
-                if (aitemp is AI_Mx107)
+                if (ai is AI_Mx107)
                 {
-                    (aitemp as AI_Mx107).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx107).debugLog.gameObject.SetActive(false);
                 }
 
-                if (aitemp is AI_Mx111)
+                if (ai is AI_Mx111)
                 {
-                    (aitemp as AI_Mx111).debugLog.gameObject.SetActive(false);
+                    (ai as AI_Mx111).debugLog.gameObject.SetActive(false);
                 }
             }
 
@@ -262,43 +262,43 @@ public class FightViewTest : BaseView
         {
             FightSceneManager.Instance.ShowDebugLog = true;
 
-            for (int b = 0; b < CharacterLoader.Instance.OpponentTeamList.Count; b++)
+            for (int i = 0; i < CharacterLoader.Instance.OpponentTeamList.Count; i++)
             {
-                AI aitemp = CharacterLoader.Instance.OpponentTeamList[b].ai;
+                AI ai = CharacterLoader.Instance.OpponentTeamList[i].ai;
 
-                if (aitemp is AI_Mx100)
+                if (ai is AI_Mx100)
                 {
-                    (aitemp as AI_Mx100).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx100).debugLog.gameObject.SetActive(true);
                 }
 
-                if (aitemp is AI_Mx107)
+                if (ai is AI_Mx107)
                 {
-                    (aitemp as AI_Mx107).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx107).debugLog.gameObject.SetActive(true);
                 }
 
-                if (aitemp is AI_Mx111)
+                if (ai is AI_Mx111)
                 {
-                    (aitemp as AI_Mx111).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx111).debugLog.gameObject.SetActive(true);
                 }
             }
 
-            for (int b = 0; b < CharacterLoader.Instance.PlayerTeamList.Count; b++)
+            for (int i = 0; i < CharacterLoader.Instance.PlayerTeamList.Count; i++)
             {
-                AI aitemp = CharacterLoader.Instance.PlayerTeamList[b].ai;
+                AI ai = CharacterLoader.Instance.PlayerTeamList[i].ai;
 
-                if (aitemp is AI_Mx100)
+                if (ai is AI_Mx100)
                 {
-                    (aitemp as AI_Mx100).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx100).debugLog.gameObject.SetActive(true);
                 }
 
-                if (aitemp is AI_Mx107)
+                if (ai is AI_Mx107)
                 {
-                    (aitemp as AI_Mx107).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx107).debugLog.gameObject.SetActive(true);
                 }
 
-                if (aitemp is AI_Mx111)
+                if (ai is AI_Mx111)
                 {
-                    (aitemp as AI_Mx111).debugLog.gameObject.SetActive(true);
+                    (ai as AI_Mx111).debugLog.gameObject.SetActive(true);
                 }
             }
 
@@ -321,10 +321,10 @@ public class FightViewTest : BaseView
         {
             // Each slider is offset by 0.1 from the one before. For example, with value 0.95,
             // slider 1 gets 1.05, which wraps to 0.05.
-            valueTemp = value + i * 0.1f;
-            // 执行除法取余只为了将valueTemp控制在0-1之间
-            valueTemp = valueTemp - (int)valueTemp;
-            groundSliders[i].value = valueTemp;
+            sliderValue = value + i * 0.1f;
+            // 执行除法取余只为了将sliderValue控制在0-1之间
+            sliderValue = sliderValue - (int)sliderValue;
+            groundSliders[i].value = sliderValue;
         }
     }
 
