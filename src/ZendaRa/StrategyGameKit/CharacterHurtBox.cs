@@ -10,9 +10,9 @@ namespace ZendaRa.StrategyGameKit
 
 		public CharacterPart hurtPosition;
 
-		private float factor1;
+		private float defenceFactor;
 
-		private float factor2;
+		private float flatDamageFactor;
 
 		private Dictionary<string, AttackData> attackDataDictionary;
 
@@ -23,8 +23,8 @@ namespace ZendaRa.StrategyGameKit
             this.character = character;
             // Init must run before Damage. These global entries are read once here, so later
             // config changes are not picked up.
-            this.factor1 = StrategyGameData.Instance.globalDataConfig.globalDataList[8].value;
-            this.factor2 = StrategyGameData.Instance.globalDataConfig.globalDataList[9].value;
+            this.defenceFactor = StrategyGameData.Instance.globalDataConfig.globalDataList[8].value;
+            this.flatDamageFactor = StrategyGameData.Instance.globalDataConfig.globalDataList[9].value;
             this.attackDataDictionary = StrategyGameData.Instance.attackDataConfig.attackDataDictionary;
         }
 
@@ -63,22 +63,22 @@ namespace ZendaRa.StrategyGameKit
 					{
 						level = info.DamageBox.AttackDataId + (this.attackDataDictionary[info.DamageBox.AttackDataId].Level + 1).ToString();
 					}
-					// Defence cuts damage by D*f1/(D*f1+1), which nears but never reaches 1. With
-					// Defence 100, factor1 0.01, factor2 0.1 and Attack 200, the result is
-					// 200*(1-0.5+0.1)=120, then scaled by addValue1 plus the flat
-					// damageAddedValue.
-					num = character.AttackValue *( 1.0f - (this.character.DefenceValue * this.factor1 / (this.character.DefenceValue * this.factor1 + 1.0f)) + this.factor2) * StrategyGameData.Instance.skillLevelConfig.SkillLevelDataDictionary[level].addValue1 + StrategyGameData.Instance.attackDataConfig.attackDataDictionary[info.DamageBox.AttackDataId].damageAddedValue;
+					// Defence cuts damage by D*defenceFactor/(D*defenceFactor+1), which nears but
+					// never reaches 1. With Defence 100, defenceFactor 0.01, flatDamageFactor 0.1
+					// and Attack 200, the result is 200*(1-0.5+0.1)=120, then scaled by addValue1
+					// plus the flat damageAddedValue.
+					num = character.AttackValue *( 1.0f - (this.character.DefenceValue * this.defenceFactor / (this.character.DefenceValue * this.defenceFactor + 1.0f)) + this.flatDamageFactor) * StrategyGameData.Instance.skillLevelConfig.SkillLevelDataDictionary[level].addValue1 + StrategyGameData.Instance.attackDataConfig.attackDataDictionary[info.DamageBox.AttackDataId].damageAddedValue;
 				}
 				else
 				{
-					num = character.AttackValue * (1.0f - (this.character.DefenceValue * this.factor1 / (this.character.DefenceValue * this.factor1 + 1.0f))+ this.factor2) * info.DamageBox.DamageBoxData.damageRate + StrategyGameData.Instance.attackDataConfig.attackDataDictionary[info.DamageBox.AttackDataId].damageAddedValue;
+					num = character.AttackValue * (1.0f - (this.character.DefenceValue * this.defenceFactor / (this.character.DefenceValue * this.defenceFactor + 1.0f))+ this.flatDamageFactor) * info.DamageBox.DamageBoxData.damageRate + StrategyGameData.Instance.attackDataConfig.attackDataDictionary[info.DamageBox.AttackDataId].damageAddedValue;
 				}
 			}
 			else
 			{
-				// factor2 is added here as flat damage after the multiplication, not inside the
-				// multiplier as in the leader branches.
-				num = character.AttackValue * (1.0f - (this.character.DefenceValue * this.factor1 / (this.character.DefenceValue * this.factor1 + 1.0f))) + this.factor2;
+				// flatDamageFactor is added here as flat damage after the multiplication, not
+				// inside the multiplier as in the leader branches.
+				num = character.AttackValue * (1.0f - (this.character.DefenceValue * this.defenceFactor / (this.character.DefenceValue * this.defenceFactor + 1.0f))) + this.flatDamageFactor;
 			}
 			if (character.ContainsBuff(BuffType.Buff_FinalDamageChange))
 			{
