@@ -30,7 +30,7 @@ namespace ZendaRa.StrategyGameKit
 
 		public virtual void Damage(DamageInfo info)
 		{
-			Character character = info.DamageBox.Character;
+			Character attacker = info.DamageBox.Character;
 			DamageBoxData damageBoxData = info.DamageBox.DamageBoxData;
 			Vector3 position = info.DamageBox.transform.position;
 			Vector3 position2 = this.character.transform.position;
@@ -47,8 +47,8 @@ namespace ZendaRa.StrategyGameKit
 			}
 			// Stays "-1" unless the attacker is the leader and the attack level is above 0. The
 			// lookup at the end only runs under the same condition.
-			string level = "-1";
-			float num;
+			string skillLevelId = "-1";
+			float damage;
 			if (info.DamageBox.Character.IsLeaderPlayer)
 			{
 				if (this.attackDataDictionary[info.DamageBox.AttackDataId].Level > 0)
@@ -57,38 +57,38 @@ namespace ZendaRa.StrategyGameKit
 					{
 						// Builds the skill-level key from the id and the next level, zero-padded
 						// to two digits. For id "A": Level 3 gives "A04" and Level 9 gives "A10".
-						level = info.DamageBox.AttackDataId + "0" + (this.attackDataDictionary[info.DamageBox.AttackDataId].Level + 1);
+						skillLevelId = info.DamageBox.AttackDataId + "0" + (this.attackDataDictionary[info.DamageBox.AttackDataId].Level + 1);
 					}
 					else
 					{
-						level = info.DamageBox.AttackDataId + (this.attackDataDictionary[info.DamageBox.AttackDataId].Level + 1).ToString();
+						skillLevelId = info.DamageBox.AttackDataId + (this.attackDataDictionary[info.DamageBox.AttackDataId].Level + 1).ToString();
 					}
 					// Defence cuts damage by D*defenceFactor/(D*defenceFactor+1), which nears but
 					// never reaches 1. With Defence 100, defenceFactor 0.01, flatDamageFactor 0.1
 					// and Attack 200, the result is 200*(1-0.5+0.1)=120, then scaled by addValue1
 					// plus the flat damageAddedValue.
-					num = character.AttackValue *( 1.0f - (this.character.DefenceValue * this.defenceFactor / (this.character.DefenceValue * this.defenceFactor + 1.0f)) + this.flatDamageFactor) * StrategyGameData.Instance.skillLevelConfig.SkillLevelDataDictionary[level].addValue1 + StrategyGameData.Instance.attackDataConfig.attackDataDictionary[info.DamageBox.AttackDataId].damageAddedValue;
+					damage = attacker.AttackValue *( 1.0f - (this.character.DefenceValue * this.defenceFactor / (this.character.DefenceValue * this.defenceFactor + 1.0f)) + this.flatDamageFactor) * StrategyGameData.Instance.skillLevelConfig.SkillLevelDataDictionary[skillLevelId].addValue1 + StrategyGameData.Instance.attackDataConfig.attackDataDictionary[info.DamageBox.AttackDataId].damageAddedValue;
 				}
 				else
 				{
-					num = character.AttackValue * (1.0f - (this.character.DefenceValue * this.defenceFactor / (this.character.DefenceValue * this.defenceFactor + 1.0f))+ this.flatDamageFactor) * info.DamageBox.DamageBoxData.damageRate + StrategyGameData.Instance.attackDataConfig.attackDataDictionary[info.DamageBox.AttackDataId].damageAddedValue;
+					damage = attacker.AttackValue * (1.0f - (this.character.DefenceValue * this.defenceFactor / (this.character.DefenceValue * this.defenceFactor + 1.0f))+ this.flatDamageFactor) * info.DamageBox.DamageBoxData.damageRate + StrategyGameData.Instance.attackDataConfig.attackDataDictionary[info.DamageBox.AttackDataId].damageAddedValue;
 				}
 			}
 			else
 			{
 				// flatDamageFactor is added here as flat damage after the multiplication, not
 				// inside the multiplier as in the leader branches.
-				num = character.AttackValue * (1.0f - (this.character.DefenceValue * this.defenceFactor / (this.character.DefenceValue * this.defenceFactor + 1.0f))) + this.flatDamageFactor;
+				damage = attacker.AttackValue * (1.0f - (this.character.DefenceValue * this.defenceFactor / (this.character.DefenceValue * this.defenceFactor + 1.0f))) + this.flatDamageFactor;
 			}
-			if (character.ContainsBuff(BuffType.Buff_FinalDamageChange))
+			if (attacker.ContainsBuff(BuffType.Buff_FinalDamageChange))
 			{
-				num = character.GetComponent<Buff_FinalDamageChange>().CalculateDamage(num);
+				damage = attacker.GetComponent<Buff_FinalDamageChange>().CalculateDamage(damage);
 			}
-			num = Mathf.Round(num);
+			damage = Mathf.Round(damage);
 			// Hits flagged ToSelf still push and apply buffs but never lower health.
 			if ((info.DamageBox.DamageBoxData.attackTeamType & AttackTeamType.ToSelf) == AttackTeamType.None)
 			{
-				this.character.Blood = Mathf.Clamp(this.character.Blood - num, 0f, this.character.MaxBlood);
+				this.character.Blood = Mathf.Clamp(this.character.Blood - damage, 0f, this.character.MaxBlood);
 			}
 			if (this.character.Blood <= 0f)
 			{
@@ -134,13 +134,13 @@ namespace ZendaRa.StrategyGameKit
 				{
 					// An addValue2 of -1 means the buff keeps its own value. The tolerance check
 					// avoids exact float equality.
-					if (Mathf.Abs(StrategyGameData.Instance.skillLevelConfig.SkillLevelDataDictionary[level].addValue2 + 1f) < 0.0001f)
+					if (Mathf.Abs(StrategyGameData.Instance.skillLevelConfig.SkillLevelDataDictionary[skillLevelId].addValue2 + 1f) < 0.0001f)
 					{
 						this.DealWithBuffIfExist(info);
 					}
 					else
 					{
-						this.DealWithBuffIfExist(info, true, StrategyGameData.Instance.skillLevelConfig.SkillLevelDataDictionary[level].addValue2);
+						this.DealWithBuffIfExist(info, true, StrategyGameData.Instance.skillLevelConfig.SkillLevelDataDictionary[skillLevelId].addValue2);
 					}
 				}
 				else
@@ -181,13 +181,13 @@ namespace ZendaRa.StrategyGameKit
 		protected void DealWithBuffIfExist(DamageInfo info, bool overrideValue = false, float value = 0f)
 		{
 			// buffId holds ids separated by '|'. Ids not found in the buff table are skipped.
-			string[] array = info.DamageBox.DamageBoxData.buffId.Split('|');
-			for (int i = 0; i < array.Length; i++)
+			string[] buffIds = info.DamageBox.DamageBoxData.buffId.Split('|');
+			for (int i = 0; i < buffIds.Length; i++)
 			{
 				Dictionary<string, BuffData> buffDataDictionary = StrategyGameData.Instance.attackDataConfig.buffDataDictionary;
-				if (buffDataDictionary.ContainsKey(array[i]))
+				if (buffDataDictionary.ContainsKey(buffIds[i]))
 				{
-					BuffData buffData = buffDataDictionary[array[i]];
+					BuffData buffData = buffDataDictionary[buffIds[i]];
 					switch (buffData.buffType)
 					{
 						case BuffType.Buff_Freeze:
