@@ -33,7 +33,6 @@ namespace ZendaRa.StrategyGameKit
 			Character attacker = info.DamageBox.Character;
 			DamageBoxData damageBoxData = info.DamageBox.DamageBoxData;
 			Vector3 position = info.DamageBox.transform.position;
-			Vector3 position2 = this.character.transform.position;
 
 			// Super armor blocks both the push and its hit effect.
 			if (damageBoxData.targetShift > 0f && !this.character.ContainsBuff(BuffType.Buff_SuperArmor))
