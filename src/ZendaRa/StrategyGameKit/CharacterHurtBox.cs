@@ -111,8 +111,8 @@ namespace ZendaRa.StrategyGameKit
 				if (this.character.BlastUpMovement != null && !this.character.ContainsBuff(BuffType.Buff_Freeze) && !this.character.ContainsBuff(BuffType.Buff_SuperArmor))
 				{
 					this.character.State = CharacterState.BEAT_UP;
-					// The launch speed is scaled by timeScale, but extra height added in midair at
-					// 94 is not.
+					// The launch speed is scaled by timeScale, but extra height added in midair
+					// (the BEAT_UP branch above) is not.
 					this.character.BlastUpMovement.BlastVelocityRemain = info.DamageBox.DamageBoxData.blastUpHeigh * Time.timeScale * 0.2f;
 				}
 			}
