@@ -285,55 +285,55 @@ namespace ZendaRa.StrategyGameKit
             // hitNum is capped at MAX_HIT by the buffer size.
             if (hitNum <= 0)
                 return;
-            int realNum = 0;
-            int tempNum = 0;
+            int targetCount = 0;
+            int instanceId = 0;
             for (int i = 0; i < hitNum; i++)
             {
-                CharacterHurtBox temp = raycastHit2DArray[i].collider.transform.GetComponentInParent<CharacterHurtBox>();
-                if (temp == null)
+                CharacterHurtBox hurtBox = raycastHit2DArray[i].collider.transform.GetComponentInParent<CharacterHurtBox>();
+                if (hurtBox == null)
                     continue;
                 // A projectile that already struck a character limits this box to that character
                 // only.
-                if (projectileHitCharacter != null && projectileHitCharacter != temp.Character)
+                if (projectileHitCharacter != null && projectileHitCharacter != hurtBox.Character)
                     continue;
-                if (temp.Character.IsLeaderPlayer) //无敌
+                if (hurtBox.Character.IsLeaderPlayer) //无敌
                     continue;
-                tempNum = temp.Character.InstanceId;
+                instanceId = hurtBox.Character.InstanceId;
                 // An already-handled unit (or a second collider of one) is skipped.
-                if (targetHashSet.Contains(tempNum))
+                if (targetHashSet.Contains(instanceId))
                     continue;
-                targetHashSet.Add(tempNum);
+                targetHashSet.Add(instanceId);
 
                 //有攻击自身，上边无敌判断已经判断不可攻击目标，自己一定可以攻击
-                if ((damageBoxData.attackTeamType & AttackTeamType.ToSelf) != 0 && temp.Character == character)
+                if ((damageBoxData.attackTeamType & AttackTeamType.ToSelf) != 0 && hurtBox.Character == character)
                 {
-                    targetCharacterHurBoxArray[realNum] = temp;
-                    hurtPosition[realNum] = raycastHit2DArray[i].collider.gameObject.tag;
-                    ++realNum;
+                    targetCharacterHurBoxArray[targetCount] = hurtBox;
+                    hurtPosition[targetCount] = raycastHit2DArray[i].collider.gameObject.tag;
+                    ++targetCount;
                     continue;
                 }
 
                 //有攻击其他人或角色阵营不一样，同樣阵营但是不攻击其他人
-                if ((damageBoxData.attackTeamType & AttackTeamType.ToAllOpponent) != 0 || temp.Character.TeamType == character.TeamType)
+                if ((damageBoxData.attackTeamType & AttackTeamType.ToAllOpponent) != 0 || hurtBox.Character.TeamType == character.TeamType)
                 {
                     //有攻击其他人或角色阵营一样
-                    if ((damageBoxData.attackTeamType & AttackTeamType.ToAllTeammate) != 0 || temp.Character.TeamType != character.TeamType)
+                    if ((damageBoxData.attackTeamType & AttackTeamType.ToAllTeammate) != 0 || hurtBox.Character.TeamType != character.TeamType)
                     {
                         //有地面攻击或目标不是地面目标
-                        if ((damageBoxData.attackTargetType & AttackTargetType.ToGround) != 0 || temp.Character.CharacterData.selfType != CharacterType.Ground)
+                        if ((damageBoxData.attackTargetType & AttackTargetType.ToGround) != 0 || hurtBox.Character.CharacterData.selfType != CharacterType.Ground)
                         {
                             //有浮空攻击或目标不是浮空目标
-                            if ((damageBoxData.attackTargetType & AttackTargetType.ToSky) != 0 || temp.Character.CharacterData.selfType != CharacterType.Sky)
+                            if ((damageBoxData.attackTargetType & AttackTargetType.ToSky) != 0 || hurtBox.Character.CharacterData.selfType != CharacterType.Sky)
                             {
                                 //有建筑攻击或目标不是建筑
-                                if ((damageBoxData.attackTargetType & AttackTargetType.ToBuilding) != 0 || temp.Character.CharacterData.selfType != CharacterType.Building)
+                                if ((damageBoxData.attackTargetType & AttackTargetType.ToBuilding) != 0 || hurtBox.Character.CharacterData.selfType != CharacterType.Building)
                                 {
                                     // The leader's attacks never damage a base.
-                                    if (character.IsLeaderPlayer && temp.Character.IsBase)
+                                    if (character.IsLeaderPlayer && hurtBox.Character.IsBase)
                                         continue;
-                                    targetCharacterHurBoxArray[realNum] = temp;
-                                    hurtPosition[realNum] = raycastHit2DArray[i].collider.gameObject.tag;
-                                    ++realNum;
+                                    targetCharacterHurBoxArray[targetCount] = hurtBox;
+                                    hurtPosition[targetCount] = raycastHit2DArray[i].collider.gameObject.tag;
+                                    ++targetCount;
                                 }
                             }
                         }
@@ -342,7 +342,7 @@ namespace ZendaRa.StrategyGameKit
             }
 
             // Nothing passed the filters; isUsed stays false, so later frames try again.
-            if (realNum <= 0)
+            if (targetCount <= 0)
                 return;
 
             DamageInfo damageInfo = new DamageInfo(this);
@@ -357,7 +357,7 @@ namespace ZendaRa.StrategyGameKit
                         float minDiff = float.MaxValue;
                         // 计算最近对象
                         float charPositionX = character.transform.position.x;
-                        for (int i = 0; i < realNum; i++)
+                        for (int i = 0; i < targetCount; i++)
                         {
                             float diff = Mathf.Abs(charPositionX - targetCharacterHurBoxArray[i].transform.position.x);
                             if (minDiff > diff)
@@ -367,10 +367,10 @@ namespace ZendaRa.StrategyGameKit
                         }
                         //将最近的目标放到数组前边
                         int arrayHeadIndex = 0;
-                        float diffSecond = 0.03f;
-                        for (int i = 0; i < realNum; i++)
+                        float tieTolerance = 0.03f;
+                        for (int i = 0; i < targetCount; i++)
                         {
-                            if (Mathf.Abs(Mathf.Abs(charPositionX - targetCharacterHurBoxArray[i].transform.position.x) - minDiff) < diffSecond)
+                            if (Mathf.Abs(Mathf.Abs(charPositionX - targetCharacterHurBoxArray[i].transform.position.x) - minDiff) < tieTolerance)
                             {
                                 // Compacts the near-tied targets and their hit tags to the
                                 // front of the buffers.
@@ -456,7 +456,7 @@ namespace ZendaRa.StrategyGameKit
                     }
                 case AttackCountType.All:
                     {
-                        for (int i = 0; i < realNum; i++)
+                        for (int i = 0; i < targetCount; i++)
                         {
                             // No default branch here, so an unknown tag keeps whatever
                             // hurtPosition the hurt box held before.
@@ -495,7 +495,7 @@ namespace ZendaRa.StrategyGameKit
                         int priorityIndex = 0;
                         int largestSortingOrder = int.MinValue;
                         // 怪物优先级排列
-                        for (int i = 0; i < realNum; i++)
+                        for (int i = 0; i < targetCount; i++)
                         {
                             int sortingOrder = targetCharacterHurBoxArray[i].Character.SortingOrder;
                             if (largestSortingOrder < sortingOrder)
@@ -522,7 +522,7 @@ namespace ZendaRa.StrategyGameKit
                         {
                             // Stuck count scales with the number of units that passed the filters,
                             // including dead ones.
-                            character.AnimationBridge.AnimationStuck(realNum);
+                            character.AnimationBridge.AnimationStuck(targetCount);
                         }
                         if (damageBoxData.shockScreenTime > 0 && damageBoxData.shockScreenAmplitude > 0)
                             Singleton<XJEventManager>.Instance.PostNotification(XJEventType.CAMERA_SHAKE, character, new CameraShakeEventArgs(damageBoxData.id));
