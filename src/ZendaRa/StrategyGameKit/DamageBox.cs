@@ -560,39 +560,39 @@ namespace ZendaRa.StrategyGameKit
                 }
                 // 设置特效
                 GameObject particle = null;
-                DamageBox t_damageBox = gameObject.GetComponent<DamageBox>();
+                DamageBox damageBox = gameObject.GetComponent<DamageBox>();
                 // "-1" marks an attack with no effect.
                 if (damageBoxData.effectResourcePath.Equals("-1"))
                 {
-                    t_damageBox.hasParticle = false;
+                    damageBox.hasParticle = false;
                 }
                 else
                 {
-                    t_damageBox.hasParticle = true;
+                    damageBox.hasParticle = true;
                     // Only a collider on GROUND_LAYER shows the effect; otherwise particle stays
                     // null and the box has no effect renderers.
                     if (damageBoxData.showEffectOnlyWhenTouchGround)
                     {
                         if (damageBoxInfo.Collider2D != null && damageBoxInfo.Collider2D.gameObject.layer == GROUND_LAYER)
                         {
-                            Vector3 vector3 = new Vector3(damageBoxData.particleOffset.x, damageBoxData.particleOffset.y, 0);
-                            particle = ParticleManager.Instance.PlayEffect(ParticleManager.RootPath + damageBoxData.effectResourcePath, Quaternion.identity, vector3 + gameObject.transform.position, null, character.FacingDirection, false, damageBoxData.particleDuration);
+                            Vector3 particleOffset = new Vector3(damageBoxData.particleOffset.x, damageBoxData.particleOffset.y, 0);
+                            particle = ParticleManager.Instance.PlayEffect(ParticleManager.RootPath + damageBoxData.effectResourcePath, Quaternion.identity, particleOffset + gameObject.transform.position, null, character.FacingDirection, false, damageBoxData.particleDuration);
                         }
                     }
                     else
                     {
                         if (damageBoxData.particleOffsetType == OffsetType.World)
                         {
-                            Vector3 vector3 = new Vector3(damageBoxData.particleOffset.x, damageBoxData.particleOffset.y, 0);
-                            particle = ParticleManager.Instance.PlayEffect(ParticleManager.RootPath + damageBoxData.effectResourcePath, Quaternion.identity, vector3 + gameObject.transform.position, null, character.FacingDirection, false, damageBoxData.particleDuration);
+                            Vector3 particleOffset = new Vector3(damageBoxData.particleOffset.x, damageBoxData.particleOffset.y, 0);
+                            particle = ParticleManager.Instance.PlayEffect(ParticleManager.RootPath + damageBoxData.effectResourcePath, Quaternion.identity, particleOffset + gameObject.transform.position, null, character.FacingDirection, false, damageBoxData.particleDuration);
                         }
                         else
                         {
                             // Rotates the particle offset by the box's z angle, so Local offsets
                             // follow the projectile direction.
-                            Vector3 vector3 = new Vector3(damageBoxData.particleOffset.x * Mathf.Cos(gameObject.transform.rotation.eulerAngles.z * Mathf.PI / 180) - damageBoxData.particleOffset.y * Mathf.Sin(gameObject.transform.rotation.eulerAngles.z * Mathf.PI / 180),
+                            Vector3 particleOffset = new Vector3(damageBoxData.particleOffset.x * Mathf.Cos(gameObject.transform.rotation.eulerAngles.z * Mathf.PI / 180) - damageBoxData.particleOffset.y * Mathf.Sin(gameObject.transform.rotation.eulerAngles.z * Mathf.PI / 180),
                                 damageBoxData.particleOffset.x * Mathf.Sin(gameObject.transform.rotation.eulerAngles.z * Mathf.PI / 180) + damageBoxData.particleOffset.y * Mathf.Cos(gameObject.transform.rotation.eulerAngles.z * Mathf.PI / 180), 0);
-                            particle = ParticleManager.Instance.PlayEffect(ParticleManager.RootPath + damageBoxData.effectResourcePath, gameObject.transform.rotation, vector3 + gameObject.transform.position, null, character.FacingDirection, false, damageBoxData.particleDuration);
+                            particle = ParticleManager.Instance.PlayEffect(ParticleManager.RootPath + damageBoxData.effectResourcePath, gameObject.transform.rotation, particleOffset + gameObject.transform.position, null, character.FacingDirection, false, damageBoxData.particleDuration);
                         }
                     }
                 }
@@ -600,7 +600,7 @@ namespace ZendaRa.StrategyGameKit
                 // Must be set before Init, since InitOnlyOnce reads the renderers from this
                 // object.
                 damageBoxInfo.DamageBoxEffectGameObject = particle;
-                t_damageBox.Init(damageBoxData, character, damageBoxInfo);
+                damageBox.Init(damageBoxData, character, damageBoxInfo);
             }
 
         }
@@ -619,31 +619,31 @@ namespace ZendaRa.StrategyGameKit
                 gameObject.transform.rotation = Quaternion.identity;
                 // 设置特效
                 GameObject particle = null;
-                DamageBox t_damageBox = gameObject.GetComponent<DamageBox>();
+                DamageBox damageBox = gameObject.GetComponent<DamageBox>();
                 if (damageBoxData.effectResourcePath.Equals("-1"))
                 {
-                    t_damageBox.hasParticle = false;
+                    damageBox.hasParticle = false;
                 }
                 else
                 {
-                    t_damageBox.hasParticle = true;
+                    damageBox.hasParticle = true;
                     if (damageBoxData.showEffectOnlyWhenTouchGround)
                     {
                         if (damageBoxInfo.Collider2D != null && damageBoxInfo.Collider2D.gameObject.layer == GROUND_LAYER)
                         {
-                            Vector3 vector3 = new Vector3(damageBoxData.particleOffset.x, damageBoxData.particleOffset.y, 0);
-                            particle = ParticleManager.Instance.PlayEffect(ParticleManager.RootPath + damageBoxData.effectResourcePath, Quaternion.identity, vector3 + gameObject.transform.position, null, 1, false, damageBoxData.particleDuration);
+                            Vector3 particleOffset = new Vector3(damageBoxData.particleOffset.x, damageBoxData.particleOffset.y, 0);
+                            particle = ParticleManager.Instance.PlayEffect(ParticleManager.RootPath + damageBoxData.effectResourcePath, Quaternion.identity, particleOffset + gameObject.transform.position, null, 1, false, damageBoxData.particleDuration);
                         }
                     }
                     else
                     {
-                        Vector3 vector3 = new Vector3(damageBoxData.particleOffset.x, damageBoxData.particleOffset.y, 0);
-                        particle = ParticleManager.Instance.PlayEffect(ParticleManager.RootPath + damageBoxData.effectResourcePath, Quaternion.identity, vector3 + gameObject.transform.position, null, 1, false, damageBoxData.particleDuration);
+                        Vector3 particleOffset = new Vector3(damageBoxData.particleOffset.x, damageBoxData.particleOffset.y, 0);
+                        particle = ParticleManager.Instance.PlayEffect(ParticleManager.RootPath + damageBoxData.effectResourcePath, Quaternion.identity, particleOffset + gameObject.transform.position, null, 1, false, damageBoxData.particleDuration);
                     }
                 }
 
                 damageBoxInfo.DamageBoxEffectGameObject = particle;
-                t_damageBox.Init(damageBoxData, FightSceneManager.Instance.MainPlayer, damageBoxInfo);
+                damageBox.Init(damageBoxData, FightSceneManager.Instance.MainPlayer, damageBoxInfo);
             }
         }
     }
