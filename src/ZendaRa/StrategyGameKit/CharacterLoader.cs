@@ -100,37 +100,37 @@ namespace ZendaRa.StrategyGameKit {
             List<GlobalData> globalDataList = StrategyGameData.Instance.globalDataConfig.globalDataList;
 
             // Stage mode uses PointConfig[0]; every other mode uses PointConfig[1].
-            PointConfig tempConfig;
+            PointConfig pointConfig;
             if(StrategyGameData.Instance.currentGameMode == GameMode.Stage){
-                tempConfig = FightSceneManager.Instance.PointConfig[0];
+                pointConfig = FightSceneManager.Instance.PointConfig[0];
             }
              else{
-                tempConfig = FightSceneManager.Instance.PointConfig[1];
+                pointConfig = FightSceneManager.Instance.PointConfig[1];
             }
             
 
             // Ground lanes 0-3 are the player side and 4-7 the enemy side. Each side stacks upward
             // from CharacterBornOffsetY by the gaps in globalDataList[0..2]; offset -2 with gaps
             // 0.5, 0.5, 0.6 gives y = -2, -1.5, -1, -0.4.
-            groundBornPosition[0] = new Vector2 (tempConfig.PlayerBornPointX, tempConfig.CharacterBornOffsetY );
-            groundBornPosition[1] = new Vector2 (tempConfig.PlayerBornPointX, groundBornPosition[0].y + globalDataList[0].value );
-            groundBornPosition[2] = new Vector2 (tempConfig.PlayerBornPointX, groundBornPosition[1].y + globalDataList[1].value);
-            groundBornPosition[3] = new Vector2 (tempConfig.PlayerBornPointX, groundBornPosition[2].y + globalDataList[2].value);
+            groundBornPosition[0] = new Vector2 (pointConfig.PlayerBornPointX, pointConfig.CharacterBornOffsetY );
+            groundBornPosition[1] = new Vector2 (pointConfig.PlayerBornPointX, groundBornPosition[0].y + globalDataList[0].value );
+            groundBornPosition[2] = new Vector2 (pointConfig.PlayerBornPointX, groundBornPosition[1].y + globalDataList[1].value);
+            groundBornPosition[3] = new Vector2 (pointConfig.PlayerBornPointX, groundBornPosition[2].y + globalDataList[2].value);
 
-            groundBornPosition[4] = new Vector2 (tempConfig.EnemyBornPointX, tempConfig.CharacterBornOffsetY);
-            groundBornPosition[5] = new Vector2 (tempConfig.EnemyBornPointX, groundBornPosition[4].y + globalDataList[0].value);
-            groundBornPosition[6] = new Vector2 (tempConfig.EnemyBornPointX, groundBornPosition[5].y + globalDataList[1].value);
-            groundBornPosition[7] = new Vector2 (tempConfig.EnemyBornPointX, groundBornPosition[6].y + globalDataList[2].value);
+            groundBornPosition[4] = new Vector2 (pointConfig.EnemyBornPointX, pointConfig.CharacterBornOffsetY);
+            groundBornPosition[5] = new Vector2 (pointConfig.EnemyBornPointX, groundBornPosition[4].y + globalDataList[0].value);
+            groundBornPosition[6] = new Vector2 (pointConfig.EnemyBornPointX, groundBornPosition[5].y + globalDataList[1].value);
+            groundBornPosition[7] = new Vector2 (pointConfig.EnemyBornPointX, groundBornPosition[6].y + globalDataList[2].value);
 
             // Sky lanes 0-2 are the player side and 3-5 the enemy side. The lowest sky lane sits
             // half the first ground gap plus globalDataList[5] above the offset: -2 + 0.5/2 + 3 =
             // 1.25. globalDataList needs at least six entries.
-            skyBornPosition[0] = new Vector2 (tempConfig.PlayerBornPointX, tempConfig.CharacterBornOffsetY + globalDataList[0].value / 2 + globalDataList[5].value );
-            skyBornPosition[1] = new Vector2 (tempConfig.PlayerBornPointX, skyBornPosition[0].y + globalDataList[3].value );
-            skyBornPosition[2] = new Vector2 (tempConfig.PlayerBornPointX, skyBornPosition[1].y + globalDataList[4].value);
-            skyBornPosition[3] = new Vector2 (tempConfig.EnemyBornPointX, tempConfig.CharacterBornOffsetY  + globalDataList[0].value / 2 + globalDataList[5].value );
-            skyBornPosition[4] = new Vector2 (tempConfig.EnemyBornPointX, skyBornPosition[3].y + globalDataList[3].value);
-            skyBornPosition[5] = new Vector2 (tempConfig.EnemyBornPointX, skyBornPosition[4].y + globalDataList[4].value);
+            skyBornPosition[0] = new Vector2 (pointConfig.PlayerBornPointX, pointConfig.CharacterBornOffsetY + globalDataList[0].value / 2 + globalDataList[5].value );
+            skyBornPosition[1] = new Vector2 (pointConfig.PlayerBornPointX, skyBornPosition[0].y + globalDataList[3].value );
+            skyBornPosition[2] = new Vector2 (pointConfig.PlayerBornPointX, skyBornPosition[1].y + globalDataList[4].value);
+            skyBornPosition[3] = new Vector2 (pointConfig.EnemyBornPointX, pointConfig.CharacterBornOffsetY  + globalDataList[0].value / 2 + globalDataList[5].value );
+            skyBornPosition[4] = new Vector2 (pointConfig.EnemyBornPointX, skyBornPosition[3].y + globalDataList[3].value);
+            skyBornPosition[5] = new Vector2 (pointConfig.EnemyBornPointX, skyBornPosition[4].y + globalDataList[4].value);
 
             // Taken from the player lanes; the enemy lanes use the same y formula, so these bounds
             // hold for both sides.
