@@ -213,13 +213,13 @@ namespace ZendaRa.StrategyGameKit {
         /// "1". Resetting slots and reapplying the animation makes the new attachments show at
         /// once.
         /// </summary>
-        private void ChangeSkin (GameObject obj, CharacterData characterData) {
+        private void ChangeSkin (GameObject unitObject, CharacterData characterData) {
             if (characterData == null) {
                 Debug.LogError ("characterData = null, 换装失败");
                 return;
             }
 
-            SkeletonAnimation[] skeletons = obj.GetComponentsInChildren<SkeletonAnimation> ();
+            SkeletonAnimation[] skeletons = unitObject.GetComponentsInChildren<SkeletonAnimation> ();
             if (characterData.Id.Equals ("999")) {
                 skeletons[0].Skeleton.SetSkin ("default");
                 skeletons[0].Skeleton.SetSlotsToSetupPose ();
@@ -248,16 +248,16 @@ namespace ZendaRa.StrategyGameKit {
         /// next initialized; other ids switch skin live. Ids shorter than three characters make
         /// Substring throw.
         /// </summary>
-        private void ChangeSkin (GameObject prefab, NPCData npcData) {
+        private void ChangeSkin (GameObject unitObject, NPCData npcData) {
             if (npcData == null) {
                 Debug.LogError ("npcData = null, 换装失败");
                 return;
             }
 
             if (npcData.Id.Substring (0, 3).Equals ("999")) {
-                prefab.GetComponentInChildren<SkeletonAnimation> ().initialSkinName = "default";
+                unitObject.GetComponentInChildren<SkeletonAnimation> ().initialSkinName = "default";
             } else {
-                SkeletonAnimation[] skeletons = prefab.GetComponentsInChildren<SkeletonAnimation> ();
+                SkeletonAnimation[] skeletons = unitObject.GetComponentsInChildren<SkeletonAnimation> ();
                 for (int i = 0; i < skeletons.Length; i++) {
                     skeletons[i].Skeleton.SetSkin (npcData.skinName);
                     skeletons[i].Skeleton.SetSlotsToSetupPose ();
@@ -294,20 +294,20 @@ namespace ZendaRa.StrategyGameKit {
                 Singleton<XJEventManager>.Instance.PostNotification (XJEventType.CHARACTER_BORN, characterData.Id, System.EventArgs.Empty);
             }
 
-            GameObject obj = ResourceManager.Instance.GetObjectFromPool ("Prefab/Character/" + characterData.resourceFileName, true, 1, typeof (Character), false);
-            obj.SetActive (true);
+            GameObject unitObject = ResourceManager.Instance.GetObjectFromPool ("Prefab/Character/" + characterData.resourceFileName, true, 1, typeof (Character), false);
+            unitObject.SetActive (true);
             if (teamType == TeamType.Player) {
                 if (!characterData.Id.Equals ("Player")) {
-                    ChangeSkin (obj, characterData);
+                    ChangeSkin (unitObject, characterData);
                 } else {
-                    ChangeSkinForPlayer (obj);
+                    ChangeSkinForPlayer (unitObject);
                 }
             } else {
                 if (npcData != null) {
-                    ChangeSkin (obj, npcData);
+                    ChangeSkin (unitObject, npcData);
                 }
             }
-            Character character = obj.GetComponent<Character> ();
+            Character character = unitObject.GetComponent<Character> ();
 
             if (teamType == TeamType.Player) {
                 switch (characterData.selfType) {
@@ -318,36 +318,36 @@ namespace ZendaRa.StrategyGameKit {
                         // index is drawn even when bornConfig supplies the position.
                         int index = Random.Range (0, 4);
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (groundBornPosition[index].x, groundBornPosition[index].y, 0);
+                            unitObject.transform.position = new Vector3 (groundBornPosition[index].x, groundBornPosition[index].y, 0);
                         }
                         
-                        obj.name = "Player" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Player" + characterData.name + " - No." + (totalCount + 1);
                         break;
                     case CharacterType.Sky:
                         int index0 = Random.Range (0, 3);
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (skyBornPosition[index0].x, skyBornPosition[index0].y, 0);
+                            unitObject.transform.position = new Vector3 (skyBornPosition[index0].x, skyBornPosition[index0].y, 0);
                         }
-                        obj.name = "Player" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Player" + characterData.name + " - No." + (totalCount + 1);
                         break;
                     case CharacterType.Magic:
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (groundBornPosition[0].x, groundBornPosition[0].y, 0);
+                            unitObject.transform.position = new Vector3 (groundBornPosition[0].x, groundBornPosition[0].y, 0);
                         }
-                        obj.name = "Player" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Player" + characterData.name + " - No." + (totalCount + 1);
                         break;
                 }
 
-                obj.layer = LayerMask.NameToLayer ("Player");
+                unitObject.layer = LayerMask.NameToLayer ("Player");
             } else {
                 switch (characterData.selfType) {
                     case CharacterType.Ground:
@@ -355,37 +355,37 @@ namespace ZendaRa.StrategyGameKit {
                     case CharacterType.Base:
                         int index = Random.Range (4, 8);
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (groundBornPosition[index].x, groundBornPosition[index].y, 0);
+                            unitObject.transform.position = new Vector3 (groundBornPosition[index].x, groundBornPosition[index].y, 0);
                         }
-                        obj.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
                         break;
                     case CharacterType.Sky:
                         int index0 = Random.Range (3, 6);
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (skyBornPosition[index0].x, skyBornPosition[index0].y, 0);
+                            unitObject.transform.position = new Vector3 (skyBornPosition[index0].x, skyBornPosition[index0].y, 0);
                         }
-                        obj.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
                         break;
                     case CharacterType.Magic:
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (groundBornPosition[4].x, groundBornPosition[4].y, 0);
+                            unitObject.transform.position = new Vector3 (groundBornPosition[4].x, groundBornPosition[4].y, 0);
                         }
                         
-                        obj.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
 
                         break;
                 }
 
-                obj.layer = LayerMask.NameToLayer ("Enemy");
+                unitObject.layer = LayerMask.NameToLayer ("Enemy");
                 // Enemies start with facing direction -1; player units keep the prefab's value.
                 character.startFacingDirection = -1;
             }
@@ -395,7 +395,7 @@ namespace ZendaRa.StrategyGameKit {
             }
 
             // Recorded after placement, so it holds the final spawn point.
-            character.BornPosition = obj.transform.position;
+            character.BornPosition = unitObject.transform.position;
 
             if (teamType == TeamType.Player) {
                 PlayerTeamList.Add (character);
