@@ -315,24 +315,24 @@ namespace ZendaRa.StrategyGameKit {
                     case CharacterType.Building:
                     case CharacterType.Base:
                         // Integer Random.Range excludes its maximum, so this yields 0 to 3. The
-                        // index is drawn even when bornConfig supplies the position.
-                        int index = Random.Range (0, 4);
+                        // groundIndex is drawn even when bornConfig supplies the position.
+                        int groundIndex = Random.Range (0, 4);
                         if(bornConfig != null){
                             unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            unitObject.transform.position = new Vector3 (groundBornPosition[index].x, groundBornPosition[index].y, 0);
+                            unitObject.transform.position = new Vector3 (groundBornPosition[groundIndex].x, groundBornPosition[groundIndex].y, 0);
                         }
                         
                         unitObject.name = "Player" + characterData.name + " - No." + (totalCount + 1);
                         break;
                     case CharacterType.Sky:
-                        int index0 = Random.Range (0, 3);
+                        int skyIndex = Random.Range (0, 3);
                         if(bornConfig != null){
                             unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            unitObject.transform.position = new Vector3 (skyBornPosition[index0].x, skyBornPosition[index0].y, 0);
+                            unitObject.transform.position = new Vector3 (skyBornPosition[skyIndex].x, skyBornPosition[skyIndex].y, 0);
                         }
                         unitObject.name = "Player" + characterData.name + " - No." + (totalCount + 1);
                         break;
@@ -353,22 +353,22 @@ namespace ZendaRa.StrategyGameKit {
                     case CharacterType.Ground:
                     case CharacterType.Building:
                     case CharacterType.Base:
-                        int index = Random.Range (4, 8);
+                        int groundIndex = Random.Range (4, 8);
                         if(bornConfig != null){
                             unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            unitObject.transform.position = new Vector3 (groundBornPosition[index].x, groundBornPosition[index].y, 0);
+                            unitObject.transform.position = new Vector3 (groundBornPosition[groundIndex].x, groundBornPosition[groundIndex].y, 0);
                         }
                         unitObject.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
                         break;
                     case CharacterType.Sky:
-                        int index0 = Random.Range (3, 6);
+                        int skyIndex = Random.Range (3, 6);
                         if(bornConfig != null){
                             unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            unitObject.transform.position = new Vector3 (skyBornPosition[index0].x, skyBornPosition[index0].y, 0);
+                            unitObject.transform.position = new Vector3 (skyBornPosition[skyIndex].x, skyBornPosition[skyIndex].y, 0);
                         }
                         unitObject.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
                         break;
