@@ -44,7 +44,7 @@ namespace ZendaRa.StrategyGameKit {
         /// </summary>
         private int totalCount;
 
-        private int Endlless_MaxLevel;
+        private int Endless_MaxLevel;
         private int EndlessRepeatTimes;
 
         private Dictionary<string, CharacterData> characterDataDictionary;
@@ -149,7 +149,7 @@ namespace ZendaRa.StrategyGameKit {
                 // Starts at -1 so that the InstallEnemy call just below raises it to round 0.
                 Endless_Round = -1;
                 // Highest round index is the value under key "111" minus one.
-                Endlless_MaxLevel = (int)StrategyGameData.Instance.globalDataConfig.globalDataDictionary["111"].value - 1;
+                Endless_MaxLevel = (int)StrategyGameData.Instance.globalDataConfig.globalDataDictionary["111"].value - 1;
                 InstallEnemy ();
             }
 
@@ -516,12 +516,12 @@ namespace ZendaRa.StrategyGameKit {
             }
         }
         /// <summary>
-        /// Each call raises the round by one until it reaches Endlless_MaxLevel, then holds it.
+        /// Each call raises the round by one until it reaches Endless_MaxLevel, then holds it.
         /// With "111" at 3, rounds go 0, 1, 2, 2, ...
         /// </summary>
         private void InstallEnemy () {
             EndlessRepeatTimes = 0;
-            if (Endless_Round < Endlless_MaxLevel) {
+            if (Endless_Round < Endless_MaxLevel) {
                 Endless_Round++;
             }
             string StageType = StrategyGameData.Instance.stageDataConfig.RandomAEndlessStage ();
