@@ -524,8 +524,8 @@ namespace ZendaRa.StrategyGameKit {
             if (Endless_Round < Endless_MaxLevel) {
                 Endless_Round++;
             }
-            string StageType = StrategyGameData.Instance.stageDataConfig.RandomAEndlessStage ();
-            StageData npcStageData = StrategyGameData.Instance.stageDataConfig.stageDataDictionary[StageType];
+            string endlessStageId = StrategyGameData.Instance.stageDataConfig.RandomAEndlessStage ();
+            StageData npcStageData = StrategyGameData.Instance.stageDataConfig.stageDataDictionary[endlessStageId];
             OpponentContainer_Init = npcStageData.opponentunitList_Init;
             OpponentContainer_Loop = npcStageData.opponentunitList_Loop;
             Debug.Log ("随机到" + npcStageData.id);
