@@ -19,8 +19,8 @@ namespace ZendaRa.StrategyGameKit {
             // The effect is made once per character. Later instances reuse the first child of
             // CrazyPoint.
             if (character_goal.CrazyPoint.childCount == 0) {
-                GameObject crazyEffect = Resources.Load(@"Particle/Prefab/jnb_100131") as GameObject;
-                this.crazyEffect = GameObject.Instantiate(crazyEffect, character_goal.CrazyPoint);
+                GameObject crazyEffectPrefab = Resources.Load(@"Particle/Prefab/jnb_100131") as GameObject;
+                this.crazyEffect = GameObject.Instantiate(crazyEffectPrefab, character_goal.CrazyPoint);
                 this.crazyEffect.transform.ResetTransform(Space.Self);
             } else {
                 crazyEffect = character_goal.transform.FindDeepChild("CrazyPoint").GetChild(0).gameObject;
