@@ -9,7 +9,6 @@ namespace ZendaRa.StrategyGameKit
         /// </summary>
         protected override void DoBuff()
         {
-            var temp = character_goal.State;
         }
     }
 }
