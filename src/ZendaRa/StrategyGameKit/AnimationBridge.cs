@@ -113,7 +113,6 @@ namespace ZendaRa.StrategyGameKit
 				skeletonAnimation[i].AnimationName = stateName;
 			}
 
-			state = args.State;
 			switch (state)
 			{
 				case AnimationState.ATTACK0:
