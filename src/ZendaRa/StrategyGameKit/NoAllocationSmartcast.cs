@@ -47,9 +47,9 @@ namespace ZendaRa.StrategyGameKit
 			}
 
 			Vector3 point = this.WorldPosition;
-			Vector3 vector = Transform.rotation * GetDirection();
+			Vector3 direction = Transform.rotation * GetDirection();
 			float distance = Length + LookAhead;
-			return Physics2D.Raycast(point, vector, distance, LayerMask);
+			return Physics2D.Raycast(point, direction, distance, LayerMask);
 		}
 	}
 }
