@@ -6,17 +6,17 @@ namespace ZendaRa.StrategyGameKit
 	{
 		protected const float minFeetLength = 0.33f;
 
-		protected IMob character;
+		protected IMob mob;
 
 		public IMob Mob
 		{
 			get
 			{
-				return character;
+				return mob;
 			}
 			set
 			{
-				character = value;
+				mob = value;
 			}
 		}
 
