@@ -115,7 +115,7 @@ namespace ZendaRa.StrategyGameKit
         }
 
         //每个战斗中创建
-        protected virtual IEnumerator LauchDamageBox( string[] segmentArray , string attakDataId)
+        protected virtual IEnumerator LauchDamageBox( string[] segmentArray , string attackDataId)
         {
             yield break;
         }
