@@ -64,7 +64,7 @@ namespace ZendaRa.StrategyGameKit {
         float angle;
         float deltaTheta;
         float theta;
-        float yy;
+        float criticalSlope;
         float criticalTheta;
         float g;
         float w;
@@ -85,9 +85,9 @@ namespace ZendaRa.StrategyGameKit {
             theta = angle + deltaTheta;
 
             //求弧线方程
-            yy = ((2f * startPoint.y - 2f * endPoint.y) * startPoint.x + (2f * endPoint.y * endPoint.x - 2f * startPoint.y * endPoint.x)) / ((startPoint.x - endPoint.x) * (startPoint.x - endPoint.x));
-            yy = Mathf.Abs(yy);
-            criticalTheta = Mathf.Atan(yy) * 180 / Mathf.PI;
+            criticalSlope = ((2f * startPoint.y - 2f * endPoint.y) * startPoint.x + (2f * endPoint.y * endPoint.x - 2f * startPoint.y * endPoint.x)) / ((startPoint.x - endPoint.x) * (startPoint.x - endPoint.x));
+            criticalSlope = Mathf.Abs(criticalSlope);
+            criticalTheta = Mathf.Atan(criticalSlope) * 180 / Mathf.PI;
 
             //求发射速度
             g = -Physics2D.gravity.y;
