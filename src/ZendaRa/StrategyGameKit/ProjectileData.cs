@@ -60,7 +60,7 @@ namespace ZendaRa.StrategyGameKit {
         /// Scratch fields for the launch maths. They make the methods unsafe to run concurrently on
         /// one instance.
         /// </summary>
-        Vector3 vector;
+        Vector3 startToEnd;
         float angle;
         float deltaTheta;
         float theta;
@@ -79,8 +79,8 @@ namespace ZendaRa.StrategyGameKit {
         /// </summary>
         public void ChangeSpeedAndDegree(Vector3 startPoint, Vector3 endPoint, float BendFactor = 0.2f)
         {
-            vector = endPoint - startPoint;
-            angle = Vector3.Angle(new Vector3(vector.x, 0, vector.z), vector);
+            startToEnd = endPoint - startPoint;
+            angle = Vector3.Angle(new Vector3(startToEnd.x, 0, startToEnd.z), startToEnd);
             deltaTheta = (90 - angle) * BendFactor;
             theta = angle + deltaTheta;
 
