@@ -87,10 +87,10 @@ namespace ZendaRa.StrategyGameKit
             // Throws if the file does not exist; the fields are overwritten only after a full
             // parse.
             byte[] bytes = File.ReadAllBytes(protobufFilePath);
-            AttackDataProtobuf obj = AttackDataProtobuf.Parser.ParseFrom(bytes);
-            id = obj.Id;
-            level = obj.Level;
-            unlock = obj.Unlock;
+            AttackDataProtobuf message = AttackDataProtobuf.Parser.ParseFrom(bytes);
+            id = message.Id;
+            level = message.Level;
+            unlock = message.Unlock;
         }
 
         /// <summary>
@@ -98,14 +98,14 @@ namespace ZendaRa.StrategyGameKit
         /// </summary>
         public override void WriteToProtobuf()
         {
-            AttackDataProtobuf obj = new AttackDataProtobuf();
-            obj.Id = id;
-            obj.Level = level;
-            obj.Unlock = unlock;
+            AttackDataProtobuf message = new AttackDataProtobuf();
+            message.Id = id;
+            message.Level = level;
+            message.Unlock = unlock;
             byte[] bytes;
             using (MemoryStream output = new MemoryStream())
             {
-                obj.WriteTo(output);
+                message.WriteTo(output);
                 bytes = output.ToArray();
             }
             // Overwrites the file with the three saved fields.
