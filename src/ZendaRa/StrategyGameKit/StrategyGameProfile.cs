@@ -124,14 +124,14 @@ namespace ZendaRa.StrategyGameKit
         public override void ReadFromProtobuf()
         {
             byte[] bytes = File.ReadAllBytes(protobufFilePath);
-            StrategyGameProfileProtobuf obj = StrategyGameProfileProtobuf.Parser.ParseFrom(bytes);
-            id = obj.Id;
-            gold = obj.Gold;
-            diamond = obj.Diamond;
-            adsCount = obj.AdsCount;
-            weaponId = obj.WeaponId;
-            equipId = obj.EquipId;
-            int.TryParse(obj.MainMissionProgress, out mainMissionProgress);
+            StrategyGameProfileProtobuf message = StrategyGameProfileProtobuf.Parser.ParseFrom(bytes);
+            id = message.Id;
+            gold = message.Gold;
+            diamond = message.Diamond;
+            adsCount = message.AdsCount;
+            weaponId = message.WeaponId;
+            equipId = message.EquipId;
+            int.TryParse(message.MainMissionProgress, out mainMissionProgress);
         }
 
         /// <summary>
@@ -139,18 +139,18 @@ namespace ZendaRa.StrategyGameKit
         /// </summary>
         public override void WriteToProtobuf()
         {
-            StrategyGameProfileProtobuf obj = new StrategyGameProfileProtobuf();
-            obj.Id = id;
-            obj.Gold = gold;
-            obj.Diamond = diamond;
-            obj.AdsCount = adsCount;
-            obj.WeaponId = weaponId;
-            obj.EquipId = equipId;
-            obj.MainMissionProgress = mainMissionProgress.ToString();
+            StrategyGameProfileProtobuf message = new StrategyGameProfileProtobuf();
+            message.Id = id;
+            message.Gold = gold;
+            message.Diamond = diamond;
+            message.AdsCount = adsCount;
+            message.WeaponId = weaponId;
+            message.EquipId = equipId;
+            message.MainMissionProgress = mainMissionProgress.ToString();
             byte[] bytes;
             using (MemoryStream output = new MemoryStream())
             {
-                obj.WriteTo(output);
+                message.WriteTo(output);
                 bytes = output.ToArray();
             }
             File.WriteAllBytes(protobufFilePath, bytes);
