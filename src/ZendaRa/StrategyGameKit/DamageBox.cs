@@ -62,7 +62,7 @@ namespace ZendaRa.StrategyGameKit
         /// Runs on the first Init of a pooled object, and again on each Init that brings an effect,
         /// whose renderers it reads.
         /// </summary>
-        public virtual void InitOnlyOnce()
+        public virtual void InitBuffersAndEffect()
         {
             groundSortingOrderMax = CharacterLoader.Instance.GroundSortingOrderMax;
             groundSortingOrderMin = CharacterLoader.Instance.GroundSortingOrderMin;
@@ -132,7 +132,7 @@ namespace ZendaRa.StrategyGameKit
             spriteRenderer = null;
             if (!hasInit || damageBoxInfo.DamageBoxEffectGameObject != null)
             {
-                InitOnlyOnce();
+                InitBuffersAndEffect();
                 hasInit = true;
             }
             // The mask checks run in order and a later match overwrites an earlier one, so ToSelf
@@ -597,8 +597,8 @@ namespace ZendaRa.StrategyGameKit
                     }
                 }
 
-                // Must be set before Init, since InitOnlyOnce reads the renderers from this
-                // object.
+                // Must be set before Init, since InitBuffersAndEffect reads the renderers from
+                // this object.
                 damageBoxInfo.DamageBoxEffectGameObject = particle;
                 damageBox.Init(damageBoxData, character, damageBoxInfo);
             }
