@@ -44,7 +44,7 @@ namespace ZendaRa.StrategyGameKit {
         /// </summary>
         private int totalCount;
 
-        private int Endlless_MaxLevel;
+        private int Endless_MaxLevel;
         private int EndlessRepeatTimes;
 
         private Dictionary<string, CharacterData> characterDataDictionary;
@@ -100,37 +100,37 @@ namespace ZendaRa.StrategyGameKit {
             List<GlobalData> globalDataList = StrategyGameData.Instance.globalDataConfig.globalDataList;
 
             // Stage mode uses PointConfig[0]; every other mode uses PointConfig[1].
-            PointConfig tempConfig;
+            PointConfig pointConfig;
             if(StrategyGameData.Instance.currentGameMode == GameMode.Stage){
-                tempConfig = FightSceneManager.Instance.PointConfig[0];
+                pointConfig = FightSceneManager.Instance.PointConfig[0];
             }
              else{
-                tempConfig = FightSceneManager.Instance.PointConfig[1];
+                pointConfig = FightSceneManager.Instance.PointConfig[1];
             }
             
 
             // Ground lanes 0-3 are the player side and 4-7 the enemy side. Each side stacks upward
             // from CharacterBornOffsetY by the gaps in globalDataList[0..2]; offset -2 with gaps
             // 0.5, 0.5, 0.6 gives y = -2, -1.5, -1, -0.4.
-            groundBornPosition[0] = new Vector2 (tempConfig.PlayerBornPointX, tempConfig.CharacterBornOffsetY );
-            groundBornPosition[1] = new Vector2 (tempConfig.PlayerBornPointX, groundBornPosition[0].y + globalDataList[0].value );
-            groundBornPosition[2] = new Vector2 (tempConfig.PlayerBornPointX, groundBornPosition[1].y + globalDataList[1].value);
-            groundBornPosition[3] = new Vector2 (tempConfig.PlayerBornPointX, groundBornPosition[2].y + globalDataList[2].value);
+            groundBornPosition[0] = new Vector2 (pointConfig.PlayerBornPointX, pointConfig.CharacterBornOffsetY );
+            groundBornPosition[1] = new Vector2 (pointConfig.PlayerBornPointX, groundBornPosition[0].y + globalDataList[0].value );
+            groundBornPosition[2] = new Vector2 (pointConfig.PlayerBornPointX, groundBornPosition[1].y + globalDataList[1].value);
+            groundBornPosition[3] = new Vector2 (pointConfig.PlayerBornPointX, groundBornPosition[2].y + globalDataList[2].value);
 
-            groundBornPosition[4] = new Vector2 (tempConfig.EnemyBornPointX, tempConfig.CharacterBornOffsetY);
-            groundBornPosition[5] = new Vector2 (tempConfig.EnemyBornPointX, groundBornPosition[4].y + globalDataList[0].value);
-            groundBornPosition[6] = new Vector2 (tempConfig.EnemyBornPointX, groundBornPosition[5].y + globalDataList[1].value);
-            groundBornPosition[7] = new Vector2 (tempConfig.EnemyBornPointX, groundBornPosition[6].y + globalDataList[2].value);
+            groundBornPosition[4] = new Vector2 (pointConfig.EnemyBornPointX, pointConfig.CharacterBornOffsetY);
+            groundBornPosition[5] = new Vector2 (pointConfig.EnemyBornPointX, groundBornPosition[4].y + globalDataList[0].value);
+            groundBornPosition[6] = new Vector2 (pointConfig.EnemyBornPointX, groundBornPosition[5].y + globalDataList[1].value);
+            groundBornPosition[7] = new Vector2 (pointConfig.EnemyBornPointX, groundBornPosition[6].y + globalDataList[2].value);
 
             // Sky lanes 0-2 are the player side and 3-5 the enemy side. The lowest sky lane sits
             // half the first ground gap plus globalDataList[5] above the offset: -2 + 0.5/2 + 3 =
             // 1.25. globalDataList needs at least six entries.
-            skyBornPosition[0] = new Vector2 (tempConfig.PlayerBornPointX, tempConfig.CharacterBornOffsetY + globalDataList[0].value / 2 + globalDataList[5].value );
-            skyBornPosition[1] = new Vector2 (tempConfig.PlayerBornPointX, skyBornPosition[0].y + globalDataList[3].value );
-            skyBornPosition[2] = new Vector2 (tempConfig.PlayerBornPointX, skyBornPosition[1].y + globalDataList[4].value);
-            skyBornPosition[3] = new Vector2 (tempConfig.EnemyBornPointX, tempConfig.CharacterBornOffsetY  + globalDataList[0].value / 2 + globalDataList[5].value );
-            skyBornPosition[4] = new Vector2 (tempConfig.EnemyBornPointX, skyBornPosition[3].y + globalDataList[3].value);
-            skyBornPosition[5] = new Vector2 (tempConfig.EnemyBornPointX, skyBornPosition[4].y + globalDataList[4].value);
+            skyBornPosition[0] = new Vector2 (pointConfig.PlayerBornPointX, pointConfig.CharacterBornOffsetY + globalDataList[0].value / 2 + globalDataList[5].value );
+            skyBornPosition[1] = new Vector2 (pointConfig.PlayerBornPointX, skyBornPosition[0].y + globalDataList[3].value );
+            skyBornPosition[2] = new Vector2 (pointConfig.PlayerBornPointX, skyBornPosition[1].y + globalDataList[4].value);
+            skyBornPosition[3] = new Vector2 (pointConfig.EnemyBornPointX, pointConfig.CharacterBornOffsetY  + globalDataList[0].value / 2 + globalDataList[5].value );
+            skyBornPosition[4] = new Vector2 (pointConfig.EnemyBornPointX, skyBornPosition[3].y + globalDataList[3].value);
+            skyBornPosition[5] = new Vector2 (pointConfig.EnemyBornPointX, skyBornPosition[4].y + globalDataList[4].value);
 
             // Taken from the player lanes; the enemy lanes use the same y formula, so these bounds
             // hold for both sides.
@@ -149,7 +149,7 @@ namespace ZendaRa.StrategyGameKit {
                 // Starts at -1 so that the InstallEnemy call just below raises it to round 0.
                 Endless_Round = -1;
                 // Highest round index is the value under key "111" minus one.
-                Endlless_MaxLevel = (int)StrategyGameData.Instance.globalDataConfig.globalDataDictionary["111"].value - 1;
+                Endless_MaxLevel = (int)StrategyGameData.Instance.globalDataConfig.globalDataDictionary["111"].value - 1;
                 InstallEnemy ();
             }
 
@@ -213,13 +213,13 @@ namespace ZendaRa.StrategyGameKit {
         /// "1". Resetting slots and reapplying the animation makes the new attachments show at
         /// once.
         /// </summary>
-        private void ChangeSkin (GameObject obj, CharacterData characterData) {
+        private void ChangeSkin (GameObject unitObject, CharacterData characterData) {
             if (characterData == null) {
                 Debug.LogError ("characterData = null, 换装失败");
                 return;
             }
 
-            SkeletonAnimation[] skeletons = obj.GetComponentsInChildren<SkeletonAnimation> ();
+            SkeletonAnimation[] skeletons = unitObject.GetComponentsInChildren<SkeletonAnimation> ();
             if (characterData.Id.Equals ("999")) {
                 skeletons[0].Skeleton.SetSkin ("default");
                 skeletons[0].Skeleton.SetSlotsToSetupPose ();
@@ -248,16 +248,16 @@ namespace ZendaRa.StrategyGameKit {
         /// next initialized; other ids switch skin live. Ids shorter than three characters make
         /// Substring throw.
         /// </summary>
-        private void ChangeSkin (GameObject prefab, NPCData npcData) {
+        private void ChangeSkin (GameObject unitObject, NPCData npcData) {
             if (npcData == null) {
                 Debug.LogError ("npcData = null, 换装失败");
                 return;
             }
 
             if (npcData.Id.Substring (0, 3).Equals ("999")) {
-                prefab.GetComponentInChildren<SkeletonAnimation> ().initialSkinName = "default";
+                unitObject.GetComponentInChildren<SkeletonAnimation> ().initialSkinName = "default";
             } else {
-                SkeletonAnimation[] skeletons = prefab.GetComponentsInChildren<SkeletonAnimation> ();
+                SkeletonAnimation[] skeletons = unitObject.GetComponentsInChildren<SkeletonAnimation> ();
                 for (int i = 0; i < skeletons.Length; i++) {
                     skeletons[i].Skeleton.SetSkin (npcData.skinName);
                     skeletons[i].Skeleton.SetSlotsToSetupPose ();
@@ -294,20 +294,20 @@ namespace ZendaRa.StrategyGameKit {
                 Singleton<XJEventManager>.Instance.PostNotification (XJEventType.CHARACTER_BORN, characterData.Id, System.EventArgs.Empty);
             }
 
-            GameObject obj = ResourceManager.Instance.GetObjectFromPool ("Prefab/Character/" + characterData.resourceFileName, true, 1, typeof (Character), false);
-            obj.SetActive (true);
+            GameObject unitObject = ResourceManager.Instance.GetObjectFromPool ("Prefab/Character/" + characterData.resourceFileName, true, 1, typeof (Character), false);
+            unitObject.SetActive (true);
             if (teamType == TeamType.Player) {
                 if (!characterData.Id.Equals ("Player")) {
-                    ChangeSkin (obj, characterData);
+                    ChangeSkin (unitObject, characterData);
                 } else {
-                    ChangeSkinForPlayer (obj);
+                    ChangeSkinForPlayer (unitObject);
                 }
             } else {
                 if (npcData != null) {
-                    ChangeSkin (obj, npcData);
+                    ChangeSkin (unitObject, npcData);
                 }
             }
-            Character character = obj.GetComponent<Character> ();
+            Character character = unitObject.GetComponent<Character> ();
 
             if (teamType == TeamType.Player) {
                 switch (characterData.selfType) {
@@ -315,77 +315,77 @@ namespace ZendaRa.StrategyGameKit {
                     case CharacterType.Building:
                     case CharacterType.Base:
                         // Integer Random.Range excludes its maximum, so this yields 0 to 3. The
-                        // index is drawn even when bornConfig supplies the position.
-                        int index = Random.Range (0, 4);
+                        // groundIndex is drawn even when bornConfig supplies the position.
+                        int groundIndex = Random.Range (0, 4);
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (groundBornPosition[index].x, groundBornPosition[index].y, 0);
+                            unitObject.transform.position = new Vector3 (groundBornPosition[groundIndex].x, groundBornPosition[groundIndex].y, 0);
                         }
                         
-                        obj.name = "Player" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Player" + characterData.name + " - No." + (totalCount + 1);
                         break;
                     case CharacterType.Sky:
-                        int index0 = Random.Range (0, 3);
+                        int skyIndex = Random.Range (0, 3);
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (skyBornPosition[index0].x, skyBornPosition[index0].y, 0);
+                            unitObject.transform.position = new Vector3 (skyBornPosition[skyIndex].x, skyBornPosition[skyIndex].y, 0);
                         }
-                        obj.name = "Player" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Player" + characterData.name + " - No." + (totalCount + 1);
                         break;
                     case CharacterType.Magic:
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (groundBornPosition[0].x, groundBornPosition[0].y, 0);
+                            unitObject.transform.position = new Vector3 (groundBornPosition[0].x, groundBornPosition[0].y, 0);
                         }
-                        obj.name = "Player" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Player" + characterData.name + " - No." + (totalCount + 1);
                         break;
                 }
 
-                obj.layer = LayerMask.NameToLayer ("Player");
+                unitObject.layer = LayerMask.NameToLayer ("Player");
             } else {
                 switch (characterData.selfType) {
                     case CharacterType.Ground:
                     case CharacterType.Building:
                     case CharacterType.Base:
-                        int index = Random.Range (4, 8);
+                        int groundIndex = Random.Range (4, 8);
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (groundBornPosition[index].x, groundBornPosition[index].y, 0);
+                            unitObject.transform.position = new Vector3 (groundBornPosition[groundIndex].x, groundBornPosition[groundIndex].y, 0);
                         }
-                        obj.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
                         break;
                     case CharacterType.Sky:
-                        int index0 = Random.Range (3, 6);
+                        int skyIndex = Random.Range (3, 6);
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (skyBornPosition[index0].x, skyBornPosition[index0].y, 0);
+                            unitObject.transform.position = new Vector3 (skyBornPosition[skyIndex].x, skyBornPosition[skyIndex].y, 0);
                         }
-                        obj.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
                         break;
                     case CharacterType.Magic:
                         if(bornConfig != null){
-                            obj.transform.position = bornConfig.BornPosition;
+                            unitObject.transform.position = bornConfig.BornPosition;
                         }
                         else{
-                            obj.transform.position = new Vector3 (groundBornPosition[4].x, groundBornPosition[4].y, 0);
+                            unitObject.transform.position = new Vector3 (groundBornPosition[4].x, groundBornPosition[4].y, 0);
                         }
                         
-                        obj.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
+                        unitObject.name = "Enemy" + characterData.name + " - No." + (totalCount + 1);
 
                         break;
                 }
 
-                obj.layer = LayerMask.NameToLayer ("Enemy");
+                unitObject.layer = LayerMask.NameToLayer ("Enemy");
                 // Enemies start with facing direction -1; player units keep the prefab's value.
                 character.startFacingDirection = -1;
             }
@@ -395,7 +395,7 @@ namespace ZendaRa.StrategyGameKit {
             }
 
             // Recorded after placement, so it holds the final spawn point.
-            character.BornPosition = obj.transform.position;
+            character.BornPosition = unitObject.transform.position;
 
             if (teamType == TeamType.Player) {
                 PlayerTeamList.Add (character);
@@ -516,16 +516,16 @@ namespace ZendaRa.StrategyGameKit {
             }
         }
         /// <summary>
-        /// Each call raises the round by one until it reaches Endlless_MaxLevel, then holds it.
+        /// Each call raises the round by one until it reaches Endless_MaxLevel, then holds it.
         /// With "111" at 3, rounds go 0, 1, 2, 2, ...
         /// </summary>
         private void InstallEnemy () {
             EndlessRepeatTimes = 0;
-            if (Endless_Round < Endlless_MaxLevel) {
+            if (Endless_Round < Endless_MaxLevel) {
                 Endless_Round++;
             }
-            string StageType = StrategyGameData.Instance.stageDataConfig.RandomAEndlessStage ();
-            StageData npcStageData = StrategyGameData.Instance.stageDataConfig.stageDataDictionary[StageType];
+            string endlessStageId = StrategyGameData.Instance.stageDataConfig.RandomAEndlessStage ();
+            StageData npcStageData = StrategyGameData.Instance.stageDataConfig.stageDataDictionary[endlessStageId];
             OpponentContainer_Init = npcStageData.opponentunitList_Init;
             OpponentContainer_Loop = npcStageData.opponentunitList_Loop;
             Debug.Log ("随机到" + npcStageData.id);

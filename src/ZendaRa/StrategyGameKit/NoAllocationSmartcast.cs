@@ -6,17 +6,17 @@ namespace ZendaRa.StrategyGameKit
 	{
 		protected const float minFeetLength = 0.33f;
 
-		protected IMob character;
+		protected IMob mob;
 
 		public IMob Mob
 		{
 			get
 			{
-				return character;
+				return mob;
 			}
 			set
 			{
-				character = value;
+				mob = value;
 			}
 		}
 
@@ -47,9 +47,9 @@ namespace ZendaRa.StrategyGameKit
 			}
 
 			Vector3 point = this.WorldPosition;
-			Vector3 vector = Transform.rotation * GetDirection();
+			Vector3 direction = Transform.rotation * GetDirection();
 			float distance = Length + LookAhead;
-			return Physics2D.Raycast(point, vector, distance, LayerMask);
+			return Physics2D.Raycast(point, direction, distance, LayerMask);
 		}
 	}
 }

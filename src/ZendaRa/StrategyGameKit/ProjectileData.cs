@@ -60,11 +60,11 @@ namespace ZendaRa.StrategyGameKit {
         /// Scratch fields for the launch maths. They make the methods unsafe to run concurrently on
         /// one instance.
         /// </summary>
-        Vector3 vector;
+        Vector3 startToEnd;
         float angle;
         float deltaTheta;
         float theta;
-        float yy;
+        float criticalSlope;
         float criticalTheta;
         float g;
         float w;
@@ -79,15 +79,15 @@ namespace ZendaRa.StrategyGameKit {
         /// </summary>
         public void ChangeSpeedAndDegree(Vector3 startPoint, Vector3 endPoint, float BendFactor = 0.2f)
         {
-            vector = endPoint - startPoint;
-            angle = Vector3.Angle(new Vector3(vector.x, 0, vector.z), vector);
+            startToEnd = endPoint - startPoint;
+            angle = Vector3.Angle(new Vector3(startToEnd.x, 0, startToEnd.z), startToEnd);
             deltaTheta = (90 - angle) * BendFactor;
             theta = angle + deltaTheta;
 
             //求弧线方程
-            yy = ((2f * startPoint.y - 2f * endPoint.y) * startPoint.x + (2f * endPoint.y * endPoint.x - 2f * startPoint.y * endPoint.x)) / ((startPoint.x - endPoint.x) * (startPoint.x - endPoint.x));
-            yy = Mathf.Abs(yy);
-            criticalTheta = Mathf.Atan(yy) * 180 / Mathf.PI;
+            criticalSlope = ((2f * startPoint.y - 2f * endPoint.y) * startPoint.x + (2f * endPoint.y * endPoint.x - 2f * startPoint.y * endPoint.x)) / ((startPoint.x - endPoint.x) * (startPoint.x - endPoint.x));
+            criticalSlope = Mathf.Abs(criticalSlope);
+            criticalTheta = Mathf.Atan(criticalSlope) * 180 / Mathf.PI;
 
             //求发射速度
             g = -Physics2D.gravity.y;
